@@ -1,0 +1,133 @@
+namespace SELDABEX
+{
+    using Nancy.Json;
+    using EvvaNex.Common;
+    using EvvaNex.Common.Ver2017;
+    using System;
+    using System.Text.RegularExpressions;
+    using System.Threading;
+    using WebScraping;
+    using App.Caching;
+    public class Send_Statistics
+    {
+        /// <summary>
+        /// With useThread true, the model is built and sent on a new foreground thread. The caller
+        /// does not wait on the network, but the process stays alive until the post ends.
+        /// </summary>
+        public static void SendData(string scription, StatisticsType tp, int Product_ID = -1, int aTotal = 0, bool useThread = true)
+        {
+            bool flag = useThread;
+            if (flag)
+            {
+                Thread thread = new Thread(delegate ()
+                {
+                    var model = new StatisticsModel
+                    {
+                        Atotal = aTotal,
+                        UserId = (string)PageCache.StatusText,
+                        UserName = (string)PageCache.ErrorMessage,
+                        UserLevel = PageCache.LastError,
+                        StartAppDate = AppGlobals.StartTime,
+                        ApplictionId = Product_ID,
+                        De_scription = LookupString(7688) + AppGlobals.VerSion + LookupString(4420) + scription,
+                        Type = tp
+                    };
+                    SendData(model);
+                });
+                thread.Start();
+            }
+            else
+            {
+                var model = new StatisticsModel
+                {
+                    Atotal = aTotal,
+                    UserId = (string)PageCache.StatusText,
+                    UserName = (string)PageCache.ErrorMessage,
+                    UserLevel = PageCache.LastError,
+                    StartAppDate = AppGlobals.StartTime,
+                    ApplictionId = Product_ID,
+                    De_scription = LookupString(7688) + AppGlobals.VerSion + LookupString(4420) + scription,
+                    Type = tp
+                };
+                SendData(model);
+            }
+        }
+
+        /// <summary>
+        /// Never throws; any failure is logged. step shows how far it got: 0 reading machine and
+        /// network details, 1 filling the model, 2 serializing, 3 posting. text and text2 stay
+        /// empty in the log if it failed before they were set.
+        /// </summary>
+        public static void SendData(StatisticsModel mod)
+        {
+            string text = "";
+            string text2 = "";
+            int step = 0;
+            try
+            {
+                PageScraper.ScrapedEntry entry = (PageScraper.ScrapedEntry)PageScraper.ScrapeEntry();
+                string computerId = Computera.ComputerId;
+                string ipAddress = Computera.IpAddress;
+                step = 1;
+                JavaScriptSerializer javaScriptSerializer = new JavaScriptSerializer();
+                mod.InternalIp = ipAddress;
+                mod.InternetIp = entry.Key;
+                mod.Identification = computerId;
+                // Appends to the existing description, so sending the same model twice appends
+                // twice.
+                mod.De_scription = mod.De_scription + LookupString(7702) + entry.Value;
+                // Overwrites any StartAppDate the caller set.
+                mod.StartAppDate = AppGlobals.StartTime;
+                mod.OperationDate = DateTime.Now;
+                mod.AgentCode = (string)PageCache.LoadConfigPath();
+                step = 2;
+                string text3 = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
+                text2 = text3;
+                text2 = Regex.Replace(text2, LookupString(4508), "");
+                text2 = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
+                // Escaping runs after serialization, so the posted body is ASCII only.
+                text2 = GetUnicode(text2);
+                step = 3;
+                string text4 = NetHelper.get_FastUrl(10) + LookupString(7714);
+                text = text4;
+                NetHelper.HttpPost(text, LookupString(7778) + text2);
+            }
+            catch (Exception ex)
+            {
+                AppGlobals.AppendAppLog(LookupString(7798) + string.Format(LookupString(7818), text, text2, step) + ex.Message, true);
+            }
+        }
+
+        /// <summary>
+        /// Keeps only printable ASCII from '!' (33) to '~' (126). Space, control characters and
+        /// non-ASCII characters become the formatted code from LookupString(7864), so 'é' is
+        /// written with 233. Each UTF-16 unit is handled separately, and empty input returns "".
+        /// </summary>
+        protected static string GetUnicode(string text)
+        {
+            string text2 = "";
+            int num = 0;
+            bool flag2 = num < text.Length;
+            while (flag2)
+            {
+                bool flag3 = text[num] > ' ' && text[num] < '\u007f';
+                if (flag3)
+                {
+                    text2 += text[num].ToString();
+                }
+                else
+                {
+                    text2 += string.Format(LookupString(7864), (int)text[num]);
+                }
+                num++;
+                flag2 = (num < text.Length);
+            }
+            return text2;
+        }
+
+        internal static string LookupString(int id)
+        {
+            return (string)StringTable.StringTable.dVhNE0iC6y(id);
+        }
+    }
+}

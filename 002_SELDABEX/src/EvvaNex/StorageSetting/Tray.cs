@@ -1,0 +1,184 @@
+using SELDABEX;
+using NLog;
+using EvvaNex.Common;
+using EvvaNex.StorageSetting.Properties;
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Management;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace EvvaNex.StorageSetting
+{
+    /// <summary>
+    /// Tray host for the storage settings; names and the service come from the base class overrides
+    /// below.
+    /// </summary>
+    public class Tray : EvvaNexTrayBase
+    {
+        private System.Windows.Forms.ImageList imageList1;
+
+        protected override string titleText
+        {
+            get { return ResourceStrings.EncodingNameTable.GetString(1758); }
+        }
+        protected override string runName
+        {
+            get { return ResourceStrings.EncodingNameTable.GetString(2068); }
+        }
+        protected override string serviceName
+        {
+            get
+            {
+                return ResourceStrings.EncodingNameTable.GetString(1776);
+            }
+        }
+        /// <summary>
+        /// Static copy of serviceName so the static file release can stop the service without a
+        /// Tray instance.
+        /// </summary>
+        public static string xserviceName
+        {
+            get
+            {
+                return ResourceStrings.EncodingNameTable.GetString(1776);
+            }
+        }
+        protected override ImageList transferIcons
+        {
+            get
+            {
+                return this.imageList1;
+            }
+        }
+
+        public Tray()
+        {
+            InitializeComponent();
+            // Update checks run on a separate thread so the constructor and tray start are not
+            // held up by network calls.
+            new Thread(new ThreadStart(delegate
+            {
+                SELDABEX.NetHelper.TestZKWZ();
+                // 检查应用程序的版本。
+                SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, ResourceStrings.EncodingNameTable.GetString(14280), ResourceStrings.EncodingNameTable.GetString(14280));
+            })).Start();
+        }
+
+        protected override Form BuildMainForm()
+        {
+            // Bundled files are checked and rewritten before MainForm is created, so the form
+            // starts against current files.
+            ReleasBaseFiles(Application.StartupPath, false);
+            return new MainForm();
+        }
+
+        // 释放资料
+        public static void ReleasBaseFiles(string SetUpFullDir,bool _Force=false)
+        {
+            string text = "";
+            // The file list is one semicolon-separated string; each entry is a path relative to
+            // SetUpFullDir.
+            string[] array = ResourceStrings.EncodingNameTable.GetString(1916).Split(new char[] { ';' });
+            foreach (string text2 in array)
+            {
+                bool flag = _Force;
+                text = SetUpFullDir + ResourceStrings.EncodingNameTable.GetString(1720) + text2;
+                // Normalizes path separators after joining.
+                text = text.Replace(ResourceStrings.EncodingNameTable.GetString(1712), ResourceStrings.EncodingNameTable.GetString(1720));
+                byte[] resource = SELDABEX.AppGlobals.GetResource(text2, ResourceStrings.EncodingNameTable.GetString(2236));
+                bool flag2 = File.Exists(text);
+                if (!flag2)
+                {
+                    // Setting _Force also forces every later file in the list to be rewritten, not
+                    // just this missing one.
+                    _Force = true;
+                    flag = true;
+                }
+                else
+                {
+                    try
+                    {
+                        string a = SELDABEX.AppGlobals.MD5(resource);
+                        string text3 = SELDABEX.AppGlobals.MD5(SELDABEX.AppGlobals.GetFileByte(text));
+                        // A file is rewritten only when its MD5 differs from the embedded
+                        // resource's MD5.
+                        bool flag3 = a != text3;
+                        if (flag3)
+                        {
+                            flag = true;
+                            SELDABEX.AppGlobals.AddLog(ResourceStrings.EncodingNameTable.GetString(2246) + a + ResourceStrings.EncodingNameTable.GetString(2270) + text3, true);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A read or hash failure is treated as a changed file.
+                        SELDABEX.AppGlobals.AddLog(ex.Message, false);
+                        flag = true;
+                    }
+                }
+                bool flag4 = !flag;
+                if (!flag4)
+                {
+                    // The service is stopped before each write so the target file is not held open
+                    // by it.
+                    EvvaNex.Common.ServiceHelper.Instance.Stop(Tray.xserviceName);
+                    try
+                    {
+                        SELDABEX.AppGlobals.SaveFile(text, resource);
+                    }
+                    catch (Exception ex2)
+                    {
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 清理资源
+        /// </summary>
+        /// <param name="disposing"></param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private IContainer components = null;
+
+        #region 自定义
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EvvaNex.StorageSetting.Tray));
+            this.imageList1 = new System.Windows.Forms.ImageList(this.components);
+            this.SuspendLayout();
+            // 
+            // imageList1
+            // 
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(ResourceStrings.EncodingNameTable.GetString(2280))));
+            this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
+            ((System.Windows.Forms.ImageList.ImageCollection)(this.imageList1.Images)).SetKeyName(0, ResourceStrings.EncodingNameTable.GetString(2336));
+            this.imageList1.Images.SetKeyName(1, ResourceStrings.EncodingNameTable.GetString(2362));
+            this.imageList1.Images.SetKeyName(2, ResourceStrings.EncodingNameTable.GetString(2400));
+            this.imageList1.Images.SetKeyName(3, ResourceStrings.EncodingNameTable.GetString(2428));
+            this.imageList1.Images.SetKeyName(4, ResourceStrings.EncodingNameTable.GetString(2456));
+            this.imageList1.Images.SetKeyName(5, ResourceStrings.EncodingNameTable.GetString(2484));
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.ClientSize = new System.Drawing.Size(188, 61);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.EncodingNameTable.GetString(1206))));
+            this.Margin = new System.Windows.Forms.Padding(305, 64, 305, 64);
+            this.Name = ResourceStrings.EncodingNameTable.GetString(2512);
+            this.Text = "";
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+    }
+}

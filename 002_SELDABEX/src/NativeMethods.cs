@@ -1,0 +1,79 @@
+#region Using directives
+
+using System ;
+using System . Text ;
+using System . Runtime . InteropServices ;
+
+#endregion
+
+internal abstract class NativeMethods
+  {
+    [ DllImport ( "user32.dll" ) ]
+    public static extern bool SendMessage ( IntPtr p0 , int p1 , int p2 , int p3 ) ;
+
+    [ DllImport ( "shfolder.dll" , CharSet = CharSet . Auto ) ]
+    public static extern int SHGetFolderPath ( IntPtr p0 , int p1 , IntPtr p2 , int p3 ,
+                                          StringBuilder p4 ) ;
+
+    [ DllImport ( "kernel32" ) ]
+    public static extern void GlobalMemoryStatus ( ref MemoryStatus p0 ) ;
+
+    [ DllImport ( "shell32.dll" ) ]
+    public static extern uint ExtractIconEx ( string p0 , int p1 , int [ ] p2 , int [ ] p3 ,
+                                                uint p4 ) ;
+
+    [ DllImport ( "user32.dll" ) ]
+    public static extern bool ReleaseCapture ( ) ;
+
+    [ DllImport ( "user32.dll" ) ]
+    public static extern int SetCursorPos ( int p0 , int p1 ) ;
+
+    [ DllImport ( "user32.dll" ) ]
+    public static extern bool SetForegroundWindow ( IntPtr p0 ) ;
+
+    [ DllImport ( "user32.dll" , CharSet = CharSet . Auto ) ]
+    public static extern int ShowWindow ( IntPtr p0 , int p1 = 1 ) ;
+
+    /// <summary>
+    /// GlobalMemoryStatus fills 32-bit fields; the result is bytes divided twice by 1024, e.g.
+    /// 8589934592 bytes gives 8192 MB.
+    /// </summary>
+    public static int GetTotalPhysicalMemoryMb ( )
+    {
+      // Length is left zero here before the call.
+      MemoryStatus status = default ;
+      GlobalMemoryStatus ( ref status ) ;
+      var num = ParseInt64
+        ( status . TotalPhysical . ToString ( ) ) / 1024L / 1024L ;
+      return ( int ) num ;
+    }
+
+    public static int GetAvailablePhysicalMemoryMb ( )
+    {
+      MemoryStatus status = default ;
+      GlobalMemoryStatus ( ref status ) ;
+      var num =
+        Convert . ToInt64 ( status . AvailablePhysical . ToString ( ) ) /
+        1024L / 1024L ;
+      // After dividing to megabytes the value fits in int for any 32-bit byte count.
+      return ( int ) num ;
+    }
+
+    internal static long ParseInt64 ( object value ) { return Convert . ToInt64 ( ( string ) value ) ; }
+
+    /// <summary>
+    /// Field order and sizes must match the native structure, since it is filled by reference.
+    /// </summary>
+    [ StructLayout ( LayoutKind . Sequential ) ]
+    public struct MemoryStatus
+    {
+      public uint Length;
+      public uint MemoryLoad;
+      public uint TotalPhysical;
+      public uint AvailablePhysical;
+      public uint TotalPageFile;
+      public uint AvailablePageFile;
+      public uint TotalVirtual;
+      public uint AvailableVirtual;
+    }
+  }

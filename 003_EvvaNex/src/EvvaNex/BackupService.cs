@@ -1,0 +1,461 @@
+using Mapster;
+using NLog;
+using EvvaNex.Business;
+using EvvaNex.Common;
+using EvvaNex.FtpService;
+using EvvaNex.FtpService.Arguments;
+using SuperSocket.SocketBase;
+using SuperSocket.SocketBase.Protocol;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+
+namespace EvvaNex
+{
+    public partial class BackupService : EvvaNexServiceBase
+    {
+        private static readonly Logger _logger = LogManager.GetCurrentClassLogger();
+        private Thread _thread;
+        private bool _needBackup = false;
+
+        private readonly IDictionary<int, EvvaNexFtpServer> _ftpServers = new Dictionary<int, EvvaNexFtpServer>();
+        private readonly IDictionary<int, EvvaNexExecuteCommand> _commands = new Dictionary<int, EvvaNexExecuteCommand>();
+
+        protected override string pipeName { get { return "EvvaNexBackupService.Pipe"; } }
+
+
+        public BackupService()
+        {
+            InitializeComponent();
+        }
+
+        protected override void OnStart(string[] args)
+        {
+            try
+            {
+                _logger.Info("服务已启动");
+                base.OnStart(args);
+
+                DatabaseHelper.UpdateUnfinishedExecuteStatus();
+
+                foreach (var task in DatabaseHelper.GetTasksList())
+                {
+                    Tasks.Add(task.Id, task);
+                    ResolveTaskFtpServer(task);
+                }
+
+                foreach (var exec in DatabaseHelper.GetExecutesList())
+                {
+                    Execs.Add(exec.Id, exec);
+                }
+
+                _needBackup = true;
+                _thread = new Thread(new ThreadStart(Run));
+                _thread.Start();
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "OnStart 遇到错误：");
+            }
+        }
+
+        private void ResolveTaskFtpServer(BackupStorageTask task)
+        {
+            try
+            {
+                bool exist;
+                exist = _ftpServers.ContainsKey(task.Id);
+                EvvaNexFtpServer server;
+                if (!exist)
+                {
+                    _logger.Info(string.Format("打开远程备份任务：地址 {0}，端口：{1}", task.ServerIp, task.ServerPort));
+                    server = new EvvaNexFtpServer(task, this);
+                    _ftpServers.Add(task.Id, server);
+                    server.Start();
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "ResolveTaskFtpServer 方法出现问题：");
+            }
+        }
+
+        private void StopTaskFtpServer(BackupStorageTask task)
+        {
+            try
+            {
+                bool exist;
+                EvvaNexFtpServer server;
+                exist = _ftpServers.ContainsKey(task.Id);
+                if (exist)
+                {
+                    _logger.Info(string.Format("关闭远程备份任务：地址 {0}，端口：{1}", task.ServerIp, task.ServerPort));
+                    server = _ftpServers[task.Id];
+                    server.Stop();
+                    _ftpServers.Remove(task.Id);
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "ResolveTaskFtpServer 方法出现问题：");
+            }
+        }
+
+        protected override void stopTask(int tid)
+        {
+            base.stopTask(tid);
+
+            bool exist;
+            EvvaNexFtpServer server;
+            exist = _ftpServers.ContainsKey(tid);
+            if (exist)
+            {
+                server = _ftpServers[tid];
+                server.Stop();
+            }
+        }
+
+        protected override void OnStop()
+        {
+            try
+            {
+                _logger.Info("服务将要停止");
+                var needStop = _needBackup;
+                if (needStop)
+                {
+                    _needBackup = false;
+                    _thread.Abort();
+                }
+                foreach (var server in _ftpServers.Values)
+                {
+                    server.Stop();
+                }
+                base.OnStop();
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "OnStop 遇到错误：");
+            }
+        }
+
+        private void Run()
+        {
+            try
+            {
+                DateTime dt;
+                string code;
+                while (this._needBackup)
+                {
+                    Thread.Sleep(30000);
+                    _logger.Trace("检查时间：");
+                    dt = DateTime.Now;
+
+                    foreach (var task in DatabaseHelper.GetTasksList())
+                    {
+                        var existTask = Tasks.ContainsKey(task.Id);
+                        if (existTask)
+                            Tasks[task.Id] = task;
+                        else
+                            Tasks.Add(task.Id, task);
+
+                        if (task.Status == BTaskStatus.Going)
+                        {
+                            StopTaskFtpServer(task);
+                            continue;
+                        }
+
+                        ResolveTaskFtpServer(task);
+
+                        code = string.Empty;
+                        if (task.Immediately && !string.IsNullOrEmpty(task.ImmediatelyCode))
+                        {
+                            code = "I" + dt.ToString("yyyyMMddHHmmss");
+                            ExecuteTask(task, ExecutionType.Immediately, code, dt);
+                            task.ImmediatelyCode = code;
+                            DatabaseHelper.UpdateImmediately(task.Id, true, code);
+                        }
+
+                        if (IsBackupTime(task.CreateTime, task.EveryMinutes, task.Weekly, dt, ref code))
+                        {
+                            code = "S" + code;
+                            ExecuteTask(task, ExecutionType.Schedule, code, dt);
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "Run 遇到错误：");
+            }
+        }
+
+        private void ExecuteTask(BackupStorageTask task, ExecutionType exeType, string code, DateTime now)
+        {
+            var content = new ExecuteJob
+            {
+                Owner = this
+            };
+            var tid = task.Id;
+            var timeStr = now.ToString("HH:mm:ss");
+
+            if (DatabaseHelper.ExistExecute(tid, code))
+                return;
+
+            _logger.Trace($"任务 ID {task.Id} 仍处于执行中，不能执行新的任务。");
+
+            var status = ExecuteStatusOption.Queue;
+            var detail = "等待执行";
+            var startTime = timeStr;
+            var createTime = timeStr;
+
+            var existUnfinish = DatabaseHelper.HasUnfinishedExecute(task.Id);
+            if (existUnfinish)
+            {
+                _logger.Trace("任务中设置的遗漏处理方式为：" + task.UnfinishedHandling.ToString());
+
+                if (task.UnfinishedHandling == UnfinishedHandlingOption.OverWrite)
+                {
+                    status = ExecuteStatusOption.Queue;
+                    detail = "上次执行未完成，继续执行新任务";
+                    startTime = timeStr;
+                }
+                else if (task.UnfinishedHandling == UnfinishedHandlingOption.NOProcess)
+                {
+                    status = ExecuteStatusOption.Cancel;
+                    detail = "上次执行未完成，按设置不处理";
+                    startTime = string.Empty;
+                }
+            }
+
+            var path2 = task.Mode == TransMode.Pull ? Path.Combine(task.ServerPath, code) : task.ServerPath;
+            var title = string.Format(task.Mode == TransMode.Pull ? "Pull{0}_{1}_{2}" : "Push{0}_{1}_{2}", task.ServerIp, task.ServerPort, path2);
+            content.ExecuteRecord = new BackupStorageExecutes
+            {
+                Tid = tid,
+                Type = exeType,
+                Code = code,
+                Title = title,
+                Folder = path2,
+                Status = status,
+                Detail = detail,
+                StartTime = startTime,
+                CreateTime = createTime
+            };
+
+            // 流水
+            DatabaseHelper.InsertExecute(content.ExecuteRecord);
+
+            Execs[content.ExecuteRecord.Id] = content.ExecuteRecord;
+
+            content.Command = new EvvaNexExecuteCommand(task, content.ExecuteRecord, Execs);
+
+            _commands.Add(content.ExecuteRecord.Id, content.Command);
+
+            ThreadPool.QueueUserWorkItem(new WaitCallback(content.RunCommand));
+        }
+
+        protected override void delExecFile(BackupStorageTask task, BackupStorageExecutes exec)
+        {
+            try
+            {
+                var isPull = task.Mode == TransMode.Pull;
+
+                var d = new FolderCleaner
+                {
+                    Execute2 = exec
+                };
+
+                if (isPull)
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(d.DeleteFolder));
+            }
+            catch (Exception ex)
+            {
+                _logger.Error(ex, "DelExecutingFile 方法出现问题：");
+            }
+        }
+
+        public void ExecuteCommand(FtpSession session, StringRequestInfo requestInfo)
+        {
+            switch (requestInfo.Key)
+            {
+                case "GTSK":
+                    GTSK(session, requestInfo);
+                    break;
+                case "UTSK":
+                    UTSK(session, requestInfo);
+                    break;
+                case "ETSK":
+                    ETSK(session, requestInfo);
+                    break;
+                case "UEXC":
+                    GEXC(session, requestInfo);
+                    break;
+                case "UEST":
+                    UEST(session, requestInfo);
+                    break;
+                case "UETS":
+                    UETS(session, requestInfo);
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        private void GTSK(FtpSession session, StringRequestInfo requestInfo)
+        {
+            var bodyStr = requestInfo.Body;
+            var empty = string.IsNullOrEmpty(bodyStr);
+            if (empty)
+            {
+                session.Send(FtpCoreResource.InvalidArguments_501);
+                return;
+            }
+
+            var args = Newtonsoft.Json.JsonConvert.DeserializeObject<GetTaskCommandArguments>(bodyStr);
+
+            var task = DatabaseHelper.GetTask(args.ServerPort, args.TransPassword);
+            string retStr = Newtonsoft.Json.JsonConvert.SerializeObject(task);
+
+            session.Send(FtpCoreResource.ExecuteOk_200, retStr);
+        }
+
+        private void UTSK(FtpSession session, StringRequestInfo requestInfo)
+        {
+            string bodyStr = requestInfo.Body;
+            bool empty = string.IsNullOrEmpty(bodyStr);
+            if (empty)
+            {
+                session.Send(FtpCoreResource.InvalidArguments_501);
+                return;
+            }
+
+            var args = Newtonsoft.Json.JsonConvert.DeserializeObject<UpdateTaskCommandArguments>(bodyStr);
+
+            var task = Mapster.TypeAdapter.Adapt<BackupStorageTask>(args);
+
+            DatabaseHelper.UpdateTaskKeepCount(task);
+
+            var existTask = Tasks.ContainsKey(task.Id);
+            if (existTask)
+                Tasks[task.Id].KeepCount = task.KeepCount;
+            else
+                Tasks.Add(task.Id, task);
+
+            // no body need
+            session.Send(FtpCoreResource.ExecuteOk_200, "200");
+        }
+
+        private void ETSK(FtpSession session, StringRequestInfo requestInfo)
+        {
+            string bodyStr = requestInfo.Body;
+            bool empty = string.IsNullOrEmpty(bodyStr);
+            if (empty)
+            {
+                session.Send(FtpCoreResource.InvalidArguments_501);
+                return;
+            }
+
+            var args = Newtonsoft.Json.JsonConvert.DeserializeObject<UpdateTaskCommandArguments>(bodyStr);
+
+            DatabaseHelper.UpdateImmediately(args.Id, true, string.Empty);
+
+            // no body need
+            session.Send(FtpCoreResource.ExecuteOk_200, "200");
+        }
+
+        private void GEXC(FtpSession session, StringRequestInfo requestInfo)
+        {
+            string bodyStr = requestInfo.Body;
+            bool empty = string.IsNullOrEmpty(bodyStr);
+            if (empty)
+            {
+                session.Send(FtpCoreResource.InvalidArguments_501);
+                return;
+            }
+
+            var args = Newtonsoft.Json.JsonConvert.DeserializeObject<GetExecutesCommandArguments>(bodyStr);
+
+            var executes = DatabaseHelper.GetExecutesList(args.Tid, args.LastStartTime);
+
+            string retStr = Newtonsoft.Json.JsonConvert.SerializeObject(executes);
+
+            session.Send(FtpCoreResource.ExecuteOk_200, retStr);
+        }
+
+        private void UEST(FtpSession session, StringRequestInfo requestInfo)
+        {
+            string bodyStr = requestInfo.Body;
+            bool empty = string.IsNullOrEmpty(bodyStr);
+            if (empty)
+            {
+                session.Send(FtpCoreResource.InvalidArguments_501);
+                return;
+            }
+
+            var args = Newtonsoft.Json.JsonConvert.DeserializeObject<UpdateExecuteStatusCommandArguments>(bodyStr);
+
+            var execute = Mapster.TypeAdapter.Adapt<BackupStorageExecutes>(args);
+
+            DatabaseHelper.UpdateExecuteStatus(execute);
+
+            var executeKey = execute.Id;
+            if (Execs.ContainsKey(executeKey))
+            {
+                Execs[executeKey].Status = execute.Status;
+                Execs[executeKey].Detail = execute.Detail;
+                Execs[executeKey].StartTime = execute.StartTime;
+                Execs[executeKey].FinishTime = execute.FinishTime;
+                Execs[executeKey].TransedSize = execute.TransedSize;
+            }
+            else
+            {
+                Execs.Add(executeKey, execute);
+            }
+
+            // no body need
+            session.Send(FtpCoreResource.ExecuteOk_200, "200");
+        }
+
+        private void UETS(FtpSession session, StringRequestInfo requestInfo)
+        {
+            string bodyStr = requestInfo.Body;
+            bool empty = string.IsNullOrEmpty(bodyStr);
+            if (empty)
+            {
+                session.Send(FtpCoreResource.InvalidArguments_501);
+                return;
+            }
+
+            var args = Newtonsoft.Json.JsonConvert.DeserializeObject<UpdateExecuteTotalSizeCommandArguments>(bodyStr);
+
+            var execute = Mapster.TypeAdapter.Adapt<BackupStorageExecutes>(args);
+
+            DatabaseHelper.UpdateExecuteTotalSize(execute);
+
+            var executeKey = execute.Id;
+            var existExecute = Execs.ContainsKey(executeKey);
+            if (existExecute)
+            {
+                Execs[executeKey].StartTime = execute.StartTime;
+                Execs[executeKey].TotalSize = execute.TotalSize;
+            }
+            else
+            {
+                Execs.Add(executeKey, execute);
+            }
+
+            // no body need
+            session.Send(FtpCoreResource.ExecuteOk_200, "200");
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

@@ -1,0 +1,221 @@
+namespace EvvaNex
+{
+    using Business;
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Threading;
+
+    /// <summary>
+    /// Execute blocks the calling thread until the transfer leaves Waiting or Running. Any
+    /// exception, including one thrown during cleanup, is recorded as a Fail on the run.
+    /// </summary>
+    public class EvvaNexExecuteCommand : IDisposable
+    {
+        private static readonly NLog.Logger Logger = NLog.LogManager.GetCurrentClassLogger();
+        private bool _disposed = false;
+
+        private BackupStorageTask _task;
+        private BackupStorageExecutes _dbExec;
+        private IDictionary<int, BackupStorageExecutes> _execDic;
+
+        public EvvaNexExecuteCommand(BackupStorageTask transTask, BackupStorageExecutes transExec, IDictionary<int, BackupStorageExecutes> transExecDic)
+        {
+            _task = transTask;
+            _dbExec = transExec;
+            _execDic = transExecDic;
+        }
+
+        #region
+
+        public void Execute()
+        {
+            Logger.Info(Strings.T9dSIjcsq(908) + _dbExec.Code + Strings.T9dSIjcsq(930));
+
+            try
+            {
+                bool isPreExec = _task.PreExec != null && _task.PreExec.Length > 0;
+
+                if (isPreExec)
+                {
+                    Logger.Info("Starting the Bat on " + _task.PreExec);
+                    _dbExec.Detail = "Starting the Bat on " + _task.PreExec;
+
+                    // A configured but missing script ends the whole execute as Fail, so no
+                    // transfer is requested and no retention cleanup runs.
+                    bool isBreak = !File.Exists(_task.PreExec);
+
+                    if (isBreak)
+                    {
+                        Logger.Error("Batch File not exists : " + _task.PreExec);
+                        _dbExec.Status = ExecuteStatusOption.Fail;
+                        _dbExec.Detail = "Bat File not exists Continue Process : " + _task.PreExec + Strings.T9dSIjcsq(1018);
+                        DatabaseHelper.UpdateExecuteStatus(_dbExec);
+                        return;
+                    }
+
+                    try
+                    {
+                        ProcessStartInfo info = new ProcessStartInfo();
+                        info.FileName = _task.PreExec;
+                        info.Arguments = _task.ServerPath;
+                        info.WindowStyle = ProcessWindowStyle.Hidden;
+                        info.WorkingDirectory = Path.GetDirectoryName(_task.PreExec);
+                        info.CreateNoWindow = true;
+                        info.UseShellExecute = false;
+                        info.RedirectStandardOutput = true;
+                        info.RedirectStandardError = true;
+
+                        string Output;
+                        string Error;
+                        using (Process proc = new Process())
+                        {
+                            proc.StartInfo = info;
+                            proc.Start();
+                            // Both streams are redirected, so stdout is read to the end before
+                            // stderr and before WaitForExit; if the script filled the stderr
+                            // buffer first while stdout stayed open, these calls would block each
+                            // other.
+                            Output = proc.StandardOutput.ReadToEnd();
+                            Error = proc.StandardError.ReadToEnd();
+                            proc.WaitForExit();
+
+                            // A non-zero exit code alone does not fail the step; stderr must also
+                            // be non-empty. Equally, stderr output with exit code 0 is not treated
+                            // as a failure.
+                            bool isLog = proc.ExitCode != 0 && Error != "";
+
+                            if (isLog)
+                            {
+                                Logger.Error("Starting Bat Output : " + Error);
+                                _dbExec.Status = ExecuteStatusOption.Fail;
+                                _dbExec.Detail = "Starting Bat Output : " + Error;
+                                DatabaseHelper.UpdateExecuteStatus(_dbExec);
+                                return;
+                            }
+
+                            Logger.Info("Start Bat Output : " + Output);
+                        }
+                    }
+                    catch (Exception exp)
+                    {
+                        Logger.Error(exp, "Bat File Start Error");
+                        _dbExec.Status = ExecuteStatusOption.Fail;
+                        _dbExec.Detail = "Starting Bat Error: " + exp.Message;
+                        DatabaseHelper.UpdateExecuteStatus(_dbExec);
+                        return;
+                    }
+                }
+
+                _dbExec.Status = ExecuteStatusOption.Waiting;
+                _dbExec.Detail = "Data Transferring.";
+                DatabaseHelper.UpdateExecuteStatus(_dbExec);
+                Logger.Trace("Transfer Task Execute.");
+
+                // This checks the status written just above, so the loop is always entered at
+                // least once. The record is then re-read every 15 seconds and only ends on a
+                // status other than Waiting or Running; there is no timeout.
+                bool isWait = _dbExec.Status == ExecuteStatusOption.Waiting || _dbExec.Status == ExecuteStatusOption.Running;
+                while (isWait)
+                {
+                    Thread.Sleep(15000);
+
+                    // Replaces the field with a fresh copy from the database. Later status writes,
+                    // including the outer catch, use this copy rather than the original object.
+                    _dbExec = DatabaseHelper.GetExecutes(_dbExec.Id);
+                    isWait = _dbExec.Status == ExecuteStatusOption.Waiting || _dbExec.Status == ExecuteStatusOption.Running;
+                }
+
+                // The one-off run request is cleared whatever the final status was, so a failed
+                // immediate run is not retried automatically.
+                bool isComp = _dbExec.Type == ExecutionType.Immediately;
+
+                if (isComp)
+                {
+                    _task.Immediately = false;
+                    _task.ImmediatelyCode = string.Empty;
+                    DatabaseHelper.UpdateImmediately(_task.Id, false, string.Empty);
+                }
+
+                Logger.Trace("Transfer completed.");
+                // Cleanup runs after any end of the wait, not only after Done, because only Done
+                // records are counted and removed.
+                RemoveOverKeepCount(_task, true);
+                Logger.Info(Strings.T9dSIjcsq(1186) + _dbExec.Code + Strings.T9dSIjcsq(1200));
+            }
+            catch (Exception e)
+            {
+                Logger.Error(e, "Transfer method Error: ");
+                _dbExec.Status = ExecuteStatusOption.Fail;
+                _dbExec.Detail = "Transfer Error : " + e.Message;
+                DatabaseHelper.UpdateExecuteStatus(_dbExec);
+            }
+        }
+
+        /// FILE 관리(보관수 초과시)
+        private void RemoveOverKeepCount(BackupStorageTask task, bool isDeleteFolder = true)
+        {
+            Logger.Trace(Strings.T9dSIjcsq(1248) + task.Id.ToString());
+
+            IList<BackupStorageExecutes> executeList = DatabaseHelper.GetExecutesList(task.Id);
+            int cnt = 0;
+            for (int i = 0; i < executeList.Count; i++)
+            {
+                BackupStorageExecutes exec = executeList[i];
+
+                ///성공만 +1
+                bool isSuccess = exec.Status == ExecuteStatusOption.Done;
+
+                if (isSuccess)
+                {
+                    cnt++;
+
+                    // Successful runs are counted in list order, so the runs kept are the first
+                    // KeepCount Done entries returned by GetExecutesList. With KeepCount 3, the
+                    // 4th and later Done entries are removed.
+                    bool isCntOver = cnt > task.KeepCount;
+
+                    if (isCntOver)
+                    {
+                        // Folders are deleted only in Auto mode. In other modes the record is
+                        // still deleted, but its folder is left on disk.
+                        bool isRemoveCon = isDeleteFolder && task.Mode.Equals(TransMode.Auto);
+
+                        if (isRemoveCon)
+                        {
+                            var dirPath = exec.Folder;
+                            bool isExists = Directory.Exists(dirPath);
+
+                            if (isExists)
+                            {
+                                Directory.Delete(dirPath, true);
+                            }
+                        }
+
+                        // Removes the run from the shared dictionary before deleting the database
+                        // row. Remove on a missing key returns false rather than throwing.
+                        _execDic.Remove(exec.Id);
+                        DatabaseHelper.DeleteExecute(exec.Id);
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (!_disposed)
+            {
+                _disposed = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using FluentFTP;
+using NLog;
+using EvvaNex.Common;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Threading.Tasks;
+
+namespace EvvaNex
+{
+    public partial class EvvaNexFtpClient : IDisposable
+    {
+        public async Task UploadBackupStorageFilesAsync(List<Business.BackupStorageProgress> progresses, string ip, int port, string ftpPassword, string code, string clientPath, FtpConfig ftpConfig, FtpNLog ftpNLog, IProgress<FtpProgress> progress)
+        {
+            AsyncFtpClient ftpClient = null;
+            ftpClient = new AsyncFtpClient(ip, port, ftpConfig, ftpNLog);
+            try
+            {
+                ftpClient.Credentials = new NetworkCredential("EvvaNex", ftpPassword);
+
+                try
+                {
+                    await ftpClient.Connect();
+
+                    string remoteDir = null;
+                    // Skips the client folder and the separator after it, so the remote path keeps
+                    // only the relative part. For example, a clientPath of "C:\b" (length 4) and a
+                    // FullName of "C:\b\x\y.bak" give "x\y.bak". This assumes every FullName
+                    // starts with clientPath.
+                    int startIndex = clientPath.Length + 1;
+                    string targetFilePath = null;
+                    foreach (var bosTable in progresses)
+                    {
+                        Business.BackupStorageProgress bosp = bosTable;
+
+                        remoteDir = "/" + code;
+
+                        targetFilePath = bosTable.FullName.Substring(startIndex);
+
+                        targetFilePath = Path.Combine(remoteDir, targetFilePath);
+
+                        // The per-file try lets one failed upload be recorded and logged while the
+                        // remaining files are still sent.
+                        try
+                        {
+                            // The start time is set before the upload, so a file that fails still
+                            // shows when it was attempted.
+                            bosp.StartTime = DateTime.Now.ToString();
+
+                            FtpStatus ftpStatus = await ftpClient.UploadFile(bosTable.FullName, targetFilePath, FtpRemoteExists.Overwrite,
+                                progress: progress);
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed file is marked ERROR with both counters at zero and the
+                            // failure time.
+                            SetProgressState(bosp, Business.ProgressStatusOption.ERROR, 0, 0, DateTime.Now.ToString());
+
+                            Logger.Trace(String.Format("{0} Error: {1}, {2}", bosp, ex.Message, ex.StackTrace));
+
+                            if (ex.InnerException != null)
+                            {
+                                Logger.Error(ex.InnerException.Message + "{c5a3adc9-738c-44c2-86e5-274091d9c179}" + ex.InnerException.StackTrace);
+                            }
+                        }
+                    }
+
+                    await ftpClient.Disconnect();
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error(ex.Message + "{c5a3adc9-738c-44c2-86e5-274091d9c179}" + ex.StackTrace);
+
+                    if (ex.InnerException != null)
+                    {
+                        Logger.Error(ex.InnerException.Message + "{c5a3adc9-738c-44c2-86e5-274091d9c179}" + ex.InnerException.StackTrace);
+                    }
+                }
+            }
+            finally
+            {
+                ftpClient?.Dispose();
+            }
+        }
+
+        public async Task RelayProgressAsync(FtpProgress ftpProgress)
+        {
+            ProgressContext context = new ProgressContext();
+            context.Owner = this;
+            context.Progress = ftpProgress;
+            // Runs the progress update on a thread-pool task and waits for it to finish.
+            await Task.Run(new Action(context.UpdateTransferProgress));
+        }
+    }
+}
