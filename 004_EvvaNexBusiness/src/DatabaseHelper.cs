@@ -1391,8 +1391,7 @@ namespace EvvaNex.Business
                         command.Parameters.AddWithValue("@detail", backupStorageExecutes.Detail);
                         // Total size in bytes. UpdateExecuteTotalSize can reset it later.
                         command.Parameters.AddWithValue("@totalSize", backupStorageExecutes.TotalSize);
-                        // The value bound to @transedSize is read from TotalSize.
-                        command.Parameters.AddWithValue("@transedSize", backupStorageExecutes.TotalSize);
+                        command.Parameters.AddWithValue("@transedSize", backupStorageExecutes.TransedSize);
                         // StartTime is a string here. GetExecutesList(tid, lastStartTime) compares
                         // this column against a bound DateTime.
                         command.Parameters.AddWithValue("@startTime", backupStorageExecutes.StartTime);
@@ -1673,7 +1672,7 @@ namespace EvvaNex.Business
                         // 创建SQL命令
                         SQLiteCommand command = new SQLiteCommand(updateQuery, connection);
                         // 设置SQL参数
-                        command.Parameters.AddWithValue("@detail", "'服务停止，任务未执行完成。'");
+                        command.Parameters.AddWithValue("@detail", "服务停止，任务未执行完成。");
                         // Every Running row for all tasks becomes Failed. Running this while
                         // transfers are active would mark them as failed too.
                         command.Parameters.AddWithValue("@status", ExecuteStatusOption.Failed);

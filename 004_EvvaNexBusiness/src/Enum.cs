@@ -38,7 +38,8 @@ namespace EvvaNex.Business
         Running,
         Finish,
         Pause,
-        Failed
+        Failed,
+        Waiting
     }
 
     public enum ProgressStatusOption
@@ -56,5 +57,15 @@ namespace EvvaNex.Business
     {
         PULL,
         PUSH
+    }
+
+    public enum PathTypeOption
+    {
+        Directory
+    }
+
+    public enum NLogType
+    {
+        SerLogs
     }
 }

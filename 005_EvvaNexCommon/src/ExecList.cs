@@ -127,7 +127,7 @@ namespace EvvaNex.Common
                 return;
             }
 
-            if (args.Exec.Status.Equals(ExecuteStatusOption.Completed))
+            if (args.Exec.Status.Equals(ExecuteStatusOption.Finish))
             {
                 MessageBox.Show(this, "任务已完成，无法暂停", "异常", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -139,7 +139,7 @@ namespace EvvaNex.Common
                 return;
             }
 
-            if (args.Exec.Status.Equals(ExecuteStatusOption.Paused))
+            if (args.Exec.Status.Equals(ExecuteStatusOption.Pause))
             {
                 args.Exec.CreateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 args.Exec.Status = ExecuteStatusOption.Running;

@@ -31,7 +31,7 @@ namespace EvvaNex {
                 if (!File.Exists(BackupTask.PreExec))
                 {
                     Logger.Error("找不到执行计划的预执行文件：" + BackupTask.PreExec);
-                    this.CurrentExecute.Status = ExecuteStatusOption.HasException;
+                    this.CurrentExecute.Status = ExecuteStatusOption.Failed;
                     this.CurrentExecute.Detail = string.Concat("找不到执行计划的预执行文件：", BackupTask.PreExec, ".  ");
                     DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
                     return false;
@@ -72,7 +72,7 @@ namespace EvvaNex {
                         if (process.ExitCode != 0 && standardError != "")
                         {
                             Logger.Error("预执行返回失败：" + standardError);
-                            this.CurrentExecute.Status = ExecuteStatusOption.HasException;
+                            this.CurrentExecute.Status = ExecuteStatusOption.Failed;
                             this.CurrentExecute.Detail = "预执行返回失败：" + standardError;
                             DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
                             return false;
@@ -87,7 +87,7 @@ namespace EvvaNex {
                 catch (Exception ex)
                 {
                     Logger.Error(ex, StringResources.Strings.ND8mq1e2xu(1180));
-                    this.CurrentExecute.Status = ExecuteStatusOption.HasException;
+                    this.CurrentExecute.Status = ExecuteStatusOption.Failed;
                     this.CurrentExecute.Detail = string.Concat("发生异常：", ex.Message);
                     DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
                     return false;
@@ -98,7 +98,7 @@ namespace EvvaNex {
             Logger.Trace(StringResources.Strings.ND8mq1e2xu(850));
             // The status and detail are saved before scanning, so the record shows the transfer
             // state while the directory walk runs.
-            this.CurrentExecute.Status = ExecuteStatusOption.Transing;
+            this.CurrentExecute.Status = ExecuteStatusOption.Running;
             this.CurrentExecute.Detail = StringResources.Strings.ND8mq1e2xu(676);
             DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
             StartTime = DateTime.Now;

@@ -24,7 +24,7 @@ namespace EvvaNex
                     string lastDownFile = string.Empty;
                     TransMode mode = this.Owner.BackupTask.Mode;
                     // In Sync mode entries are keyed by remote path, otherwise by local path.
-                    if (mode.Equals(TransMode.Sync))
+                    if (mode.Equals(TransMode.PULL))
                     {
                         lastDownFile = this.Progress.RemotePath;
                     }
@@ -50,7 +50,7 @@ namespace EvvaNex
                             {
                                 progress.Value = 100;
                                 progress.Tans = progress.Size;
-                                progress.Status = ProgressStatusOption.Finished;
+                                progress.Status = ProgressStatusOption.Downloaded;
                                 progress.FinishTime = Convert.ToDateTime(DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
                                 // Removing the entry stops later callbacks for this path from
                                 // adding bytes again, and the Value check above does the same for
@@ -65,7 +65,7 @@ namespace EvvaNex
                             // report arrives. Example: 250 of 1000 bytes gives 25.
                             progress.Value = progress.Size > 0 ? (int)(transBytes * 100 / progress.Size) : 0;
                             progress.Tans = transBytes;
-                            progress.Status = ProgressStatusOption.Transing;
+                            progress.Status = ProgressStatusOption.Downloading;
                         }
                     }
                 }
@@ -79,7 +79,7 @@ namespace EvvaNex
                         this.Owner.BackupTask.ServerPort,
                         this.Owner.BackupTask.TransPassword,
                         this.Owner.CurrentExecute,
-                        ExecuteStatusOption.Run,
+                        ExecuteStatusOption.Running,
                         StringResources.Strings.GetString(676),
                         string.Empty);
                     this.Owner.StartTime = DateTime.Now;

@@ -25,7 +25,7 @@ namespace EvvaNex
                 Logger.Trace("EvvaNexFtpClient->StorageDownloadAsync->Thực hiện kết nối tới sever");
                 // Download jobs only test the connection, while other modes open a connection that
                 // the later transfer steps use.
-                if (this.BackupTask.Mode.Equals(TransMode.Download))
+                if (this.BackupTask.Mode.Equals(TransMode.PULL))
                 {
                     if (!(await this.TestConnectionAsync()))
                     {
@@ -60,7 +60,7 @@ namespace EvvaNex
                 Logger.Error(ex, "EvvaNexFtpClient->StorageDownloadAsync");
                 // Any exception, including one from FinishBackup, is logged and stored on the job
                 // record instead of being rethrown to the caller.
-                this.CurrentExecute.Status = ExecuteStatusOption.Error;
+                this.CurrentExecute.Status = ExecuteStatusOption.Failed;
                 this.CurrentExecute.Detail = "Lỗi: " + ex.Message;
                 DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
             }

@@ -21,7 +21,7 @@ namespace EvvaNex
         private async Task<bool> WorkAsync()
         {
             Logger.Trace(StringResources.Strings.ND8mq1e2xu(850));
-            CurrentExecute.Status = ExecuteStatusOption.Executing;
+            CurrentExecute.Status = ExecuteStatusOption.Running;
             CurrentExecute.Detail = StringResources.Strings.ND8mq1e2xu(676);
             //写执行记录表
             DatabaseHelper.UpdateExecuteStatus(CurrentExecute);

@@ -55,7 +55,7 @@ namespace EvvaNex
                         {
                             // A failed file is marked ERROR with both counters at zero and the
                             // failure time.
-                            SetProgressState(bosp, Business.ProgressStatusOption.ERROR, 0, 0, DateTime.Now.ToString());
+                            SetProgressState(bosp, Business.ProgressStatusOption.Failed, 0, 0, DateTime.Now.ToString());
 
                             Logger.Trace(String.Format("{0} Error: {1}, {2}", bosp, ex.Message, ex.StackTrace));
 

@@ -30,7 +30,7 @@ namespace EvvaNex
                     // the tenth gets 7. With fewer than 10 files the first nine batches are empty
                     // and the tenth gets them all.
                     List<BackupStorageProgress> portionProgress = allProgress.GetRange(i * amoutPerThread, i == (threadsCount - 1) ? ProgressByPath.Count - i * amoutPerThread : amoutPerThread);
-                    if (BackupTask.Mode == TransMode.Download)
+                    if (BackupTask.Mode == TransMode.PULL)
                     {
                         tasks.Add(DownloadFilesAsync(
                                    portionProgress,

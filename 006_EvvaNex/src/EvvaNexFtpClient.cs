@@ -69,7 +69,7 @@ namespace EvvaNex
                     ScanDirectory(BackupTask.BackupSourcePath.Path);
                     DatabaseHelper.UpdateProgressStatus(BackupTask.Id, CurrentExecute.Id, ProgressList);
 
-                    LogExecuteStatus(BackupTask.BackupSourcePath.FTPIP, BackupTask.BackupSourcePath.Port, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Success, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                    LogExecuteStatus(BackupTask.BackupSourcePath.FTPIP, BackupTask.BackupSourcePath.Port, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 }
                 else
                 {
@@ -87,7 +87,7 @@ namespace EvvaNex
             // The trace messages bracket the status update and progress save, so a missing second
             // message shows the save did not complete.
             Logger.Trace((string)GetResourceString(84));
-            LogExecuteStatus(BackupTask.BackupSourcePath.FTPIP, BackupTask.BackupSourcePath.Port, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Success, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            LogExecuteStatus(BackupTask.BackupSourcePath.FTPIP, BackupTask.BackupSourcePath.Port, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             DatabaseHelper.UpdateProgressStatus(BackupTask.Id, CurrentExecute.Id, ProgressByPath.Values.ToList());
             Logger.Trace((string)GetResourceString(168));
             CleanupExecutes(BackupTask, true);
@@ -106,7 +106,7 @@ namespace EvvaNex
 
             foreach (var o in executes)
             {
-                var isTTL = o.Status == ExecuteStatusOption.Success;
+                var isTTL = o.Status == ExecuteStatusOption.Finish;
                 // Only successful runs are counted. Because of the short-circuit, sum grows only
                 // for them, so failed runs are never removed here. For example, with
                 // MaxExecuteRecord 3 and five successful runs in the list, the 4th and 5th are
@@ -116,7 +116,7 @@ namespace EvvaNex
                 {
                     // The local storage folder is deleted only in package mode and when the caller
                     // asks for it. Other modes keep their folders and drop only the records.
-                    if (isPackage && task.TransMode == TransMode.Package)
+                    if (isPackage && task.TransMode == TransMode.PULL)
                     {
                         var path = o.BackupStoragePath;
 
@@ -220,7 +220,7 @@ namespace EvvaNex
                     progress.Type = FtpItemTypeOption.File;
                     progress.Name = fi.Name;
                     progress.FullName = fsInfo;
-                    progress.Status = ProgressStatusOption.Ongoing;
+                    progress.Status = ProgressStatusOption.Ready;
                     progress.Progress = 0;
                     progress.Size = fi.Length;
                     progress.TransSize = 0;
@@ -268,7 +268,7 @@ namespace EvvaNex
                         Type = FtpItemTypeOption.File,
                         Name = fsInfo.Name,
                         FullName = fsInfo.FullName,
-                        Status = ProgressStatusOption.Ongoing,
+                        Status = ProgressStatusOption.Ready,
                         Progress = 0,
                         Size = fsInfo.Size,
                         TransSize = 0,

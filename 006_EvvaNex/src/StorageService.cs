@@ -113,7 +113,7 @@ namespace EvvaNex
                         // 添加到任务
                         this.Tasks[task.Id] = task;
 
-                        if (task.Status.Equals(BTaskStatus.OFF))
+                        if (task.Status.Equals(BTaskStatus.Stopped))
                         {
                             logger.Trace(string.Format("[Sync] --- task {0} is off", task.Id));
                             continue;
@@ -127,7 +127,7 @@ namespace EvvaNex
                         IList<BackupStorageExecutes> filtered_executes = await FtpClientHelper.GetExcetues(task.ServerIp, task.ServerPort, task.TransPassword, task.Sid, lastSyncTime);
                         foreach (var exec in filtered_executes)
                         {
-                            if (exec.Status.Equals(ExecuteStatusOption.NOTHING))
+                            if (exec.Status.Equals(ExecuteStatusOption.Waiting))
                             {
                                 generateExecute(task, exec);
                                 // The sync time moves to the CreateTime of the last NOTHING run in
@@ -166,7 +166,7 @@ namespace EvvaNex
                 string clientDir;
                 // In push mode every run shares the task's client path. In pull mode each run gets
                 // its own subfolder named by its code.
-                if (task.Mode == TransMode.Push)
+                if (task.Mode == TransMode.PUSH)
                 {
                     clientDir = task.ClientPath;
                 }
@@ -184,7 +184,7 @@ namespace EvvaNex
                 }
 
                 string title;
-                if (task.Mode == TransMode.Pull)
+                if (task.Mode == TransMode.PULL)
                 {
                     title = string.Format("ftp://{0}:{1}{2}", task.ServerIp, task.ServerPort, clientDir);
                 }
@@ -194,7 +194,7 @@ namespace EvvaNex
                 }
 
                 exec.Title = title;
-                exec.Status = ExecuteStatusOption.NOTHING;
+                exec.Status = ExecuteStatusOption.Waiting;
                 exec.Detail = "已就绪";
                 exec.StartTime = createtime;
                 exec.Folder = clientDir;
@@ -206,16 +206,16 @@ namespace EvvaNex
                 {
                     logger.Trace("[Execute] --- unfinished execute, handling: " + task.UnfinishedHandling.ToString());
 
-                    if (task.UnfinishedHandling == UnfinishedHandlingOption.Wait)
+                    if (task.UnfinishedHandling == UnfinishedHandlingOption.ContinusBackup)
                     {
-                        exec.Status = ExecuteStatusOption.NOTHING;
+                        exec.Status = ExecuteStatusOption.Waiting;
                         exec.Detail = "等待未完成的执行";
                         exec.StartTime = createtime;
                     }
-                    else if (task.UnfinishedHandling == UnfinishedHandlingOption.Stop)
+                    else if (task.UnfinishedHandling == UnfinishedHandlingOption.PauseAndPrompt)
                     {
                         // 如果某任务有执行中的execute且选择挂起选项，则变为ERROR
-                        exec.Status = ExecuteStatusOption.ERROR;
+                        exec.Status = ExecuteStatusOption.Pause;
                         exec.Detail = "未完成的执行中";
                         // A run stopped behind an unfinished one gets an empty start time, unlike
                         // the Wait case, which keeps the create time.
@@ -269,7 +269,7 @@ namespace EvvaNex
             {
                 // Only pull runs are deleted. A push run's folder is the task's shared client path
                 // itself, so deleting it would remove every run.
-                if (task.Mode == TransMode.Pull)
+                if (task.Mode == TransMode.PULL)
                 {
                     // Deletion runs on the thread pool, so the request returns before the folder
                     // is gone. Failures there are only logged.

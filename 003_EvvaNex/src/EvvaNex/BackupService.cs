@@ -159,7 +159,7 @@ namespace EvvaNex
                         else
                             Tasks.Add(task.Id, task);
 
-                        if (task.Status == BTaskStatus.Going)
+                        if (task.Status == BTaskStatus.Stopped)
                         {
                             StopTaskFtpServer(task);
                             continue;
@@ -171,7 +171,7 @@ namespace EvvaNex
                         if (task.Immediately && !string.IsNullOrEmpty(task.ImmediatelyCode))
                         {
                             code = "I" + dt.ToString("yyyyMMddHHmmss");
-                            ExecuteTask(task, ExecutionType.Immediately, code, dt);
+                            ExecuteTask(task, ExecutionType.Immediate, code, dt);
                             task.ImmediatelyCode = code;
                             DatabaseHelper.UpdateImmediately(task.Id, true, code);
                         }
@@ -179,7 +179,7 @@ namespace EvvaNex
                         if (IsBackupTime(task.CreateTime, task.EveryMinutes, task.Weekly, dt, ref code))
                         {
                             code = "S" + code;
-                            ExecuteTask(task, ExecutionType.Schedule, code, dt);
+                            ExecuteTask(task, ExecutionType.Recurring, code, dt);
                         }
                     }
                 }
@@ -204,7 +204,7 @@ namespace EvvaNex
 
             _logger.Trace($"任务 ID {task.Id} 仍处于执行中，不能执行新的任务。");
 
-            var status = ExecuteStatusOption.Queue;
+            var status = ExecuteStatusOption.Waiting;
             var detail = "等待执行";
             var startTime = timeStr;
             var createTime = timeStr;
@@ -214,22 +214,22 @@ namespace EvvaNex
             {
                 _logger.Trace("任务中设置的遗漏处理方式为：" + task.UnfinishedHandling.ToString());
 
-                if (task.UnfinishedHandling == UnfinishedHandlingOption.OverWrite)
+                if (task.UnfinishedHandling == UnfinishedHandlingOption.ContinusBackup)
                 {
-                    status = ExecuteStatusOption.Queue;
+                    status = ExecuteStatusOption.Waiting;
                     detail = "上次执行未完成，继续执行新任务";
                     startTime = timeStr;
                 }
-                else if (task.UnfinishedHandling == UnfinishedHandlingOption.NOProcess)
+                else if (task.UnfinishedHandling == UnfinishedHandlingOption.PauseAndPrompt)
                 {
-                    status = ExecuteStatusOption.Cancel;
+                    status = ExecuteStatusOption.Pause;
                     detail = "上次执行未完成，按设置不处理";
                     startTime = string.Empty;
                 }
             }
 
-            var path2 = task.Mode == TransMode.Pull ? Path.Combine(task.ServerPath, code) : task.ServerPath;
-            var title = string.Format(task.Mode == TransMode.Pull ? "Pull{0}_{1}_{2}" : "Push{0}_{1}_{2}", task.ServerIp, task.ServerPort, path2);
+            var path2 = task.Mode == TransMode.PULL ? Path.Combine(task.ServerPath, code) : task.ServerPath;
+            var title = string.Format(task.Mode == TransMode.PULL ? "Pull{0}_{1}_{2}" : "Push{0}_{1}_{2}", task.ServerIp, task.ServerPort, path2);
             content.ExecuteRecord = new BackupStorageExecutes
             {
                 Tid = tid,
@@ -259,7 +259,7 @@ namespace EvvaNex
         {
             try
             {
-                var isPull = task.Mode == TransMode.Pull;
+                var isPull = task.Mode == TransMode.PULL;
 
                 var d = new FolderCleaner
                 {

@@ -49,7 +49,7 @@ namespace EvvaNex
                     if (isBreak)
                     {
                         Logger.Error("Batch File not exists : " + _task.PreExec);
-                        _dbExec.Status = ExecuteStatusOption.Fail;
+                        _dbExec.Status = ExecuteStatusOption.Failed;
                         _dbExec.Detail = "Bat File not exists Continue Process : " + _task.PreExec + Strings.T9dSIjcsq(1018);
                         DatabaseHelper.UpdateExecuteStatus(_dbExec);
                         return;
@@ -89,7 +89,7 @@ namespace EvvaNex
                             if (isLog)
                             {
                                 Logger.Error("Starting Bat Output : " + Error);
-                                _dbExec.Status = ExecuteStatusOption.Fail;
+                                _dbExec.Status = ExecuteStatusOption.Failed;
                                 _dbExec.Detail = "Starting Bat Output : " + Error;
                                 DatabaseHelper.UpdateExecuteStatus(_dbExec);
                                 return;
@@ -101,7 +101,7 @@ namespace EvvaNex
                     catch (Exception exp)
                     {
                         Logger.Error(exp, "Bat File Start Error");
-                        _dbExec.Status = ExecuteStatusOption.Fail;
+                        _dbExec.Status = ExecuteStatusOption.Failed;
                         _dbExec.Detail = "Starting Bat Error: " + exp.Message;
                         DatabaseHelper.UpdateExecuteStatus(_dbExec);
                         return;
@@ -129,7 +129,7 @@ namespace EvvaNex
 
                 // The one-off run request is cleared whatever the final status was, so a failed
                 // immediate run is not retried automatically.
-                bool isComp = _dbExec.Type == ExecutionType.Immediately;
+                bool isComp = _dbExec.Type == ExecutionType.Immediate;
 
                 if (isComp)
                 {
@@ -147,7 +147,7 @@ namespace EvvaNex
             catch (Exception e)
             {
                 Logger.Error(e, "Transfer method Error: ");
-                _dbExec.Status = ExecuteStatusOption.Fail;
+                _dbExec.Status = ExecuteStatusOption.Failed;
                 _dbExec.Detail = "Transfer Error : " + e.Message;
                 DatabaseHelper.UpdateExecuteStatus(_dbExec);
             }
@@ -165,7 +165,7 @@ namespace EvvaNex
                 BackupStorageExecutes exec = executeList[i];
 
                 ///성공만 +1
-                bool isSuccess = exec.Status == ExecuteStatusOption.Done;
+                bool isSuccess = exec.Status == ExecuteStatusOption.Finish;
 
                 if (isSuccess)
                 {
@@ -180,7 +180,7 @@ namespace EvvaNex
                     {
                         // Folders are deleted only in Auto mode. In other modes the record is
                         // still deleted, but its folder is left on disk.
-                        bool isRemoveCon = isDeleteFolder && task.Mode.Equals(TransMode.Auto);
+                        bool isRemoveCon = isDeleteFolder && task.Mode.Equals(TransMode.PULL);
 
                         if (isRemoveCon)
                         {

@@ -78,7 +78,7 @@ namespace EvvaNex.Common.Controls
             taskStatusSummary.Text = string.Format("正在备份：{0}，备份完成：{1}，平均速度：{2}", Task.RunningCount, Task.SuccessCount, UtilsHelper.GetFriendlySpeedText(Task.AvgSpeed));
             // While the task is paused, the link offers to resume it and run-now is disabled. This
             // must match the same branch in updateTask.
-            if (Task.Status.Equals(BTaskStatus.Pause))
+            if (Task.Status.Equals(BTaskStatus.Stopped))
             {
                 taskPauselinkLabel.Text = "继续";
                 immediatelyLinkLabel.Enabled = false;
@@ -95,7 +95,7 @@ namespace EvvaNex.Common.Controls
         private void updateTask()
         {
             // 是否暂停/继续
-            if (Task.Status.Equals(BTaskStatus.Pause))
+            if (Task.Status.Equals(BTaskStatus.Stopped))
             {
                 taskPauselinkLabel.Text = "继续";
                 immediatelyLinkLabel.Enabled = false;
@@ -107,7 +107,7 @@ namespace EvvaNex.Common.Controls
             }
 
             // 传输模式
-            if (Task.Mode.Equals(TransMode.PullFromClient))
+            if (Task.Mode.Equals(TransMode.PUSH))
             {
                 serverPathlabel.Text = "备份路径：";
                 transModeValue.Text = "从管理端备份到客户端";

@@ -1,5 +1,4 @@
 using EvvaNex.Business;
-using EvvaNex.Common.Forms;
 using EvvaNex.FtpService;
 using System;
 using System.Diagnostics;
@@ -59,7 +58,7 @@ namespace EvvaNex.Common.Controls
 
             // Paused tasks offer "继续" (resume) and cannot be started immediately; this must stay
             // in step with the same branch in updateTask.
-            if (Task.Status.Equals(BTaskStatus.Paused))
+            if (Task.Status.Equals(BTaskStatus.Stopped))
             {
                 taskPauselinkLabel.Text = "继续";
                 immediatelyLinkLabel.Enabled = false;
@@ -73,7 +72,7 @@ namespace EvvaNex.Common.Controls
 
         private void updateTask()
         {
-            if (Task.Status.Equals(BTaskStatus.Paused))
+            if (Task.Status.Equals(BTaskStatus.Stopped))
             {
                 taskPauselinkLabel.Text = "继续";
                 immediatelyLinkLabel.Enabled = false;
@@ -86,7 +85,7 @@ namespace EvvaNex.Common.Controls
 
             // The path caption follows the direction: a storage path when the admin side sends to
             // the client, a backup source path otherwise.
-            if (Task.Mode.Equals(TransMode.AdminToClient))
+            if (Task.Mode.Equals(TransMode.PUSH))
             {
                 clientPathlabel.Text = "存储路径：";
                 transModeValue.Text = "从管理端备份到客户端";

@@ -138,7 +138,7 @@ namespace EvvaNex.Common.Controls
         /// </summary>
         public async void refreshStatus()
         {
-            var data = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>("GetStau");
+            var data = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>("GetStau", null);
             if (data!=null)
             {
                 Tasks = data;

@@ -190,17 +190,17 @@ namespace EvvaNex.BackupSetting
 				return;
 			}
 			// Chosen before the status is flipped, because it reads the old status.
-			string action = args.Task.Status == BTaskStatus.Paused ? GetResourceString(16408) : GetResourceString(16400);
+			string action = args.Task.Status == BTaskStatus.Stopped ? GetResourceString(16408) : GetResourceString(16400);
 			// Paused goes to Waiting, and any other non-running status goes to Paused. The shared
 			// task object is changed before the call, and a false result or an exception leaves it
 			// changed.
-			if (args.Task.Status == BTaskStatus.Paused)
+			if (args.Task.Status == BTaskStatus.Stopped)
 			{
 				args.Task.Status = BTaskStatus.Waiting;
 			}
 			else
 			{
-				args.Task.Status = BTaskStatus.Paused;
+				args.Task.Status = BTaskStatus.Stopped;
 			}
 			try
 			{
@@ -235,7 +235,7 @@ namespace EvvaNex.BackupSetting
 					using (ExecList execList = new ExecList(args.Task))
 					{
 						execList.StartPosition = FormStartPosition.CenterParent;
-						execList.Text = (args.Task.Mode == TransMode.Both)
+						execList.Text = (args.Task.Mode == TransMode.PUSH)
 							? "正在执行还原任务：" + args.Task.ServerPath + GetResourceString(16034)
 							: "正在执行备份任务：" + args.Task.ServerPath;
 						execList.ShowDialog();
@@ -629,7 +629,7 @@ namespace EvvaNex.BackupSetting
 			this.taskList.Size = new System.Drawing.Size(701, 458);
 			this.taskList.TabIndex = 5;
 			this.taskList.Tasks = null;
-			this.taskList.TaskType = EvvaNex.Common.Controls.TaskType.BackupTask;
+			this.taskList.TaskType = EvvaNex.Common.Controls.TaskType.Backup;
 			this.taskList.TaskDelete += new EvvaNex.Common.Controls.TaskViewList.TaskDeleteEventHandler(this.taskList_TaskDelete);
 			this.taskList.TaskSetting += new EvvaNex.Common.Controls.TaskViewList.TaskSettingEventHandler(this.taskList_TaskSetting);
 			this.taskList.TaskPause += new EvvaNex.Common.Controls.TaskViewList.TaskPauseEventHandler(this.taskList_TaskPause);

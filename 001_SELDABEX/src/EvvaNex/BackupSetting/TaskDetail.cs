@@ -74,7 +74,7 @@ namespace EvvaNex.BackupSetting
         public TaskDetail()
         {
             BackupStorageTask lastTask = (BackupStorageTask)DatabaseHelper.GetLastTask();
-            displayMode = DisplayMode.AddByApply;
+            displayMode = DisplayMode.Add;
             this.transTask = lastTask ?? BackupStorageTask.Default;
             this.transTask.ServerPath = string.Empty;
             this.transTask.CreateTime = DateTime.Now;
@@ -111,10 +111,10 @@ namespace EvvaNex.BackupSetting
             this.dtpTime.Text = this.chkEveryWeek.Checked ? this.transTask.Weekly.Split(',')[1] : DateTime.Now.ToString("HH:mm");
             // Each checkbox pair acts as a radio pair. Its CheckedChanged handlers set the partner
             // to the opposite state, and they fire only on a real change, so the pair settles.
-            this.chkCover.Checked = this.transTask.UnfinishedHandling == UnfinishedHandlingOption.Cover;
-            this.chkKeep.Checked = this.transTask.UnfinishedHandling == UnfinishedHandlingOption.Keep;
-            this.chkSingleTask.Checked = this.transTask.Mode == TransMode.SingleTask;
-            this.chkTimeTask.Checked = this.transTask.Mode == TransMode.TimeTask;
+            this.chkCover.Checked = this.transTask.UnfinishedHandling == UnfinishedHandlingOption.ContinusBackup;
+            this.chkKeep.Checked = this.transTask.UnfinishedHandling == UnfinishedHandlingOption.PauseAndPrompt;
+            this.chkSingleTask.Checked = this.transTask.Mode == TransMode.PUSH;
+            this.chkTimeTask.Checked = this.transTask.Mode == TransMode.PULL;
             this.cbxIp.Text = this.transTask.ServerIp;
             // Assigning Text raises TextChanged, which runs AdjustPorts. That can move a busy
             // port, and it fills the data port boxes, which are never loaded from the task. A
@@ -124,14 +124,14 @@ namespace EvvaNex.BackupSetting
             this.nudThreadCount.Value = Convert.ToDecimal(this.transTask.ThreadCount);
             switch (displayMode)
             {
-                case DisplayMode.AddByApply:
+                case DisplayMode.Add:
                     this.Text = "添加任务";
                     this.lblTitle.Text = "添加任务";
                     // Add mode replaces the task's IP with the first listed address. This needs at
                     // least one IPv4 address in the list.
                     this.cbxIp.SelectedIndex = 0;
                     break;
-                case DisplayMode.Modify:
+                case DisplayMode.Edit:
                     this.Text = "编辑任务";
                     this.lblTitle.Text = "编辑任务";
                     this.chkSingleTask.Enabled = false;
@@ -144,7 +144,7 @@ namespace EvvaNex.BackupSetting
                     this.cbxIp.Enabled = false;
                     this.txtbxServerPort.Enabled = false;
                     break;
-                case DisplayMode.ReadOnly:
+                case DisplayMode.View:
                     this.Text = "任务查看";
                     this.lblTitle.Text = "任务查看";
                     this.cbxIp.Enabled = false;
@@ -191,7 +191,7 @@ namespace EvvaNex.BackupSetting
             }
             // Data ports are range-checked only when adding, because Modify and ReadOnly disable
             // those boxes.
-            if (this.displayMode == DisplayMode.AddByApply)
+            if (this.displayMode == DisplayMode.Add)
             {
                 int portStart = int.Parse(this.txtbxPortStart.Text);
                 bool invalidDataPort = portStart < 0 || portStart > 65535;
@@ -209,11 +209,11 @@ namespace EvvaNex.BackupSetting
 
             int port = int.Parse(this.txtbxServerPort.Text);
             bool checkServerPort;
-            if (this.displayMode == DisplayMode.AddByApply)
+            if (this.displayMode == DisplayMode.Add)
             {
                 checkServerPort = true;
             }
-            else if (this.displayMode == DisplayMode.Modify)
+            else if (this.displayMode == DisplayMode.Edit)
             {
                 // In Modify the check runs only when the port differs from the saved one. An
                 // unchanged port is accepted even if something is listening on it.
@@ -238,11 +238,11 @@ namespace EvvaNex.BackupSetting
             int dataStart = int.Parse(this.txtbxPortStart.Text);
             int dataEnd = int.Parse(this.txtbxPortEnd.Text);
             bool checkDataPorts;
-            if (this.displayMode == DisplayMode.AddByApply)
+            if (this.displayMode == DisplayMode.Add)
             {
                 checkDataPorts = true;
             }
-            else if (this.displayMode == DisplayMode.Modify)
+            else if (this.displayMode == DisplayMode.Edit)
             {
                 // Only a changed start or end triggers the busy check. Both values come from
                 // AdjustPorts, not from the saved task.
@@ -288,8 +288,8 @@ namespace EvvaNex.BackupSetting
             this.transTask.EveryMinutes = this.chkEveryDay.Checked ? this.nudEveryMinutes.Text : "";
             // Written as "weekday,HH:mm", which TaskDetail_Load splits at the comma.
             this.transTask.Weekly = this.chkEveryWeek.Checked ? this.cbxWeekday.Text + "," + this.dtpTime.Text : "";
-            this.transTask.UnfinishedHandling = this.chkCover.Checked ? UnfinishedHandlingOption.Cover : UnfinishedHandlingOption.Keep;
-            this.transTask.Mode = this.chkSingleTask.Checked ? TransMode.SingleTask : TransMode.TimeTask;
+            this.transTask.UnfinishedHandling = this.chkCover.Checked ? UnfinishedHandlingOption.ContinusBackup : UnfinishedHandlingOption.PauseAndPrompt;
+            this.transTask.Mode = this.chkSingleTask.Checked ? TransMode.PUSH : TransMode.PULL;
             // PreExec is kept only for single tasks. Timed tasks store an empty string.
             this.transTask.PreExec = this.chkSingleTask.Checked ? this.txtbxPreExec.Text : string.Empty;
             this.transTask.ServerIp = this.cbxIp.Text;

@@ -268,7 +268,7 @@ namespace EvvaNex.StorageSetting
 
         private async void taskView_TaskSetting(object sender, TaskOperateEventArgs args)
         {
-            using (TaskDetail detail = new TaskDetail(DisplayMode.AddTask, args.Task))
+            using (TaskDetail detail = new TaskDetail(DisplayMode.Edit, args.Task))
             {
                 detail.StartPosition = FormStartPosition.CenterParent;
                 if (detail.ShowDialog() != DialogResult.OK)
@@ -299,7 +299,7 @@ namespace EvvaNex.StorageSetting
         {
             BTaskStatus ts = args.Task.Status;
             // A task that is executing cannot be paused or resumed.
-            if (ts.Equals(BTaskStatus.execution))
+            if (ts.Equals(BTaskStatus.Running))
             {
                 MessageBox.Show(this, GetResourceString(14544), GetResourceString(82), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -307,14 +307,14 @@ namespace EvvaNex.StorageSetting
 
             // The label is chosen before the status flips, so it names the action the user asked
             // for. A paused task goes back to the default status; any other status becomes paused.
-            string actionText = args.Task.Status.Equals(BTaskStatus.pause) ? GetResourceString(14580) : GetResourceString(14572);
-            if (args.Task.Status.Equals(BTaskStatus.pause))
+            string actionText = args.Task.Status.Equals(BTaskStatus.Stopped) ? GetResourceString(14580) : GetResourceString(14572);
+            if (args.Task.Status.Equals(BTaskStatus.Stopped))
             {
                 args.Task.Status = default(BTaskStatus);
             }
             else
             {
-                args.Task.Status = BTaskStatus.pause;
+                args.Task.Status = BTaskStatus.Stopped;
             }
 
             try
@@ -473,7 +473,7 @@ namespace EvvaNex.StorageSetting
             this.taskView.Size = new System.Drawing.Size(701, 406);
             this.taskView.TabIndex = 5;
             this.taskView.Tasks = null;
-            this.taskView.TaskType = TaskType.Lt;
+            this.taskView.TaskType = TaskType.Storage;
             this.taskView.TaskDelete += new EvvaNex.Common.Controls.TaskViewList.TaskDeleteEventHandler(this.taskView_TaskDelete);
             this.taskView.TaskSetting += new EvvaNex.Common.Controls.TaskViewList.TaskSettingEventHandler(this.taskView_TaskSetting);
             this.taskView.TaskPause += new EvvaNex.Common.Controls.TaskViewList.TaskPauseEventHandler(this.taskView_TaskPause);

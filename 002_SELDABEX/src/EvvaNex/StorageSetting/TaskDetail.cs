@@ -73,8 +73,8 @@ namespace EvvaNex.StorageSetting
                 this.TransPassword.Text = transTask.TransPassword;
                 this.TransLocalPath.Text = transTask.ClientPath;
                 this.KeepNumber.Value = transTask.KeepCount;
-                this.IncreamentCheck.Checked = transTask.Mode == TransMode.Increament;
-                this.DifferenceCheck.Checked = transTask.Mode == TransMode.Difference;
+                this.IncreamentCheck.Checked = transTask.Mode == TransMode.PULL;
+                this.DifferenceCheck.Checked = transTask.Mode == TransMode.PUSH;
             }
 
             // The mode is only set here and in the constructors. Reset leaves every input and Save
@@ -96,7 +96,7 @@ namespace EvvaNex.StorageSetting
                     this.IncreamentCheck.Enabled = false;
                     this.DifferenceCheck.Enabled = false;
                     break;
-                case DisplayMode.Reset:
+                case DisplayMode.View:
                     this.Text = Resources.ResetTask;
                     this.label4.Text = Resources.ResetTask;
                     this.TransIP.Enabled = false;
@@ -348,8 +348,8 @@ namespace EvvaNex.StorageSetting
                     transTask.ServerPort = int.Parse(ss[1]);
                     transTask.ServerPath = transTask.ServerPath;
                     transTask.TransPassword = TransPassword.Text;
-                    IncreamentCheck.Checked = transTask.Mode == TransMode.Increament;
-                    DifferenceCheck.Checked = transTask.Mode == TransMode.Difference;
+                    IncreamentCheck.Checked = transTask.Mode == TransMode.PULL;
+                    DifferenceCheck.Checked = transTask.Mode == TransMode.PUSH;
                     progressBar.Value = 95;
                     SetConnected();
                     progressBar.Value = 100;
