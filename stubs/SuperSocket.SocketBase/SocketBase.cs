@@ -121,6 +121,7 @@ namespace SuperSocket.SocketBase
                 while (true)
                 {
                     var client = listener.AcceptTcpClient();
+                    client.NoDelay = true; // replies are short lines; do not hold them back
                     var session = new TSession { Client = client, Encoding = Encoding.GetEncoding(Config.TextEncoding ?? "UTF-8") };
                     lock (_sessions) _sessions.Add(session);
                     new Thread(() => Run(session)) { IsBackground = true }.Start();
