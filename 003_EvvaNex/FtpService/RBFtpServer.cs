@@ -171,9 +171,8 @@ namespace EvvaNex.FtpService
             try
             {
                 s.Send("150 Opening data connection");
-                var accept = listener.AcceptTcpClientAsync();
-                if (!accept.Wait(TimeSpan.FromSeconds(30))) { s.Send("425 No data connection"); return; }
-                using (var data = accept.Result) transfer(data.GetStream());
+                if (!listener.Server.Poll(30 * 1000 * 1000, SelectMode.SelectRead)) { s.Send("425 No data connection"); return; }
+                using (var data = listener.AcceptTcpClient()) transfer(data.GetStream());
                 s.Send("226 Transfer complete");
             }
             finally { listener.Stop(); }
