@@ -63,7 +63,7 @@ namespace EvvaNex.Common
                 {
                     try
                     {
-                        _pipeServer = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Message, PipeOptions.Asynchronous, 0, 0, pipeSecurity);
+                        _pipeServer = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, null);
 
                         logger.Trace("Named pipe server {0} is waiting for a client...", pipeName);
                         _pipeServer.WaitForConnection();
@@ -106,6 +106,7 @@ namespace EvvaNex.Common
                     string messageLine = reader.ReadLine();
                     if (messageLine == null)
                     {
+                        pipeServer.Disconnect();
                         return;
                     }
 
