@@ -63,7 +63,11 @@ namespace EvvaNex.Common
                 {
                     try
                     {
+                        // The previous instance is closed only once the next one is listening, so a client that
+                        // connects in between is not dropped (under Mono, closing the last instance drops it).
+                        var previous = _pipeServer;
                         _pipeServer = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, null);
+                        previous?.Dispose();
 
                         logger.Trace("Named pipe server {0} is waiting for a client...", pipeName);
                         _pipeServer.WaitForConnection();
@@ -76,14 +80,6 @@ namespace EvvaNex.Common
                     catch (Exception ex)
                     {
                         logger.Error("Error: " + ex.Message + "\n" + ex.StackTrace);
-                    }
-                    finally
-                    {
-                        if (_pipeServer != null)
-                        {
-                            _pipeServer.Close();
-                            _pipeServer.Dispose();
-                        }
                     }
                 }
             }

@@ -2,8 +2,7 @@
  * EvvaNex.Common.dll.config maps kernel32.dll to this library. Mono serves the pipe \\.\pipe\<name> as the
  * Unix socket CoreFxPipe_<name> in the folder Path.GetTempPath() gives ($TMPDIR, $TMP, $TEMP, else /tmp),
  * so a server is there while that socket exists. The name comes as a UTF-8 char* (CharSet.Auto under Mono).
- * As on Windows, a timeout of 0 means the default wait of 50 ms; a server that takes up the next client
- * closes the socket and opens it again, and the wait lets a request sent right after another find it. */
+ * As on Windows, a timeout of 0 means the default wait of 50 ms. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
