@@ -36,7 +36,12 @@ namespace EvvaNex.Tests
                     await System.Threading.Tasks.Task.Delay(100);
                 }
                 NamedPipeHelper.Init(name);
-                Assert.Equal("Waiting", await NamedPipeHelper.Instance.SendPipeMessageAsync<string, string>("Status", null));
+                // As the tray asks: Status, then Notify right after it, again and again.
+                for (int i = 0; i < 10; i++)
+                {
+                    Assert.Equal("Waiting", await NamedPipeHelper.Instance.SendPipeMessageAsync<string, string>("Status", null));
+                    Assert.Empty(await NamedPipeHelper.Instance.SendPipeMessageAsync<string, System.Collections.Generic.IList<string>>("Notify", null));
+                }
             }
             finally
             {
