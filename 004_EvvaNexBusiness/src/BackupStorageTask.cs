@@ -42,6 +42,10 @@ namespace EvvaNex.Business
         public int SuccessCount { get; set; }
         public int AvgSpeed { get; set; }
         public DateTime CreateTime { get; set; }
+        public string ServerIP => ServerIp;
+        public int MaxExecuteRecord => KeepCount;
+        public TransMode TransMode => Mode;
+        public BackupSourcePath BackupSourcePath => new BackupSourcePath { FTPIP = ServerIp, Port = ServerPort };
 
         public object Clone()
         {
@@ -83,4 +87,14 @@ namespace EvvaNex.Business
     }
 
 
+    /// <summary>
+    /// The task's source as the storage client reads it: FTPIP and Port are the task's ServerIp and ServerPort.
+    /// </summary>
+    public class BackupSourcePath
+    {
+        public string FTPIP { get; set; }
+        public int Port { get; set; }
+        public string Path { get; set; }
+        public PathTypeOption Type { get; set; }
+    }
 }

@@ -149,10 +149,10 @@ namespace EvvaNex {
             this.CurrentExecute.TransedSize = 0;
             this.CurrentExecute.StartTime = DateTime.Now.ToString(StringResources.Strings.ND8mq1e2xu(126));
             DatabaseHelper.UpdateExecuteTotalSize(this.CurrentExecute);
-            DatabaseHelper.InitializeProgress(BackupTask.Id, this.CurrentExecute.Id);
+            DatabaseHelper.InitializeProgressDatabase(BackupTask.Id, this.CurrentExecute.Id);
             DatabaseHelper.InsertProgress(BackupTask.Id, this.CurrentExecute.Id, ProgressByPath.Values.ToList());
 
-            await UpdateExecuteTotalSizeWithPath(BackupTask.ServerIP, BackupTask.ServerPort, BackupTask.TransPassword, this.CurrentExecute);
+            await Common.FtpClientHelper.UpdateExecuteTotalSize(BackupTask.ServerIP, BackupTask.ServerPort, BackupTask.TransPassword, this.CurrentExecute);
             // StartTime is set again here, after the size and progress updates, and stays at that
             // value when the method returns.
             StartTime = DateTime.Now;

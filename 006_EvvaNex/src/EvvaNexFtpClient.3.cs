@@ -23,11 +23,11 @@ namespace EvvaNex
             {
                 Logger.Info("EvvaNexFtpClient->StorageDownloadAsync->Bắt đầu đồng bộ dữ liệu " + this.CurrentExecute.Code + ".");
                 Logger.Trace("EvvaNexFtpClient->StorageDownloadAsync->Thực hiện kết nối tới sever");
-                // Download jobs only test the connection, while other modes open a connection that
-                // the later transfer steps use.
-                if (this.BackupTask.Mode.Equals(TransMode.PULL))
+                // Upload jobs test the connection and prepare the upload (ExecuteBackup); download
+                // jobs list the remote folder and prepare the local folders (ConnectAsync).
+                if (this.BackupTask.Mode.Equals(TransMode.PUSH))
                 {
-                    if (!(await this.TestConnectionAsync()))
+                    if (!(await this.TestConnectionAsync() && await this.ExecuteBackup()))
                     {
                         // A failed connection returns without touching the job record, so its
                         // status stays as it was before this run.

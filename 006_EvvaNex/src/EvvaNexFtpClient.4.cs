@@ -18,7 +18,7 @@ namespace EvvaNex
         /// FTP任务具体工作内容
         /// </summary>
         /// <returns></returns>
-        private async Task<bool> WorkAsync()
+        private async Task<bool> ConnectAsync()
         {
             Logger.Trace(StringResources.Strings.ND8mq1e2xu(850));
             CurrentExecute.Status = ExecuteStatusOption.Running;
@@ -87,6 +87,28 @@ namespace EvvaNex
             // 更新最后执行时间戳
             StartTime = DateTime.Now;
             return true;
+        }
+
+        /// <summary>
+        /// 测试与FTP服务器的连接：连接、登录后断开
+        /// </summary>
+        private async Task<bool> TestConnectionAsync()
+        {
+            using (AsyncFtpClient ftpClient = new AsyncFtpClient(BackupTask.ServerIp, BackupTask.ServerPort, ClientConfig, FtpLog))
+            {
+                try
+                {
+                    ftpClient.Credentials = new NetworkCredential(StringResources.Strings.ND8mq1e2xu(880), BackupTask.TransPassword);
+                    await ftpClient.Connect();
+                    await ftpClient.Disconnect();
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    Logger.Error("连接FTP服务器失败 => " + ex.Message);
+                    return false;
+                }
+            }
         }
     }
 }

@@ -84,7 +84,7 @@ namespace EvvaNex
             }
         }
 
-        public async Task RelayProgressAsync(FtpProgress ftpProgress)
+        public async Task ProgressMethodAsync(FtpProgress ftpProgress)
         {
             ProgressContext context = new ProgressContext();
             context.Owner = this;

@@ -10,7 +10,7 @@ namespace EvvaNex
 {
     public partial class EvvaNexFtpClient : IDisposable
     {
-        public async Task BackupWithOptionAsync()
+        public async Task ProcessPendingAsync()
         {
 
             try
@@ -32,7 +32,7 @@ namespace EvvaNex
                     List<BackupStorageProgress> portionProgress = allProgress.GetRange(i * amoutPerThread, i == (threadsCount - 1) ? ProgressByPath.Count - i * amoutPerThread : amoutPerThread);
                     if (BackupTask.Mode == TransMode.PULL)
                     {
-                        tasks.Add(DownloadFilesAsync(
+                        tasks.Add(DownloadAsync(
                                    portionProgress,
                                    BackupTask.ServerIp,
                                    BackupTask.ServerPort,
@@ -76,7 +76,7 @@ namespace EvvaNex
         /// <summary>
         /// Callers cannot await this method, and its exceptions do not reach them.
         /// </summary>
-        public static async void UpdateCloneStatus(string ip, int port, string transPassword, BackupStorageExecutes execute, ExecuteStatusOption status, string detail, string finishTime)
+        public static async void LogExecuteStatus(string ip, int port, string transPassword, BackupStorageExecutes execute, ExecuteStatusOption status, string detail, string finishTime)
         {
             execute.Status = status;
             execute.Detail = detail;

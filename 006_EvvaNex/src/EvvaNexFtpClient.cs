@@ -73,7 +73,7 @@ namespace EvvaNex
                 }
                 else
                 {
-                    Logger.Info($"{BackupTask.DriveName} {BackupTask.ServicePath} {BackupTask.SettingFile} [值为空]非文件夹路径");
+                    Logger.Info($"{BackupTask.ServerIp} {BackupTask.ServerPath} {BackupTask.ClientPath} [值为空]非文件夹路径");
                 }
 
                 // Retention cleanup runs whether or not the source was a directory.
@@ -132,7 +132,7 @@ namespace EvvaNex
                     // then its progress rows, so ExecutesById no longer offers a run whose records
                     // are being deleted.
                     ExecutesById.Remove(o.Id);
-                    DeleteExecute(o.Id);
+                    DatabaseHelper.DeleteExecute(o.Id);
                     DatabaseHelper.DeleteProgress(o.EId, o.Id);
                 }
             }
@@ -162,12 +162,11 @@ namespace EvvaNex
                 if (IsFTPDirectory(clientPath))
                 {
                     //目錄先在Server端建立
-                    ftpClient.CreateDirectory(clientPath.Substring(clientPath.IndexOf(code)));
+                    ftpClient.CreateDirectory(code);
                 }
-                // The working directory is set to the local client path string. The remote
-                // directory created just above is named from the part of the path starting at
-                // code. If code is absent from the path, IndexOf returns -1 and Substring throws.
-                ftpClient.SetWorkingDirectory(clientPath);
+                // The working directory is the remote directory named by code, created just above;
+                // each file goes there under its path relative to the client path.
+                ftpClient.SetWorkingDirectory(code);
 
                 if (!IsFTPDirectory(clientPath))
                 {
@@ -177,9 +176,9 @@ namespace EvvaNex
                 {
                     foreach (var item in progresses)
                     {
-                        var localPath = Path.Combine(clientPath, item.Name);
+                        var localPath = item.FullName;
 
-                        UploadFilesAsync(progresses, ip, port, ftpPassword, code, localPath, ftpConfig, ftpNLog, progress);
+                        ftpClient.UploadFile(localPath, localPath.Substring(clientPath.Length + 1), FtpRemoteExists.Overwrite, true, FtpVerify.None, p => progress?.Report(p));
                     }
                 }
             });
@@ -195,7 +194,7 @@ namespace EvvaNex
             progress.Progress = value;
             progress.TransSize = transSize;
             progress.Message = message;
-            SaveProgressStatus(progress.Execute.EId, progress.Execute.Id, progress);
+            DatabaseHelper.UpdateProgressStatus(progress.Execute.EId, progress.Execute.Id, progress);
         }
 
         void ScanDirectory(string path)
@@ -303,6 +302,11 @@ namespace EvvaNex
             // This checks the local file system, not the server. It is true only for an existing
             // local directory, so a missing path counts as a file.
             return Directory.Exists(ftpPath);
+        }
+
+        private static object GetResourceString(int id)
+        {
+            return StringResources.Strings.GetString(id);
         }
         #endregion
 

@@ -233,7 +233,7 @@ namespace EvvaNex
                 ThreadPool.QueueUserWorkItem(async (state) => {
                     try
                     {
-                        await client.Execute();
+                        await client.StorageDownloadAsync();
                         // Removing here and again in finally is harmless, because Remove just
                         // returns false once the key is gone.
                         currTask.Remove(exec.Id);
