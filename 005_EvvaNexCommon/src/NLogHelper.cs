@@ -14,7 +14,7 @@ namespace EvvaNex.Common
         {
             try
             {
-                string configFilePath = AppDomain.CurrentDomain.BaseDirectory + configFileName;
+                string configFilePath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, configFileName);
 
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(configFilePath);

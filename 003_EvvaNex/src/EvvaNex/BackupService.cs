@@ -168,7 +168,7 @@ namespace EvvaNex
                         ResolveTaskFtpServer(task);
 
                         code = string.Empty;
-                        if (task.Immediately && !string.IsNullOrEmpty(task.ImmediatelyCode))
+                        if (task.Immediately && string.IsNullOrEmpty(task.ImmediatelyCode))
                         {
                             code = "I" + dt.ToString("yyyyMMddHHmmss");
                             ExecuteTask(task, ExecutionType.Immediate, code, dt);
@@ -197,7 +197,7 @@ namespace EvvaNex
                 Owner = this
             };
             var tid = task.Id;
-            var timeStr = now.ToString("HH:mm:ss");
+            var timeStr = now.ToString("yyyy-MM-dd HH:mm:ss");
 
             if (DatabaseHelper.ExistExecute(tid, code))
                 return;
@@ -288,7 +288,7 @@ namespace EvvaNex
                 case "ETSK":
                     ETSK(session, requestInfo);
                     break;
-                case "UEXC":
+                case "GEXC":
                     GEXC(session, requestInfo);
                     break;
                 case "UEST":

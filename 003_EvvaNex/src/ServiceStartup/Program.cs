@@ -18,14 +18,14 @@ namespace ServiceStartup
         {
             try
             {
-                // Load NLog configuration
-                LogManager.Setup().LoadConfigurationFromFile("DBEntity.xml");
-                // The logging configuration is loaded before its connection string is updated, so
-                // database log targets use the setting from DatabaseHelper.
-                NLogHelper.UpdateNLogConnectionString("DBEntity.xml", DatabaseHelper.serLogsConnectionString);
-
                 // Initialize the database
                 DatabaseHelper.InitializeDatabase();
+
+                // The connection string is updated before the logging configuration is loaded, so
+                // database log targets use the setting from DatabaseHelper.
+                NLogHelper.UpdateNLogConnectionString("DBEntity.xml", DatabaseHelper.serLogsConnectionString);
+                // Load NLog configuration
+                LogManager.Setup().LoadConfigurationFromFile("DBEntity.xml");
 
                 // Start service
                 using (var service = new BackupService())
