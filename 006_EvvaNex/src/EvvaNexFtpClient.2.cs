@@ -64,7 +64,7 @@ namespace EvvaNex
                             // A zero-size file would divide by zero, so it stays at 0 until a 100
                             // report arrives. Example: 250 of 1000 bytes gives 25.
                             progress.Value = progress.Size > 0 ? (int)(transBytes * 100 / progress.Size) : 0;
-                            progress.Tans = transBytes;
+                            progress.Tans = Math.Max(progress.Tans, transBytes);
                             progress.Status = ProgressStatusOption.Downloading;
                         }
                     }
