@@ -60,10 +60,10 @@ namespace SELDABEX
 		/// </summary>
 		private static string GetUrl(string key,bool IsBeginWithSpace=true)
 		{
-			// The table is filled on first use. A key that is not in the table makes the
-			// dictionary indexer throw rather than return an empty string.
+			// The table is filled on first use. A key that is not in the table gives an empty
+			// string.
 			if (dicUrl.Count < 1) LoadUrl();
-			if (dicUrl[key] == null) return "";
+			if (!dicUrl.ContainsKey(key) || dicUrl[key] == null) return "";
 			if (!IsBeginWithSpace) return dicUrl[key];
 			// This can start a full speed test on the calling thread. The loop below then polls
 			// 100 times at 50 ms, about 5 seconds. If no host answers by then, only the stored
