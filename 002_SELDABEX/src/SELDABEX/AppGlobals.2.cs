@@ -35,7 +35,7 @@ namespace SELDABEX
             {
                 sVerSion = "目前版本 " + sWebVersion + " 目前執行版本 " + AppGlobals.VerSion;
                 AddLog(sVerSion, true);
-                string strde = NetHelper.GetRunExePath(AppGlobals.AppName);
+                string strde = Application.ExecutablePath;
                 // The updater is unpacked from the "lib" resources and decompressed, overwriting
                 // any copy left from a previous run.
                 bool As = ReleaseFile(UpdateExeSource, UpDateExe, "lib", true);
@@ -78,7 +78,7 @@ namespace SELDABEX
                     break;
             }
             string sPage = ResourceStrings.EncodingNameTable.GetString(6844);
-            string sContent = DownloadText(NetHelper.BestHost + sPage);
+            string sContent = NetHelper.HttpGetText(NetHelper.BestHost + sPage);
             if (sContent != "")
             {
                 string[] lines = sContent.Split(new string[] { ResourceStrings.EncodingNameTable.GetString(5422) }, StringSplitOptions.RemoveEmptyEntries);
@@ -159,7 +159,7 @@ namespace SELDABEX
                 byte[] file = GetResource(SourceName, ParentName);
                 if (IsCompress)
                 {
-                    file = ZipHelper.UnZip(file);
+                    file = clsCompress.Decompress(file);
                 }
                 File.WriteAllBytes(FileName, file);
                 // Success means the file exists after writing. Any exception, including a missing

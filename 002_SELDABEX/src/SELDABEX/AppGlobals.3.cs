@@ -66,7 +66,7 @@ namespace SELDABEX
                 if (WaitOutPut)
                     sbRe = process.StandardOutput.ReadToEnd();
                 else
-                    Delay(1000);
+                    DealyTime(1000);
                 process.Close();
 
 

@@ -1,12 +1,7 @@
 using Microsoft.VisualBasic.Devices;
 using Microsoft.Win32;
 using Nancy;
-using EvvaNex.Business.DataMigration;
-using EvvaNex.Business.DBInfo;
-using EvvaNex.Business.SVN;
 using EvvaNex.Common;
-using EvvaNex.Common.Global_Vars;
-using EvvaNex.Common.LibFunc;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -126,7 +121,7 @@ namespace SELDABEX
                 if (key == null)
                     return;
                 // The value stored is the given path followed by a fixed suffix.
-                key.SetValue(GetBootUpValueName(), FileName + ResourceStrings.EncodingNameTable.GetString(7516));
+                key.SetValue(AppAutoRunName, FileName + ResourceStrings.EncodingNameTable.GetString(7516));
             }
             catch (Exception ex)
             {
@@ -140,7 +135,7 @@ namespace SELDABEX
         /// <returns>true移除成功，false移除失败</returns>
         public static bool RemovAppFromBootUp()
         {
-            string valueName = GetBootUpValueName();
+            string valueName = AppAutoRunName;
             try
             {
                 RegistryKey key = Registry.LocalMachine.OpenSubKey(ResourceStrings.EncodingNameTable.GetString(7556), true);

@@ -10,7 +10,7 @@ namespace SELDABEX
 	{
 		public static string GetStartMenuShortcutPath(string RootName, string ChildName)
 		{
-			string msg = AppGlobals.Special_Folder(Environment.SpecialFolder.Programs);
+			string msg = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
 			string rootpath = msg + ResourceStrings.EncodingNameTable.GetString(7754) + RootName;
 			string childpath = rootpath + ResourceStrings.EncodingNameTable.GetString(7680) + ChildName;
 			return childpath;
@@ -23,7 +23,7 @@ namespace SELDABEX
 			string strResult = "";
 			for (int i = 0; i < hash.Length; i++)
 			{
-				strResult = strResult + AppGlobals.DecimalTo(hash[i], 16);
+				strResult = strResult + Convert.ToString(hash[i], 16);
 			}
 			string md5value = strResult;
 			return md5value;
@@ -46,14 +46,14 @@ namespace SELDABEX
 			// Dropping the last four decimal digits divides the ticks by 10000, turning 100 ns
 			// ticks into milliseconds. For example, 15000000000000000 ticks becomes 1500000000000.
 			// A tick string shorter than four characters makes Substring throw.
-			Result = AppGlobals.Format.ToLong(Result.ToString().Substring(0, Result.ToString().Length - 4));
+			Result = long.Parse(Result.ToString().Substring(0, Result.ToString().Length - 4));
 			return Result;
 		}
 
 		public static DateTime ConvertLongDateTime(long d)
 		{
 			DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-			dateTime = dateTime.Add(new TimeSpan(AppGlobals.Format.ToLong(d.ToString() + ResourceStrings.EncodingNameTable.GetString(7678))));
+			dateTime = dateTime.Add(new TimeSpan(long.Parse(d.ToString() + ResourceStrings.EncodingNameTable.GetString(7678))));
 			return dateTime;
 		}
 
@@ -64,7 +64,7 @@ namespace SELDABEX
 			try
 			{
 				DateTime dt1 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-				long Ticks = AppGlobals.Format.ToLong(longDt + ResourceStrings.EncodingNameTable.GetString(7678));
+				long Ticks = long.Parse(longDt + ResourceStrings.EncodingNameTable.GetString(7678));
 				TimeSpan sptime = new TimeSpan(Ticks);
 				DateTime CurrentTime = dt1.Add(sptime);
 				dateTime = CurrentTime;
@@ -120,10 +120,10 @@ namespace SELDABEX
 			FileInfo f = new FileInfo(Sour);
 			// The total is only filled in when unset, so a caller can preset a combined length for
 			// several files.
-			bool b = pgbar.fileLength == 0L;
+			bool b = pgbar.Size == 0L;
 			if (b)
 			{
-				pgbar.fileLength = f.Length;
+				pgbar.Size = f.Length;
 			}
 			// The buffer size is in KB: 128 KB by default, 1024 KB above 10 MB, and 4086 KB above
 			// 1 GB.
@@ -157,7 +157,7 @@ namespace SELDABEX
 					}
 					fsw.Write(buf, 0, r);
 					fsw.Flush();
-					pgbar.UpdateValue((long)r);
+					pgbar.AddDidSize((long)r);
 				}
 			}
 			catch (Exception e)

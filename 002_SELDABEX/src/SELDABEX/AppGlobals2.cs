@@ -117,7 +117,7 @@ namespace SELDABEX
             Thread.Sleep(100);
             try
             {
-                Common.FileOperate.DeleteFile(batFullFn);
+                File.Delete(batFullFn);
             }
             catch
             {

@@ -56,5 +56,126 @@ namespace EvvaNex.StorageSetting.Properties
             }
         }
 
+        /// <summary>
+        ///   查找类似 添加任务 的本地化字符串。
+        /// </summary>
+        internal static string AddTask
+        {
+            get
+            {
+                return ResourceManager.GetString("AddTask", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 修改任务 的本地化字符串。
+        /// </summary>
+        internal static string EditTask
+        {
+            get
+            {
+                return ResourceManager.GetString("EditTask", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 查看任务 的本地化字符串。
+        /// </summary>
+        internal static string ResetTask
+        {
+            get
+            {
+                return ResourceManager.GetString("ResetTask", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 请选择本地备份文件夹 的本地化字符串。
+        /// </summary>
+        internal static string SelectDirectory
+        {
+            get
+            {
+                return ResourceManager.GetString("SelectDirectory", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 {0}不存在或含有特殊字符，请重新选择 的本地化字符串。
+        /// </summary>
+        internal static string SpecialCharacters
+        {
+            get
+            {
+                return ResourceManager.GetString("SpecialCharacters", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 提示 的本地化字符串。
+        /// </summary>
+        internal static string Dialog
+        {
+            get
+            {
+                return ResourceManager.GetString("Dialog", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 执行前运行的程序不存在 的本地化字符串。
+        /// </summary>
+        internal static string NoCataloglog
+        {
+            get
+            {
+                return ResourceManager.GetString("NoCataloglog", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 可执行程序(*.exe)|*.exe|所有文件(*.*)|*.* 的本地化字符串。
+        /// </summary>
+        internal static string ExeFile
+        {
+            get
+            {
+                return ResourceManager.GetString("ExeFile", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 服务器地址无效，请按“IP:端口”输入 的本地化字符串。
+        /// </summary>
+        internal static string NoValidURL
+        {
+            get
+            {
+                return ResourceManager.GetString("NoValidURL", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 请输入服务器密码 的本地化字符串。
+        /// </summary>
+        internal static string NoFolder
+        {
+            get
+            {
+                return ResourceManager.GetString("NoFolder", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   查找类似 无法获取服务器任务，请检查服务器地址和密码 的本地化字符串。
+        /// </summary>
+        internal static string SpecifyDirectory
+        {
+            get
+            {
+                return ResourceManager.GetString("SpecifyDirectory", resourceCulture);
+            }
+        }
+
     }
 }
