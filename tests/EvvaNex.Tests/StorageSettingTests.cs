@@ -1,0 +1,247 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EvvaNex.Business;
+using EvvaNex.Common;
+using EvvaNex.Common.Controls;
+using EvvaNex.StorageSetting;
+using Xunit;
+
+namespace EvvaNex.Tests
+{
+    /// <summary>
+    /// The backup side of one task: its row on disk, then the backup service started as mono-service starts it
+    /// (constructed, then OnStart), which opens the task's FTP endpoint on 127.0.0.1.
+    /// </summary>
+    public class BackupEndpointFixture : IDisposable
+    {
+        private class StartedBackupService : BackupService
+        {
+            public void Begin() => OnStart(null);
+
+            public void End() => OnStop();
+        }
+
+        private readonly StartedBackupService service = new StartedBackupService();
+        public readonly BackupStorageTask BackupTask;
+
+        public BackupEndpointFixture()
+        {
+            TestDatabase.EnsureInitialized();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            BackupTask = (BackupStorageTask)BackupStorageTask.Default.Clone();
+            BackupTask.ServerIp = "127.0.0.1";
+            BackupTask.ServerPort = port;
+            BackupTask.DataPortStart = port + 1;
+            BackupTask.DataPortEnd = port + 10;
+            BackupTask.TransPassword = Guid.NewGuid().ToString("N");
+            BackupTask.ServerPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "evvanex-endpoint-" + Guid.NewGuid().ToString("N"))).FullName;
+            BackupTask.EveryMinutes = "600";
+            BackupTask.KeepCount = 2;
+            BackupTask.CreateTime = DateTime.Now;
+            DatabaseHelper.InsertTask(BackupTask);
+            service.Begin();
+        }
+
+        public BackupStorageTask Stored() => DatabaseHelper.GetTask(BackupTask.Id);
+
+        public void Dispose()
+        {
+            service.End();
+            DatabaseHelper.DeleteTask(BackupTask.Id);
+        }
+    }
+
+    /// <summary>
+    /// Runs a window of the storage settings program on its own STA thread with a message loop, as the program does,
+    /// and answers the message boxes it opens (noting their text) as a user would.
+    /// </summary>
+    internal sealed class WindowRun : IDisposable
+    {
+        private readonly Thread ui;
+        private readonly System.Threading.Timer answer;
+        public readonly Form Form;
+        public readonly System.Collections.Concurrent.ConcurrentQueue<string> Boxes = new System.Collections.Concurrent.ConcurrentQueue<string>();
+
+        public WindowRun(Func<Form> build)
+        {
+            var shown = new ManualResetEventSlim();
+            Form form = null;
+            ui = new Thread(() =>
+            {
+                form = build();
+                form.Shown += (s, e) => shown.Set();
+                Application.Run(form);
+            });
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(shown.Wait(20000));
+            Form = form;
+            answer = new System.Threading.Timer(_ => AnswerBoxes(), null, 200, 200);
+        }
+
+        private void AnswerBoxes()
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().ToArray().Where(f => f.GetType().Name == "MessageBoxForm"))
+            {
+                var text = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(box);
+                Boxes.Enqueue(text as string);
+                box.BeginInvoke(new Action(box.Close));
+            }
+        }
+
+        public T Get<T>(string field) => (T)Form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
+
+        /// <summary>
+        /// Runs the action on the window's thread. Mono's WindowsFormsSynchronizationContext posts every await's
+        /// continuation to the first thread of the process that made a control; the program has one UI thread, a
+        /// test process several, so the action runs under a context that posts to this window's own thread.
+        /// </summary>
+        public void Do(Action action) => Form.Invoke(new Action(() =>
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowContext(Form));
+            action();
+        }));
+
+        private sealed class WindowContext : SynchronizationContext
+        {
+            private readonly Control window;
+
+            public WindowContext(Control window)
+            {
+                this.window = window;
+            }
+
+            public override void Post(SendOrPostCallback d, object state) => window.BeginInvoke(new Action(() =>
+            {
+                SetSynchronizationContext(this);
+                d(state);
+            }));
+        }
+
+        public void Click(string button) => Do(() => Get<Button>(button).PerformClick());
+
+        /// <summary>Waits until the box count reaches <paramref name="count"/>, then lets the form settle.</summary>
+        public void WaitForBoxes(int count)
+        {
+            for (int i = 0; i < 200 && Boxes.Count < count; i++)
+            {
+                Thread.Sleep(100);
+            }
+            Thread.Sleep(500);
+        }
+
+        public void Dispose()
+        {
+            answer.Dispose();
+            if (ui.IsAlive)
+            {
+                Form.BeginInvoke(new Action(Form.Close));
+            }
+            ui.Join(10000);
+        }
+    }
+
+    public class StorageSettingTests : IClassFixture<BackupEndpointFixture>
+    {
+        private readonly BackupEndpointFixture backup;
+
+        public StorageSettingTests(BackupEndpointFixture backup)
+        {
+            this.backup = backup;
+        }
+
+        private WindowRun ConnectedDetail(string password)
+        {
+            var run = new WindowRun(() => new TaskDetail());
+            run.Do(() =>
+            {
+                run.Get<TextBox>("TransIP").Text = backup.BackupTask.ServerIp + ":" + backup.BackupTask.ServerPort;
+                run.Get<TextBox>("TransPassword").Text = password;
+            });
+            run.Click("ConnectButton");
+            run.WaitForBoxes(1);
+            return run;
+        }
+
+        [Fact]
+        public void ConnectFillsTheDialogFromTheBackupSidesTaskAndRefusesAWrongPassword()
+        {
+            using (var run = ConnectedDetail(backup.BackupTask.TransPassword))
+            {
+                var task = ((TaskDetail)run.Form).transTask;
+                Assert.Equal(backup.BackupTask.Id, task.Sid);
+                Assert.Equal(backup.BackupTask.ServerPath, task.ServerPath);
+                run.Do(() =>
+                {
+                    Assert.True(run.Get<CheckBox>("IncreamentCheck").Checked);
+                    Assert.True(run.Get<Button>("SaveButton").Enabled);
+                    Assert.Equal(100, run.Get<ProgressBar>("progressBar").Value);
+                });
+            }
+            using (var run = ConnectedDetail("wrong"))
+            {
+                Assert.Null(((TaskDetail)run.Form).transTask);
+                Assert.Contains(new System.Resources.ResourceManager("EvvaNex.StorageSetting.Properties.Resources", typeof(TaskDetail).Assembly).GetString("SpecifyDirectory"), run.Boxes);
+                run.Do(() => Assert.False(run.Get<Button>("SaveButton").Enabled));
+            }
+        }
+
+        [Fact]
+        public void SaveRefusesAMissingLocalFolderAndSendsTheKeepCountToTheBackupSide()
+        {
+            using (var run = ConnectedDetail(backup.BackupTask.TransPassword))
+            {
+                run.Do(() =>
+                {
+                    run.Get<TextBox>("TransLocalPath").Text = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+                    run.Get<NumericUpDown>("KeepNumber").Value = 7;
+                });
+                run.Click("SaveButton");
+                run.WaitForBoxes(2);
+                Assert.NotEqual(DialogResult.OK, run.Form.DialogResult);
+
+                run.Do(() => run.Get<TextBox>("TransLocalPath").Text = Path.GetTempPath());
+                run.Click("SaveButton");
+                Assert.Equal(DialogResult.OK, run.Form.DialogResult);
+                // What the settings window does with the saved dialog before it adds the task to the storage service.
+                Assert.True(FtpClientHelper.UpdateTaskKeepCount(((TaskDetail)run.Form).transTask).Result);
+            }
+            Assert.Equal(7, backup.Stored().KeepCount);
+        }
+
+        [Fact]
+        public void RunNowOfATaskRowSetsTheBackupSidesTaskToRun()
+        {
+            BackupStorageTask task;
+            using (var run = ConnectedDetail(backup.BackupTask.TransPassword))
+            {
+                task = ((TaskDetail)run.Form).transTask;
+            }
+            Assert.False(backup.Stored().Immediately);
+            using (var run = new WindowRun(() =>
+            {
+                var form = new Form();
+                form.Controls.Add(new StorageTaskViewItem(task));
+                return form;
+            }))
+            {
+                var item = run.Form.Controls.OfType<StorageTaskViewItem>().Single();
+
+
+                run.Do(() => typeof(StorageTaskViewItem).GetMethod("immediatelyLinkLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { null, null }));
+                run.WaitForBoxes(1);
+            }
+            Assert.True(backup.Stored().Immediately);
+            Assert.True(task.Immediately);
+        }
+    }
+}
