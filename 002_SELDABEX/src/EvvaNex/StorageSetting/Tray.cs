@@ -57,7 +57,16 @@ namespace EvvaNex.StorageSetting
 
         public Tray()
         {
-            InitializeComponent();
+            try
+            {
+                InitializeComponent();
+            }
+            catch (Exception ex)
+            {
+                // The image list's stream is read under a hidden key; while that key reads as its
+                // placeholder the list stays empty, SetKeyName throws and the tray keeps its base icon.
+                LogManager.GetCurrentClassLogger().Error(ex, "托盘图标初始化失败");
+            }
             // Update checks run on a separate thread so the constructor and tray start are not
             // held up by network calls.
             new Thread(new ThreadStart(delegate
