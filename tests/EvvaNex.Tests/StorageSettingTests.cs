@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -14,52 +12,6 @@ using Xunit;
 
 namespace EvvaNex.Tests
 {
-    /// <summary>
-    /// The backup side of one task: its row on disk, then the backup service started as mono-service starts it
-    /// (constructed, then OnStart), which opens the task's FTP endpoint on 127.0.0.1.
-    /// </summary>
-    public class BackupEndpointFixture : IDisposable
-    {
-        private class StartedBackupService : BackupService
-        {
-            public void Begin() => OnStart(null);
-
-            public void End() => OnStop();
-        }
-
-        private readonly StartedBackupService service = new StartedBackupService();
-        public readonly BackupStorageTask BackupTask;
-
-        public BackupEndpointFixture()
-        {
-            TestDatabase.EnsureInitialized();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            BackupTask = (BackupStorageTask)BackupStorageTask.Default.Clone();
-            BackupTask.ServerIp = "127.0.0.1";
-            BackupTask.ServerPort = port;
-            BackupTask.DataPortStart = port + 1;
-            BackupTask.DataPortEnd = port + 10;
-            BackupTask.TransPassword = Guid.NewGuid().ToString("N");
-            BackupTask.ServerPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "evvanex-endpoint-" + Guid.NewGuid().ToString("N"))).FullName;
-            BackupTask.EveryMinutes = "600";
-            BackupTask.KeepCount = 2;
-            BackupTask.CreateTime = DateTime.Now;
-            DatabaseHelper.InsertTask(BackupTask);
-            service.Begin();
-        }
-
-        public BackupStorageTask Stored() => DatabaseHelper.GetTask(BackupTask.Id);
-
-        public void Dispose()
-        {
-            service.End();
-            DatabaseHelper.DeleteTask(BackupTask.Id);
-        }
-    }
-
     /// <summary>
     /// Runs a window of the storage settings program on its own STA thread with a message loop, as the program does,
     /// and answers the message boxes it opens (noting their text) as a user would.
@@ -150,14 +102,21 @@ namespace EvvaNex.Tests
         }
     }
 
-    public class StorageSettingTests : IClassFixture<BackupEndpointFixture>
+    /// <summary>
+    /// The storage settings program's dialog and task row against the endpoint of the backup service's task, which
+    /// the service opens at its first pass.
+    /// </summary>
+    public class StorageSettingTests : IClassFixture<BackupServiceFixture>
     {
-        private readonly BackupEndpointFixture backup;
+        private readonly BackupServiceFixture backup;
 
-        public StorageSettingTests(BackupEndpointFixture backup)
+        public StorageSettingTests(BackupServiceFixture backup)
         {
             this.backup = backup;
+            backup.AfterPasses(1).Wait();
         }
+
+        private BackupStorageTask Stored() => DatabaseHelper.GetTask(backup.BackupTask.Id);
 
         private WindowRun ConnectedDetail(string password)
         {
@@ -215,7 +174,7 @@ namespace EvvaNex.Tests
                 // What the settings window does with the saved dialog before it adds the task to the storage service.
                 Assert.True(FtpClientHelper.UpdateTaskKeepCount(((TaskDetail)run.Form).transTask).Result);
             }
-            Assert.Equal(7, backup.Stored().KeepCount);
+            Assert.Equal(7, Stored().KeepCount);
         }
 
         [Fact]
@@ -226,7 +185,8 @@ namespace EvvaNex.Tests
             {
                 task = ((TaskDetail)run.Form).transTask;
             }
-            Assert.False(backup.Stored().Immediately);
+            // The service has already taken the fixture's earlier run now.
+            Assert.NotEmpty(Stored().ImmediatelyCode);
             using (var run = new WindowRun(() =>
             {
                 var form = new Form();
@@ -240,7 +200,8 @@ namespace EvvaNex.Tests
                 run.Do(() => typeof(StorageTaskViewItem).GetMethod("immediatelyLinkLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(item, new object[] { null, null }));
                 run.WaitForBoxes(1);
             }
-            Assert.True(backup.Stored().Immediately);
+            Assert.True(Stored().Immediately);
+            Assert.Empty(Stored().ImmediatelyCode);
             Assert.True(task.Immediately);
         }
     }
