@@ -14,7 +14,7 @@ using System.Resources;
 using Microsoft.Win32;
 
 
-namespace  AppServices
+namespace  SELDABEX
 {
     public static partial class AppGlobals
     {
@@ -121,13 +121,13 @@ namespace  AppServices
         /// <param name="pgbar">进度条</param>        
         public static void CopyFile(string Sour, string Dest, WebDownUpProgress pgbar)
         {
-            // FinishSize is set only while DownUpSize is zero, so a caller copying several files
+            // Size is set only while it is zero, so a caller copying several files
             // can preset a combined total and this call leaves it alone. Failures are not thrown:
             // the exception message is appended to pgbar.Err and a partly written Dest can remain.
             FileInfo c = new FileInfo(Sour);
-            if(pgbar.DownUpSize==0)
+            if(pgbar.Size==0)
             {
-                pgbar.FinishSize = c.Length;
+                pgbar.Size = c.Length;
             }
             // Buffer size by source length: above 10 MiB (10,485,760 bytes) the buffer is 1 MiB,
             // above 1 GiB it is 4086 KiB (4,184,064 bytes), otherwise 128 KiB.
@@ -375,7 +375,7 @@ namespace  AppServices
 		}
 		internal static object HttpGet(object c)
 		{
-			return NetHelper.HttpGet((string)c);
+			return NetHelper.HttpGetText((string)c);
 		}
 		internal static object SplitByStrings(object c, object e, StringSplitOptions m)
 		{

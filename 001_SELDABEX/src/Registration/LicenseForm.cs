@@ -222,7 +222,7 @@ namespace Registration
 						// so every reply is tied to its own request.
 						string a = LicenseForm.CreatNewChar(8);
 						string d = string.Format(StringTable.StringTable.GetString(2552), a, clsRDHReg.LoadRegGuid(), SELDABEX.AppGlobals.Product_ID);
-						string text2 = SELDABEX.NetHelper.HttpPost(SELDABEX.NetHelper.get_FastUrl(10) + StringTable.StringTable.GetString(2608), d);
+						string text2 = SELDABEX.NetHelper.HttpPostText(SELDABEX.NetHelper.get_FastUrl(10) + StringTable.StringTable.GetString(2608), d);
 						// An empty reply skips this round and the loop retries after the sleep.
 						bool flag = text2 == "";
 						if (!flag)

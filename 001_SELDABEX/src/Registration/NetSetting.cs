@@ -122,7 +122,7 @@ namespace Registration
             int _port = 0;
             try
             {
-                _tempDomain = SELDABEX.NetHelper.HttpGet(_tempDomain);
+                _tempDomain = SELDABEX.NetHelper.HttpGetText(_tempDomain);
                 // Every character of the resource string acts as a separator. If there are too few
                 // fields the result is 0, and a field that is not a number makes int.Parse throw,
                 // which the catch below also turns into 0.

@@ -60,7 +60,7 @@ namespace Registration
 
             text = RegistrationForm.CreatNewChar(8);
             data = string.Format(s, text, clsRDHReg.LoadRegGuid(), SELDABEX.AppGlobals.Product_ID);
-            response = SELDABEX.NetHelper.HttpPost(NetHelper.get_FastUrl(10) + "Register.asmx/FwOSUwTRExEU9vOfUT", data);
+            response = SELDABEX.NetHelper.HttpPostText(NetHelper.get_FastUrl(10) + "Register.asmx/FwOSUwTRExEU9vOfUT", data);
 
             if (response == "")
             {

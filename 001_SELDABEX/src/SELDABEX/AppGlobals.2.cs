@@ -66,10 +66,10 @@ namespace SELDABEX
             functionReturnValue = Application.ProductName + GetStringById(8154) + Application.ProductVersion;
 
             NetHelper.TestResult(null, "");
-            // Polls ResultUrl up to 101 times at 50 ms, about 5 seconds in all, then carries on
+            // Polls BestHost up to 101 times at 50 ms, about 5 seconds in all, then carries on
             // even if it is still empty.
             int RetryCount = 100;
-            while (NetHelper.ResultUrl == "")
+            while (NetHelper.BestHost == "")
             {
                 System.Threading.Thread.Sleep(50);
                 RetryCount--;
@@ -79,7 +79,7 @@ namespace SELDABEX
                 }
             }
 
-            string ResultText = (string)HttpGet(NetHelper.ResultUrl + GetStringById(8168));
+            string ResultText = (string)HttpGet(NetHelper.BestHost + GetStringById(8168));
             if (ResultText != "")
             {
                 // Only the first line whose first field matches the product name, ignoring case,

@@ -291,7 +291,7 @@ namespace SELDABEX
             catch (Exception ex)
             {
                 // Errors are silent unless ShowErr is true.
-                if (ShowErr) MessageBoxHelper.ShowOk(" 保存文件时发生了错误.", ex.Message, null, 0);
+                if (ShowErr) MsgBox.ShowOk(" 保存文件时发生了错误.", ex.Message, null, 0);
             }
         }
     }

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Win32;
 using NLog;
-using EvvaNex.Business.Database;
 using EvvaNex.Common;
 using System.Collections.Generic;
 using System.Drawing;

@@ -29,7 +29,7 @@ namespace SELDABEX
         /// </summary>
         public static bool IsForbidAddLog;
 
-        private static object lockObject;
+        private static object lockObject = new object();
 
         public static string AppName
         {

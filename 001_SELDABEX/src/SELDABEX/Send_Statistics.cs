@@ -2,7 +2,6 @@ namespace SELDABEX
 {
     using Nancy.Json;
     using EvvaNex.Common;
-    using EvvaNex.Common.Ver2017;
     using System;
     using System.Text.RegularExpressions;
     using System.Threading;
@@ -90,7 +89,7 @@ namespace SELDABEX
                 step = 3;
                 string text4 = NetHelper.get_FastUrl(10) + LookupString(7714);
                 text = text4;
-                NetHelper.HttpPost(text, LookupString(7778) + text2);
+                NetHelper.HttpPostText(text, LookupString(7778) + text2);
             }
             catch (Exception ex)
             {

@@ -54,6 +54,7 @@ namespace EvvaNex.BackupSetting
 		public MainForm()
 		{
 			this.InitializeComponent();
+			this.ConfigureNLog(this.logTextBox);
 		}
 
 		protected override CreateParams CreateParams
@@ -94,7 +95,7 @@ namespace EvvaNex.BackupSetting
 
 		private async System.Threading.Tasks.Task LoadTasksAsync()
 		{
-			IList<BackupStorageTask> tasks = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>("FetchBackupTasks", null);
+			IList<BackupStorageTask> tasks = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>(MessageType.GetTask, null);
 			// A null reply binds nothing, so the list keeps whatever it showed before.
 			if (tasks != null)
 			{
@@ -111,13 +112,13 @@ namespace EvvaNex.BackupSetting
 				{
 					return;
 				}
-				int id = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, int>("ModifyBackupTask", detail.transTask);
+				int id = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, int>(MessageType.AddTask, detail.transTask);
 				// An id of 0 triggers a service reinitialisation and exactly one retry. A positive
 				// id is the new task's id; anything else shows the failure message.
 				if (id == 0)
 				{
 					ServiceHelper.Instance.InitializeService(GetResourceString(3164), GetResourceString(3182), GetResourceString(3234), GetResourceString(3304));
-					id = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, int>("ModifyBackupTask", detail.transTask);
+					id = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, int>(MessageType.AddTask, detail.transTask);
 				}
 				if (id > 0)
 				{
@@ -142,7 +143,7 @@ namespace EvvaNex.BackupSetting
 			{
 				return;
 			}
-			bool deleted = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, bool>("CancelBackupTask", args.Task.Id);
+			bool deleted = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, bool>(MessageType.DelTask, args.Task.Id);
 			if (deleted)
 			{
 				if (this.taskList.IsHandleCreated)
@@ -166,7 +167,7 @@ namespace EvvaNex.BackupSetting
 				{
 					return;
 				}
-				bool updated = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, bool>("UpdateBackupTask", detail.transTask);
+				bool updated = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, bool>(MessageType.UpdTask, detail.transTask);
 				if (updated)
 				{
 					if (this.taskList.IsHandleCreated)
@@ -204,7 +205,7 @@ namespace EvvaNex.BackupSetting
 			}
 			try
 			{
-				bool result = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, bool>("RunBackupTask", args.Task);
+				bool result = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, bool>(MessageType.UpdTStu, args.Task);
 				if (result)
 				{
 					if (this.taskList.IsHandleCreated)
@@ -271,7 +272,7 @@ namespace EvvaNex.BackupSetting
 					this.browser.Refresh();
 					if (!this.browser.DocumentText.Contains("<body>"))
 					{
-						this.browser.DocumentText = NetHelper.HttpGet(GetResourceString(2170));
+						this.browser.DocumentText = NetHelper.HttpGetText(GetResourceString(2170));
 					}
 				}
 				else
@@ -346,7 +347,7 @@ namespace EvvaNex.BackupSetting
 					// Per-request key; the server's reply can only be decrypted with it.
 					string key = CreatNewChar(8);
 					string postData = string.Format(GetResourceString(2316), key, mm, PageScraper.ScrapeEntry().Key, clsRDHReg.LoadRegGuid(), AppGlobals.Product_ID);
-					string response = NetHelper.HttpPost(NetHelper.get_FastUrl(10) + GetResourceString(2404), postData);
+					string response = NetHelper.HttpPostText(NetHelper.get_FastUrl(10) + GetResourceString(2404), postData);
 					if (response == "")
 					{
 						return false;
@@ -395,7 +396,7 @@ namespace EvvaNex.BackupSetting
 					// decrypted with that same key. It must not be reused across calls.
 					string key = CreatNewChar(8);
 					string postData = string.Format(GetResourceString(2552), key, clsRDHReg.LoadRegGuid(), AppGlobals.Product_ID);
-					string response = NetHelper.HttpPost(NetHelper.get_FastUrl(10) + GetResourceString(2608), postData);
+					string response = NetHelper.HttpPostText(NetHelper.get_FastUrl(10) + GetResourceString(2608), postData);
 					if (response == "")
 					{
 						return false;
@@ -513,7 +514,7 @@ namespace EvvaNex.BackupSetting
 
 		private void DownloadAndRestart(string updaterPath, string versionInfo)
 		{
-			bool flag = MessageBoxHelper.ShowYesNo("启动新版本", versionInfo + "是否需要客户端自动跟新", this) == DialogResult.Yes;
+			bool flag = MsgBox.ShowYesNo("启动新版本", versionInfo + "是否需要客户端自动跟新", this) == DialogResult.Yes;
 			if (flag)
 			{
 				string strPar = AppGlobals.GetNetAppUpdatePar();

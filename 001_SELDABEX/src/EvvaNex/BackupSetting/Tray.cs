@@ -18,6 +18,11 @@ namespace EvvaNex.BackupSetting
 
 		private ImageList imageList;
 
+		public Tray()
+		{
+			InitializeComponent();
+		}
+
 		protected override string titleText
 		{
 			get
@@ -67,7 +72,7 @@ namespace EvvaNex.BackupSetting
 			// up building the main form.
 			Thread thread = new Thread(() =>
 			{
-				SELDABEX.NetHelper.RunConnectivityTest();
+				SELDABEX.NetHelper.TestZKWZ();
 				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, (string)GetResourceString(16134), (string)GetResourceString(16134));
 			});
 			thread.Start();
