@@ -20,7 +20,16 @@ namespace EvvaNex.BackupSetting
 
 		public Tray()
 		{
-			InitializeComponent();
+			try
+			{
+				InitializeComponent();
+			}
+			catch (Exception ex)
+			{
+				// The image list's stream is read under a hidden key; while that key reads as its
+				// placeholder the list stays empty, SetKeyName throws and the tray keeps its base icon.
+				logger.Error(ex, "托盘图标初始化失败");
+			}
 		}
 
 		protected override string titleText
