@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using EvvaNex.BackupSetting;
+using EvvaNex.Business;
+using EvvaNex.Common;
+using EvvaNex.Common.Controls;
+using Xunit;
+
+namespace EvvaNex.Tests
+{
+    /// <summary>
+    /// The backup settings window's jobs, behind its licence check: the window is built (its constructor does not run
+    /// the check) and its handlers are driven as a user's clicks drive them, against the backup service of the fixture.
+    /// Message boxes are answered with OK and the add-task dialog is filled and saved, as a user would.
+    /// </summary>
+    public class BackupSettingTests : IClassFixture<BackupServiceFixture>
+    {
+        private readonly BackupServiceFixture fixture;
+
+        public BackupSettingTests(BackupServiceFixture fixture)
+        {
+            this.fixture = fixture;
+            NamedPipeHelper.Init("EvvaNexBackupService.Pipe");
+        }
+
+        private static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+
+        private static void Call(object owner, string name, params object[] args) =>
+            owner.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args);
+
+        /// <summary>
+        /// Runs the job on this thread and then pumps messages until done holds for the boxes answered so far (at most 20 s); every message box shown
+        /// meanwhile is answered with OK and its caption kept, and an open TaskDetail is handed to fill.
+        /// </summary>
+        private static List<string> AsUser(Action job, Func<List<string>, bool> done = null, Action<TaskDetail> fill = null)
+        {
+            var boxes = new List<string>();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (form.GetType().Name == "MessageBoxForm")
+                        {
+                            boxes.Add(form.Text);
+                            form.DialogResult = DialogResult.OK;
+                        }
+                        else if (form is TaskDetail detail && fill != null && detail.Visible)
+                        {
+                            fill(detail);
+                            fill = null;
+                        }
+                    }
+                };
+                timer.Start();
+                job();
+                for (var until = DateTime.Now.AddSeconds(20); done != null && !done(boxes) && DateTime.Now < until; Thread.Sleep(20))
+                {
+                    Application.DoEvents();
+                }
+            }
+            return boxes;
+        }
+
+        private static void Save(TaskDetail detail, string folder, string ip, string password)
+        {
+            Field<TextBox>(detail, "txtbxStoragePath").Text = folder;
+            Field<ComboBox>(detail, "cbxIp").Text = ip;
+            Field<TextBox>(detail, "txtbxPassword").Text = password;
+            Field<Button>(detail, "btnSave").PerformClick();
+        }
+
+        private static string NewFolder() =>
+            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "evvanex-setting-" + Guid.NewGuid().ToString("N"))).FullName;
+
+        /// <summary>Asks the service off this thread: the window's thread must not block on its own continuations.</summary>
+        private static T Ask<T>(Func<System.Threading.Tasks.Task<T>> call) => System.Threading.Tasks.Task.Run(call).Result;
+
+        private static IList<BackupStorageTask> ServiceTasks() =>
+            Ask(() => NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>(MessageType.GetTask, null));
+
+        [Fact]
+        public void TaskDetailSaveRefusesABadIpAndAShortPasswordAndBuildsAGoodTask()
+        {
+            var folder = NewFolder();
+            using (var detail = new TaskDetail())
+            {
+                detail.Show();
+                Assert.Single(AsUser(() => Save(detail, folder, "300.1.1.1", "Abcdefg1")));
+                Assert.Single(AsUser(() => Save(detail, folder, "127.0.0.1", "Abc1")));
+                Assert.NotEqual(DialogResult.OK, detail.DialogResult);
+                Assert.Equal(string.Empty, detail.transTask.ServerPath);
+
+                Assert.Empty(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                Assert.Equal(folder, detail.transTask.ServerPath);
+                Assert.Equal("127.0.0.1", detail.transTask.ServerIp);
+                Assert.Equal("Abcdefg1", detail.transTask.TransPassword);
+            }
+        }
+
+        /// <summary>The settings window with its task list's handle made (as showing it makes it), the check not run.</summary>
+        private static MainForm Window(out TaskViewList list)
+        {
+            var window = new MainForm();
+            list = Field<TaskViewList>(window, "taskList");
+            Assert.NotEqual(IntPtr.Zero, list.Handle);
+            return window;
+        }
+
+        [Fact]
+        public void TaskListIsBoundFromGetTaskAndAnAddedTaskComesBackWithItsId()
+        {
+            using (var window = Window(out var list))
+            {
+                AsUser(() => Call(window, "LoadTasksAsync"), b => list.Tasks != null);
+                Assert.Contains(list.Tasks, t => t.Id == fixture.BackupTask.Id && t.ServerPath == fixture.BackupTask.ServerPath);
+
+                var folder = NewFolder();
+                var boxes = AsUser(() => Call(window, "addTaskButton_Click", null, EventArgs.Empty), b => b.Count > 0,
+                    detail => Save(detail, folder, "127.0.0.1", "Abcdefg1"));
+                var added = Assert.Single(list.Tasks, t => t.ServerPath == folder);
+                Assert.True(added.Id > 0);
+                Assert.Equal(folder, Assert.Single(ServiceTasks(), t => t.Id == added.Id).ServerPath);
+                Assert.Single(boxes);
+            }
+        }
+
+        [Fact]
+        public void PauseAndDeleteReachTheService()
+        {
+            var task = (BackupStorageTask)fixture.BackupTask.Clone();
+            task.Id = 0;
+            task.ServerPath = NewFolder();
+            task.ServerPort = 0;
+            task.Id = Ask(() => NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, int>(MessageType.AddTask, task));
+            using (var window = Window(out var list))
+            {
+                AsUser(() => Call(window, "LoadTasksAsync"), b => list.Tasks != null);
+                var shown = list.Tasks.Single(t => t.Id == task.Id);
+
+                AsUser(() => Call(window, "taskList_TaskPause", list, new TaskOperateEventArgs { Task = shown }),
+                    b => b.Count > 0);
+                Assert.Equal(BTaskStatus.Stopped, ServiceTasks().Single(t => t.Id == task.Id).Status);
+
+                AsUser(() => Call(window, "taskList_TaskDelete", list, new TaskOperateEventArgs { Task = shown }),
+                    b => b.Count > 1);
+                Assert.DoesNotContain(ServiceTasks(), t => t.Id == task.Id);
+                Assert.DoesNotContain(list.Tasks, t => t.Id == task.Id);
+            }
+        }
+
+        [Fact]
+        public void ExecListListsARunOfTheTask()
+        {
+            System.Threading.Tasks.Task.Run(() => fixture.AfterPasses(1)).Wait();
+            using (var execList = new ExecList(fixture.BackupTask))
+            {
+                var runs = Field<ExecViewList>(execList, "execViewList");
+                AsUser(() => execList.Show(), b => runs.Execs != null && runs.Execs.Count > 0);
+                Assert.Contains(runs.Execs, r => r.Tid == fixture.BackupTask.Id);
+            }
+        }
+    }
+}
