@@ -18,6 +18,20 @@ namespace EvvaNex.BackupSetting
 
 		private ImageList imageList;
 
+		public Tray()
+		{
+			try
+			{
+				InitializeComponent();
+			}
+			catch (Exception ex)
+			{
+				// The image list's stream is read under a hidden key; while that key reads as its
+				// placeholder the list stays empty, SetKeyName throws and the tray keeps its base icon.
+				logger.Error(ex, "托盘图标初始化失败");
+			}
+		}
+
 		protected override string titleText
 		{
 			get
@@ -67,7 +81,7 @@ namespace EvvaNex.BackupSetting
 			// up building the main form.
 			Thread thread = new Thread(() =>
 			{
-				SELDABEX.NetHelper.RunConnectivityTest();
+				SELDABEX.NetHelper.TestZKWZ();
 				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, (string)GetResourceString(16134), (string)GetResourceString(16134));
 			});
 			thread.Start();
