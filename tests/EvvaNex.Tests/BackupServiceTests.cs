@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using EvvaNex.Business;
 using EvvaNex.Common;
@@ -42,7 +40,7 @@ namespace EvvaNex.Tests
             }
             NamedPipeHelper.Init("EvvaNexBackupService.Pipe");
 
-            var port = FreePort();
+            var port = FtpServiceTests.FreePort();
             BackupTask = (BackupStorageTask)BackupStorageTask.Default.Clone();
             BackupTask.ServerIp = "127.0.0.1";
             BackupTask.ServerPort = port;
@@ -64,15 +62,6 @@ namespace EvvaNex.Tests
             };
             DatabaseHelper.InsertExecute(OldRun);
             NamedPipeHelper.Instance.SendPipeMessageAsync<int, bool>("Immedia", BackupTask.Id).Wait();
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         /// <summary>The scheduler looks every 30 s; waits until it has looked the given number of times.</summary>

@@ -57,7 +57,7 @@ namespace EvvaNex.Tests
             Directory.Delete(_dir, true);
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
