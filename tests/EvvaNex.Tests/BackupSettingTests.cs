@@ -129,6 +129,7 @@ namespace EvvaNex.Tests
                 Assert.True(added.Id > 0);
                 Assert.Equal(folder, Assert.Single(ServiceTasks(), t => t.Id == added.Id).ServerPath);
                 Assert.Single(boxes);
+                DatabaseHelper.DeleteTask(added.Id);
             }
         }
 

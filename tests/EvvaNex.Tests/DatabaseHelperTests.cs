@@ -6,20 +6,33 @@ using Xunit;
 
 namespace EvvaNex.Tests
 {
-    public class DatabaseHelperTests
+    public class DatabaseHelperTests : IDisposable
     {
+        private readonly List<int> taskIds = new List<int>();
+
         public DatabaseHelperTests()
         {
             TestDatabase.EnsureInitialized();
         }
 
-        private static BackupStorageTask NewTask()
+        /// <summary>The tasks go again, so that no service started by a later test schedules or serves them.</summary>
+        public void Dispose()
+        {
+            foreach (int tid in taskIds)
+            {
+                DatabaseHelper.DeleteExecuteByTid(tid);
+                DatabaseHelper.DeleteTask(tid);
+            }
+        }
+
+        private BackupStorageTask NewTask()
         {
             var task = (BackupStorageTask)BackupStorageTask.Default.Clone();
             task.ServerPath = "/srv/data";
             task.TransPassword = Guid.NewGuid().ToString("N");
             task.Mode = TransMode.PUSH;
             DatabaseHelper.InsertTask(task);
+            taskIds.Add(task.Id);
             return task;
         }
 

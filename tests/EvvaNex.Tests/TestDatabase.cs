@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using EvvaNex.Business;
 
 namespace EvvaNex.Tests
@@ -16,6 +18,12 @@ namespace EvvaNex.Tests
             {
                 if (!initialized)
                 {
+                    // Each run starts from empty databases: what an earlier run left would be scheduled and served again.
+                    string data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+                    if (Directory.Exists(data))
+                    {
+                        Directory.Delete(data, true);
+                    }
                     DatabaseHelper.InitializeDatabase();
                     initialized = true;
                 }
