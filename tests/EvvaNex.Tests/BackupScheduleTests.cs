@@ -6,7 +6,7 @@ namespace EvvaNex.Tests
 {
     public class BackupScheduleTests
     {
-        private class Schedule : EvvaNexServiceBase
+        internal class Schedule : EvvaNexServiceBase
         {
             public bool Check(DateTime createTime, string everyMinutes, string weekly, DateTime now, out string code)
             {
@@ -25,17 +25,6 @@ namespace EvvaNex.Tests
             Assert.True(schedule.Check(created, "30", null, created.AddMinutes(61), out string code));
             Assert.Equal("202601050100", code);
             Assert.False(schedule.Check(created, "30", null, created.AddMinutes(70), out _));
-        }
-
-        [Fact]
-        public void WeeklyHitsOnTheDayAndTime()
-        {
-            var schedule = new Schedule();
-            var monday = new DateTime(2026, 1, 12, 8, 30, 0);
-
-            Assert.True(schedule.Check(created, null, "Monday,08:30", monday, out string code));
-            Assert.Equal("202601120000", code);
-            Assert.False(schedule.Check(created, null, "Monday,08:30", monday.AddDays(1), out _));
         }
 
         [Fact]

@@ -105,6 +105,31 @@ namespace EvvaNex.Tests
             }
         }
 
+        [Fact]
+        public void WeeklyTaskSavedInTheWindowIsDueOnItsWeekdayAndTimeAndLoadsBack()
+        {
+            using (var detail = new TaskDetail())
+            {
+                detail.Show();
+                Field<CheckBox>(detail, "chkEveryWeek").Checked = true;
+                Field<ComboBox>(detail, "cbxWeekday").SelectedItem = "星期一";
+                Field<DateTimePicker>(detail, "dtpTime").Value = new DateTime(2026, 1, 1, 10, 30, 0);
+                Assert.Empty(AsUser(() => Save(detail, NewFolder(), "127.0.0.1", "Abcdefg1")));
+
+                var monday = new DateTime(2026, 1, 12, 10, 30, 0);
+                var schedule = new BackupScheduleTests.Schedule();
+                Assert.True(schedule.Check(monday.AddDays(-30), null, detail.transTask.Weekly, monday, out string code));
+                Assert.Equal("202601120000", code);
+                Assert.False(schedule.Check(monday.AddDays(-30), null, detail.transTask.Weekly, monday.AddDays(-1), out _));
+                using (var again = new TaskDetail(DisplayMode.Edit, detail.transTask))
+                {
+                    again.Show();
+                    Assert.Equal("星期一", Field<ComboBox>(again, "cbxWeekday").Text);
+                    Assert.Equal("10:30", Field<DateTimePicker>(again, "dtpTime").Text);
+                }
+            }
+        }
+
         /// <summary>The settings window with its task list's handle made (as showing it makes it), the check not run.</summary>
         private static MainForm Window(out TaskViewList list)
         {

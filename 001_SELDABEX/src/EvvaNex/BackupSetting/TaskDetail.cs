@@ -106,8 +106,8 @@ namespace EvvaNex.BackupSetting
             this.nudEveryMinutes.Text = this.chkEveryDay.Checked ? this.transTask.EveryMinutes : "0";
             this.chkEveryWeek.Checked = !string.IsNullOrEmpty(this.transTask.Weekly);
             // Weekly is stored as "weekday,HH:mm", the format Save writes, so Split(',') gives the
-            // day at [0] and the time at [1].
-            this.cbxWeekday.Text = this.chkEveryWeek.Checked ? this.transTask.Weekly.Split(',')[0] : "星期天";
+            // day at [0] (its DayOfWeek number, the combo's index) and the time at [1].
+            this.cbxWeekday.SelectedIndex = this.chkEveryWeek.Checked ? int.Parse(this.transTask.Weekly.Split(',')[0]) : 0;
             this.dtpTime.Text = this.chkEveryWeek.Checked ? this.transTask.Weekly.Split(',')[1] : DateTime.Now.ToString("HH:mm");
             // Each checkbox pair acts as a radio pair. Its CheckedChanged handlers set the partner
             // to the opposite state, and they fire only on a real change, so the pair settles.
@@ -286,8 +286,9 @@ namespace EvvaNex.BackupSetting
             // Every check runs before this point, so a rejected save leaves transTask untouched.
             this.transTask.ServerPath = this.txtbxStoragePath.Text;
             this.transTask.EveryMinutes = this.chkEveryDay.Checked ? this.nudEveryMinutes.Text : "";
-            // Written as "weekday,HH:mm", which TaskDetail_Load splits at the comma.
-            this.transTask.Weekly = this.chkEveryWeek.Checked ? this.cbxWeekday.Text + "," + this.dtpTime.Text : "";
+            // Written as "weekday,HH:mm", which TaskDetail_Load splits at the comma; the weekday is the
+            // combo's index, which is the DayOfWeek number that the scheduler parses.
+            this.transTask.Weekly = this.chkEveryWeek.Checked ? this.cbxWeekday.SelectedIndex + "," + this.dtpTime.Text : "";
             this.transTask.UnfinishedHandling = this.chkCover.Checked ? UnfinishedHandlingOption.ContinusBackup : UnfinishedHandlingOption.PauseAndPrompt;
             this.transTask.Mode = this.chkSingleTask.Checked ? TransMode.PUSH : TransMode.PULL;
             // PreExec is kept only for single tasks. Timed tasks store an empty string.
