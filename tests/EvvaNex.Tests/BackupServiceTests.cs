@@ -143,5 +143,34 @@ namespace EvvaNex.Tests
             Assert.DoesNotContain(fixture.Runs(), r => r.Id == fixture.OldRun.Id);
             Assert.Contains(fixture.Runs(), r => r.Id == run.Id);
         }
+
+        [Fact]
+        public void RunAbortedWhileItWaitsAsTheServiceStopsKeepsItsStoredStatus()
+        {
+            var task = (BackupStorageTask)BackupStorageTask.Default.Clone();
+            task.Id = -1;
+            var run = new BackupStorageExecutes
+            {
+                Tid = task.Id, Type = ExecutionType.Recurring, Code = "S200001020000", Title = "stop", Folder = string.Empty,
+                Status = ExecuteStatusOption.Waiting, Detail = string.Empty, StartTime = "2000-01-02 00:00:00",
+                FinishTime = string.Empty, CreateTime = "2000-01-02 00:00:00"
+            };
+            DatabaseHelper.InsertExecute(run);
+            var waiting = new System.Threading.Thread(new EvvaNexExecuteCommand(task, run, new Dictionary<int, BackupStorageExecutes>()).Execute);
+            waiting.Start();
+            for (int i = 0; i < 50 && DatabaseHelper.GetExecutes(run.Id).Detail != "Data Transferring."; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+
+            // The storage side finishes the run, and the service stops before the run looks again.
+            var finished = DatabaseHelper.GetExecutes(run.Id);
+            finished.Status = ExecuteStatusOption.Finish;
+            DatabaseHelper.UpdateExecuteStatus(finished);
+            waiting.Abort();
+            waiting.Join();
+            Assert.Equal(ExecuteStatusOption.Finish, DatabaseHelper.GetExecutes(run.Id).Status);
+            DatabaseHelper.DeleteExecute(run.Id);
+        }
     }
 }

@@ -144,7 +144,8 @@ namespace EvvaNex
                 RemoveOverKeepCount(_task, true);
                 Logger.Info(Strings.T9dSIjcsq(1186) + _dbExec.Code + Strings.T9dSIjcsq(1200));
             }
-            catch (Exception e)
+            // A thread abort is the service stopping (its domain unloading), not a failed run: the run keeps its stored status.
+            catch (Exception e) when (!(e is ThreadAbortException))
             {
                 Logger.Error(e, "Transfer method Error: ");
                 _dbExec.Status = ExecuteStatusOption.Failed;
