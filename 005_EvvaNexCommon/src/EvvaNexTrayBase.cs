@@ -168,6 +168,11 @@ namespace EvvaNex.Common
                     mainForm.ShowDialog();
                 }
                 mainForm = null;
+                if (!isRunning)
+                {
+                    // 退出 was chosen while the window was open: end the program from the tray's own loop
+                    BeginInvoke(new Action(Application.Exit));
+                }
             }
             logger.Trace("关闭管理页面");
         }
@@ -184,13 +189,16 @@ namespace EvvaNex.Common
                 ServiceHelper.Instance.Stop(serviceName);
             }
             isRunning = false;
+            notifyIcon.Visible = false;
             if (mainForm != null)
             {
+                // ShowMainForm disposes the window and ends the program once the window's loop has returned
                 mainForm.Close();
-                mainForm.Dispose();
             }
-            notifyIcon.Visible = false;
-            Application.Exit();
+            else
+            {
+                Application.Exit();
+            }
         }
 
         private void SetAutoStart()
