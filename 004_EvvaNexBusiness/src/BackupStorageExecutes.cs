@@ -30,8 +30,6 @@ namespace EvvaNex.Business
         public string StartTime { get; set; }
         public string FinishTime { get; set; }
         public string CreateTime { get; set; }
-        public int EId => Tid;
-        public string BackupStoragePath => Folder;
 
         public BackupStorageExecutes Execute { get; set; }
         public BackupStorageProgress Parent { get; set; }

@@ -25,9 +25,6 @@ namespace EvvaNex.Business
         public string StartTime { get; set; }
         public string FinishTime { get; set; }
         public string CreateTime { get; set; }
-        public int Progress { get => Value; set => Value = value; }
-        public long TransSize { get => Tans; set => Tans = value; }
-        public string CreatedTime { get => CreateTime; set => CreateTime = value; }
         public string Detail { get; set; }
         public string Message { get; set; }
 

@@ -42,10 +42,7 @@ namespace EvvaNex.Business
         public int SuccessCount { get; set; }
         public int AvgSpeed { get; set; }
         public DateTime CreateTime { get; set; }
-        public string ServerIP => ServerIp;
-        public int MaxExecuteRecord => KeepCount;
-        public TransMode TransMode => Mode;
-        public BackupSourcePath BackupSourcePath => new BackupSourcePath { FTPIP = ServerIp, Port = ServerPort };
+        public BackupSourcePath BackupSourcePath => new BackupSourcePath();
 
         public object Clone()
         {
@@ -88,13 +85,10 @@ namespace EvvaNex.Business
 
 
     /// <summary>
-    /// The task's source as the storage client reads it: FTPIP and Port are the task's ServerIp and ServerPort.
+    /// The type of the task's source (its folder is ClientPath, its endpoint ServerIp and ServerPort).
     /// </summary>
     public class BackupSourcePath
     {
-        public string FTPIP { get; set; }
-        public int Port { get; set; }
-        public string Path { get; set; }
         public PathTypeOption Type { get; set; }
     }
 }

@@ -106,7 +106,7 @@ namespace EvvaNex {
             ScanDirectory(BackupTask.ClientPath);
 
             // Step 3.create the directory structure on the FTP server.
-            using (FtpClient ftp = new FtpClient(BackupTask.ServerIP, BackupTask.ServerPort, ClientConfig, FtpLog))
+            using (FtpClient ftp = new FtpClient(BackupTask.ServerIp, BackupTask.ServerPort, ClientConfig, FtpLog))
             {
                 try
                 {
@@ -152,7 +152,7 @@ namespace EvvaNex {
             DatabaseHelper.InitializeProgressDatabase(BackupTask.Id, this.CurrentExecute.Id);
             DatabaseHelper.InsertProgress(BackupTask.Id, this.CurrentExecute.Id, ProgressByPath.Values.ToList());
 
-            await Common.FtpClientHelper.UpdateExecuteTotalSize(BackupTask.ServerIP, BackupTask.ServerPort, BackupTask.TransPassword, this.CurrentExecute);
+            await Common.FtpClientHelper.UpdateExecuteTotalSize(BackupTask.ServerIp, BackupTask.ServerPort, BackupTask.TransPassword, this.CurrentExecute);
             // StartTime is set again here, after the size and progress updates, and stays at that
             // value when the method returns.
             StartTime = DateTime.Now;

@@ -66,10 +66,10 @@ namespace EvvaNex
             {
                 if (BackupTask.BackupSourcePath.Type == PathTypeOption.Directory)
                 {
-                    ScanDirectory(BackupTask.BackupSourcePath.Path);
+                    ScanDirectory(BackupTask.ClientPath);
                     DatabaseHelper.UpdateProgressStatus(BackupTask.Id, CurrentExecute.Id, ProgressList);
 
-                    LogExecuteStatus(BackupTask.BackupSourcePath.FTPIP, BackupTask.BackupSourcePath.Port, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                    LogExecuteStatus(BackupTask.ServerIp, BackupTask.ServerPort, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 }
                 else
                 {
@@ -87,7 +87,7 @@ namespace EvvaNex
             // The trace messages bracket the status update and progress save, so a missing second
             // message shows the save did not complete.
             Logger.Trace((string)GetResourceString(84));
-            LogExecuteStatus(BackupTask.BackupSourcePath.FTPIP, BackupTask.BackupSourcePath.Port, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            LogExecuteStatus(BackupTask.ServerIp, BackupTask.ServerPort, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             DatabaseHelper.UpdateProgressStatus(BackupTask.Id, CurrentExecute.Id, ProgressByPath.Values.ToList());
             Logger.Trace((string)GetResourceString(168));
             CleanupExecutes(BackupTask, true);
@@ -109,16 +109,16 @@ namespace EvvaNex
                 var isTTL = o.Status == ExecuteStatusOption.Finish;
                 // Only successful runs are counted. Because of the short-circuit, sum grows only
                 // for them, so failed runs are never removed here. For example, with
-                // MaxExecuteRecord 3 and five successful runs in the list, the 4th and 5th are
+                // KeepCount 3 and five successful runs in the list, the 4th and 5th are
                 // removed. Which runs count as the first ones depends on the order GetExecutesList
                 // returns.
-                if (isTTL && ++sum > task.MaxExecuteRecord)
+                if (isTTL && ++sum > task.KeepCount)
                 {
                     // The local storage folder is deleted only in package mode and when the caller
                     // asks for it. Other modes keep their folders and drop only the records.
-                    if (isPackage && task.TransMode == TransMode.PULL)
+                    if (isPackage && task.Mode == TransMode.PULL)
                     {
-                        var path = o.BackupStoragePath;
+                        var path = o.Folder;
 
                         if (Directory.Exists(path))
                         {
@@ -133,7 +133,7 @@ namespace EvvaNex
                     // are being deleted.
                     ExecutesById.Remove(o.Id);
                     DatabaseHelper.DeleteExecute(o.Id);
-                    DatabaseHelper.DeleteProgress(o.EId, o.Id);
+                    DatabaseHelper.DeleteProgress(o.Tid, o.Id);
                 }
             }
         }
@@ -191,10 +191,10 @@ namespace EvvaNex
         private static void SetProgressState(BackupStorageProgress progress, ProgressStatusOption status, int value, long transSize, string message)
         {
             progress.Status = status;
-            progress.Progress = value;
-            progress.TransSize = transSize;
+            progress.Value = value;
+            progress.Tans = transSize;
             progress.Message = message;
-            DatabaseHelper.UpdateProgressStatus(progress.Execute.EId, progress.Execute.Id, progress);
+            DatabaseHelper.UpdateProgressStatus(progress.Execute.Tid, progress.Execute.Id, progress);
         }
 
         void ScanDirectory(string path)
@@ -220,12 +220,12 @@ namespace EvvaNex
                     progress.Name = fi.Name;
                     progress.FullName = fsInfo;
                     progress.Status = ProgressStatusOption.Ready;
-                    progress.Progress = 0;
+                    progress.Value = 0;
                     progress.Size = fi.Length;
-                    progress.TransSize = 0;
+                    progress.Tans = 0;
                     progress.Detail = string.Empty;
                     progress.Message = string.Empty;
-                    progress.CreatedTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                    progress.CreateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                     progress.Execute = CurrentExecute;
 
                     // Dictionary.Add throws on a duplicate key. Each path can be added only once
@@ -268,12 +268,12 @@ namespace EvvaNex
                         Name = fsInfo.Name,
                         FullName = fsInfo.FullName,
                         Status = ProgressStatusOption.Ready,
-                        Progress = 0,
+                        Value = 0,
                         Size = fsInfo.Size,
-                        TransSize = 0,
+                        Tans = 0,
                         Detail = string.Empty,
                         Message = string.Empty,
-                        CreatedTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                        CreateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                         Execute = CurrentExecute
                     };
 
