@@ -48,7 +48,7 @@ namespace EvvaNex
                             // shows when it was attempted.
                             bosp.StartTime = DateTime.Now.ToString();
 
-                            FtpStatus ftpStatus = await ftpClient.UploadFile(bosTable.FullName, targetFilePath, FtpRemoteExists.Overwrite,
+                            FtpStatus ftpStatus = await ftpClient.UploadFile(bosTable.FullName, targetFilePath, FtpRemoteExists.Overwrite, true,
                                 progress: progress);
                         }
                         catch (Exception ex)

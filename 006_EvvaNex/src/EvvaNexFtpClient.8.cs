@@ -45,7 +45,7 @@ namespace EvvaNex
                     }
                     else
                     {
-                        tasks.Add(UploadFilesAsync(
+                        tasks.Add(UploadBackupStorageFilesAsync(
                                    portionProgress,
                                    BackupTask.ServerIp,
                                    BackupTask.ServerPort,

@@ -162,11 +162,12 @@ namespace EvvaNex
                 if (IsFTPDirectory(clientPath))
                 {
                     //目錄先在Server端建立
-                    ftpClient.CreateDirectory(code);
+                    ftpClient.CreateDirectory(clientPath.Substring(clientPath.IndexOf(code)));
                 }
-                // The working directory is the remote directory named by code, created just above;
-                // each file goes there under its path relative to the client path.
-                ftpClient.SetWorkingDirectory(code);
+                // The working directory is set to the local client path string. The remote
+                // directory created just above is named from the part of the path starting at
+                // code. If code is absent from the path, IndexOf returns -1 and Substring throws.
+                ftpClient.SetWorkingDirectory(clientPath);
 
                 if (!IsFTPDirectory(clientPath))
                 {
@@ -176,9 +177,9 @@ namespace EvvaNex
                 {
                     foreach (var item in progresses)
                     {
-                        var localPath = item.FullName;
+                        var localPath = Path.Combine(clientPath, item.Name);
 
-                        ftpClient.UploadFile(localPath, localPath.Substring(clientPath.Length + 1), FtpRemoteExists.Overwrite, true, FtpVerify.None, p => progress?.Report(p));
+                        UploadFilesAsync(progresses, ip, port, ftpPassword, code, localPath, ftpConfig, ftpNLog, progress);
                     }
                 }
             });
