@@ -190,12 +190,12 @@ namespace SELDABEX
         public static string DoCmdNoWaitExit(string nr, string workDirectory = "", bool addExit = true, bool creatNoWindow = true)
         {
             string rslt = "";
-            OutputBuffer buffer = new OutputBuffer();
+            RunResult buffer = new RunResult();
             buffer.Output = "";
             try
             {
-                var watcher = new ExitWatcher();
-                watcher.Buffer = buffer;
+                var watcher = new ProcessRunner();
+                watcher.Result = buffer;
                 watcher.Proc = new Process();
                 watcher.Proc.StartInfo.FileName = "cmd.exe";
                 watcher.Proc.StartInfo.UseShellExecute = false;
@@ -224,7 +224,7 @@ namespace SELDABEX
                 for (int i = 0; i < 10; i++)
                 {
                     Thread.Sleep(20);
-                    if (watcher.Buffer.Output != "")
+                    if (watcher.Result.Output != "")
                     {
                         break;
                     }

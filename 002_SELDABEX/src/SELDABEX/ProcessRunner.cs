@@ -3,18 +3,11 @@ using System.Diagnostics;
 namespace SELDABEX
 {
     /// <summary>
-    /// 命令的输出：DoCmdByBat 读取的批处理输出
+    /// 命令的输出：DoCmdByBat 读取的批处理输出、DoCmdNoWaitExit 读取的 cmd 输出
     /// </summary>
     public class RunResult
     {
         public string Output;
-    }
-
-    /// <summary>
-    /// DoCmdNoWaitExit 读取的 cmd 输出
-    /// </summary>
-    public class OutputBuffer : RunResult
-    {
     }
 
     /// <summary>
@@ -32,18 +25,6 @@ namespace SELDABEX
             {
                 Result.Output += line + "\r\n";
             }
-        }
-    }
-
-    /// <summary>
-    /// DoCmdNoWaitExit 的读取器：同 ProcessRunner，输出写入 Buffer
-    /// </summary>
-    public class ExitWatcher : ProcessRunner
-    {
-        public OutputBuffer Buffer
-        {
-            get { return (OutputBuffer)Result; }
-            set { Result = value; }
         }
     }
 }
