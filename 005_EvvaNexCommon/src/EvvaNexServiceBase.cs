@@ -58,6 +58,8 @@ namespace EvvaNex.Common
             {
                 PipeSecurity pipeSecurity = new PipeSecurity();
                 pipeSecurity.AddAccessRule(new PipeAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null), PipeAccessRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
+                // Mono serves named pipes only in Byte mode and without PipeSecurity.
+                bool mono = Type.GetType("Mono.Runtime") != null;
 
                 while (isRunning)
                 {
@@ -66,7 +68,7 @@ namespace EvvaNex.Common
                         // The previous instance is closed only once the next one is listening, so a client that
                         // connects in between is not dropped (under Mono, closing the last instance drops it).
                         var previous = _pipeServer;
-                        _pipeServer = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 0, 0, null);
+                        _pipeServer = new NamedPipeServerStream(pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, mono ? PipeTransmissionMode.Byte : PipeTransmissionMode.Message, PipeOptions.Asynchronous, 0, 0, mono ? null : pipeSecurity);
                         previous?.Dispose();
 
                         logger.Trace("Named pipe server {0} is waiting for a client...", pipeName);
