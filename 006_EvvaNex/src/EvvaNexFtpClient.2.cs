@@ -23,7 +23,7 @@ namespace EvvaNex
                 {
                     string lastDownFile = string.Empty;
                     TransMode mode = this.Owner.BackupTask.Mode;
-                    // In Sync mode entries are keyed by remote path, otherwise by local path.
+                    // In PULL mode entries are keyed by remote path, otherwise by local path.
                     if (mode.Equals(TransMode.PULL))
                     {
                         lastDownFile = this.Progress.RemotePath;

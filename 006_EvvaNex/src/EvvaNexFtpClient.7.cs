@@ -53,7 +53,7 @@ namespace EvvaNex
                         }
                         catch (Exception ex)
                         {
-                            // A failed file is marked ERROR with both counters at zero and the
+                            // A failed file is marked Failed with both counters at zero and the
                             // failure time.
                             SetProgressState(bosp, Business.ProgressStatusOption.Failed, 0, 0, DateTime.Now.ToString());
 

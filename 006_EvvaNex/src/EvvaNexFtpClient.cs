@@ -114,7 +114,7 @@ namespace EvvaNex
                 // returns.
                 if (isTTL && ++sum > task.KeepCount)
                 {
-                    // The local storage folder is deleted only in package mode and when the caller
+                    // The local storage folder is deleted only in PULL mode and when the caller
                     // asks for it. Other modes keep their folders and drop only the records.
                     if (isPackage && task.Mode == TransMode.PULL)
                     {

@@ -130,7 +130,7 @@ namespace EvvaNex
                             if (exec.Status.Equals(ExecuteStatusOption.Waiting))
                             {
                                 generateExecute(task, exec);
-                                // The sync time moves to the CreateTime of the last NOTHING run in
+                                // The sync time moves to the CreateTime of the last Waiting run in
                                 // the order returned. If runs arrive as 10:00 then 09:50, 09:50 is
                                 // the time stored.
                                 lastSyncTime = DateTime.Parse(exec.CreateTime);
@@ -214,7 +214,7 @@ namespace EvvaNex
                     }
                     else if (task.UnfinishedHandling == UnfinishedHandlingOption.PauseAndPrompt)
                     {
-                        // 如果某任务有执行中的execute且选择挂起选项，则变为ERROR
+                        // 如果某任务有执行中的execute且选择挂起选项，则变为Pause
                         exec.Status = ExecuteStatusOption.Pause;
                         exec.Detail = "未完成的执行中";
                         // A run stopped behind an unfinished one gets an empty start time, unlike

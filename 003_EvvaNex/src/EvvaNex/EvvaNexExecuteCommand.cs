@@ -178,7 +178,7 @@ namespace EvvaNex
 
                     if (isCntOver)
                     {
-                        // Folders are deleted only in Auto mode. In other modes the record is
+                        // Folders are deleted only in PULL mode. In other modes the record is
                         // still deleted, but its folder is left on disk.
                         bool isRemoveCon = isDeleteFolder && task.Mode.Equals(TransMode.PULL);
 

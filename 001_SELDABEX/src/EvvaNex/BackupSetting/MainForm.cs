@@ -192,7 +192,7 @@ namespace EvvaNex.BackupSetting
 			}
 			// Chosen before the status is flipped, because it reads the old status.
 			string action = args.Task.Status == BTaskStatus.Stopped ? GetResourceString(16408) : GetResourceString(16400);
-			// Paused goes to Waiting, and any other non-running status goes to Paused. The shared
+			// Stopped goes to Waiting, and any other non-running status goes to Stopped. The shared
 			// task object is changed before the call, and a false result or an exception leaves it
 			// changed.
 			if (args.Task.Status == BTaskStatus.Stopped)

@@ -189,7 +189,7 @@ namespace EvvaNex.BackupSetting
                 MessageBox.Show(this, "服务端口有误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            // Data ports are range-checked only when adding, because Modify and ReadOnly disable
+            // Data ports are range-checked only when adding, because Edit and View disable
             // those boxes.
             if (this.displayMode == DisplayMode.Add)
             {
@@ -215,7 +215,7 @@ namespace EvvaNex.BackupSetting
             }
             else if (this.displayMode == DisplayMode.Edit)
             {
-                // In Modify the check runs only when the port differs from the saved one. An
+                // In Edit the check runs only when the port differs from the saved one. An
                 // unchanged port is accepted even if something is listening on it.
                 checkServerPort = this.transTask.ServerPort != port;
             }
