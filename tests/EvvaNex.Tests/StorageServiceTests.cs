@@ -4,8 +4,6 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using EvvaNex.Business;
 using EvvaNex.Common;
@@ -90,10 +88,7 @@ namespace EvvaNex.Tests
         /// <summary>A task of the backup side, due now; written into the backup side's task.db as a row of this side's.</summary>
         private BackupStorageTask BackupSideTask(string taskDb)
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FtpServiceTests.FreePort();
             var task = (BackupStorageTask)BackupStorageTask.Default.Clone();
             task.ServerIp = "127.0.0.1";
             task.ServerPort = port;
