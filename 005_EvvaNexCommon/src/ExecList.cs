@@ -116,7 +116,7 @@ namespace EvvaNex.Common
         }
 
         /// <summary>
-        /// Only a Paused execution has its fields changed here, to Running with a new create time;
+        /// Only a Pause execution has its fields changed here, to Running with a new create time;
         /// any other status not rejected above is sent to the service unchanged.
         /// </summary>
         private async void execViewList_ExecPause(object sender, ExecOperateEventArgs args)

@@ -43,7 +43,7 @@ namespace EvvaNex
                     // 发生异常则退出
                     Logger.Error("连接FTP服务器或传输过程中发生异常 => " + ex.Message + "详细 :" + ex.StackTrace);
                     // Returning false before any local folder or progress row is written leaves
-                    // the record in the Executing status set above.
+                    // the record in the Running status set above.
                     return false;
                 }
             }

@@ -56,7 +56,7 @@ namespace EvvaNex.Common.Controls
             Task = task;
             taskStatusSummary.Text = string.Format("正在备份：{0}，备份完成：{1}，平均速度：{2}", Task.RunningCount, Task.SuccessCount, UtilsHelper.GetFriendlySpeedText(Task.AvgSpeed));
 
-            // Paused tasks offer "继续" (resume) and cannot be started immediately; this must stay
+            // Stopped tasks offer "继续" (resume) and cannot be started immediately; this must stay
             // in step with the same branch in updateTask.
             if (Task.Status.Equals(BTaskStatus.Stopped))
             {
