@@ -48,12 +48,12 @@ namespace EvvaNex
                             // shows when it was attempted.
                             bosp.StartTime = DateTime.Now.ToString();
 
-                            FtpStatus ftpStatus = await ftpClient.UploadFile(bosTable.FullName, targetFilePath, FtpRemoteExists.Overwrite,
+                            FtpStatus ftpStatus = await ftpClient.UploadFile(bosTable.FullName, targetFilePath, FtpRemoteExists.Overwrite, true,
                                 progress: progress);
                         }
                         catch (Exception ex)
                         {
-                            // A failed file is marked ERROR with both counters at zero and the
+                            // A failed file is marked Failed with both counters at zero and the
                             // failure time.
                             SetProgressState(bosp, Business.ProgressStatusOption.Failed, 0, 0, DateTime.Now.ToString());
 
