@@ -139,7 +139,7 @@ namespace EvvaNex
                 }
 
                 Logger.Trace("Transfer completed.");
-                // Cleanup runs after any end of the wait, not only after Done, because only Done
+                // Cleanup runs after any end of the wait, not only after Finish, because only Finish
                 // records are counted and removed.
                 RemoveOverKeepCount(_task, true);
                 Logger.Info(Strings.T9dSIjcsq(1186) + _dbExec.Code + Strings.T9dSIjcsq(1200));
@@ -173,8 +173,8 @@ namespace EvvaNex
                     cnt++;
 
                     // Successful runs are counted in list order, so the runs kept are the first
-                    // KeepCount Done entries returned by GetExecutesList. With KeepCount 3, the
-                    // 4th and later Done entries are removed.
+                    // KeepCount Finish entries returned by GetExecutesList. With KeepCount 3, the
+                    // 4th and later Finish entries are removed.
                     bool isCntOver = cnt > task.KeepCount;
 
                     if (isCntOver)
