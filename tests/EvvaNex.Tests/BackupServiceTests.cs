@@ -147,14 +147,8 @@ namespace EvvaNex.Tests
         [Fact]
         public void RunAbortedWhileItWaitsAsTheServiceStopsKeepsItsStoredStatus()
         {
-            var task = (BackupStorageTask)BackupStorageTask.Default.Clone();
-            task.Id = -1;
-            var run = new BackupStorageExecutes
-            {
-                Tid = task.Id, Type = ExecutionType.Recurring, Code = "S200001020000", Title = "stop", Folder = string.Empty,
-                Status = ExecuteStatusOption.Waiting, Detail = string.Empty, StartTime = "2000-01-02 00:00:00",
-                FinishTime = string.Empty, CreateTime = "2000-01-02 00:00:00"
-            };
+            var task = new BackupStorageTask { Id = -1 };
+            var run = new BackupStorageExecutes { Tid = task.Id, Code = "S200001020000", Status = ExecuteStatusOption.Waiting };
             DatabaseHelper.InsertExecute(run);
             var waiting = new System.Threading.Thread(new EvvaNexExecuteCommand(task, run, new Dictionary<int, BackupStorageExecutes>()).Execute);
             waiting.Start();
