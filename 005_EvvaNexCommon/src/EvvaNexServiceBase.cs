@@ -23,6 +23,8 @@ namespace EvvaNex.Common
 
         private bool isRunning = true;
 
+        private bool tasksLoaded = false;
+
         private System.ComponentModel.IContainer components = null;
 
         /// <summary>
@@ -57,7 +59,8 @@ namespace EvvaNex.Common
             try
             {
                 PipeSecurity pipeSecurity = new PipeSecurity();
-                pipeSecurity.AddAccessRule(new PipeAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.WorldSid, null), PipeAccessRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
+                pipeSecurity.AddAccessRule(new PipeAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.LocalSystemSid, null), PipeAccessRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
+                pipeSecurity.AddAccessRule(new PipeAccessRule(new System.Security.Principal.SecurityIdentifier(System.Security.Principal.WellKnownSidType.BuiltinAdministratorsSid, null), PipeAccessRights.FullControl, System.Security.AccessControl.AccessControlType.Allow));
                 // Mono serves named pipes only in Byte mode and without PipeSecurity.
                 bool mono = Type.GetType("Mono.Runtime") != null;
 
@@ -154,13 +157,14 @@ namespace EvvaNex.Common
                             writer.WriteLine("true");
                             break;
                         case "GetTask":
-                            if (Tasks.Count == 0)
+                            if (!tasksLoaded)
                             {
                                 IList<BackupStorageTask> taskList = DatabaseHelper.GetTasksList();
                                 foreach (var t in taskList)
                                 {
-                                    Tasks.Add(t.Id, t);
+                                    Tasks[t.Id] = t;
                                 }
+                                tasksLoaded = true;
                             }
                             // 返回数据给客户端
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(Tasks.Values.ToList()));

@@ -46,14 +46,16 @@ namespace EvvaNex.Common
             {
                 ServiceController serviceController = new ServiceController(serviceName);
                 string oldServiceName = serviceController.ServiceName;
+                serviceController.Dispose();
                 // getServiceBinPath returns null when the registry key or ImagePath value is
                 // missing, and null never equals the new path, so that case also takes the
                 // re-register branch.
                 string oldBinPath = getServiceBinPath(oldServiceName);//旧服务路径是否指向新的bin文件
                 // On a path mismatch the old firewall rule is removed first, while the old path is
                 // still known. Then the service is deleted and recreated, and a rule is added for
-                // the new path.
-                if (oldBinPath != serviceInstallerPath)
+                // the new path. The path is stored quoted, so an unquoted stored path also counts as a
+                // mismatch and is registered again quoted.
+                if (oldBinPath != quoteArgument(serviceInstallerPath))
                 {
                     removeFilewallRule(serviceTitle, oldBinPath);
                     deleteService(serviceName);
@@ -202,8 +204,9 @@ namespace EvvaNex.Common
                 {
                     process.StartInfo.FileName = "sc.exe";
                     // sc.exe requires the space after "binPath=" and "start="; without it the
-                    // option is not parsed. The service is created to start automatically.
-                    process.StartInfo.Arguments = $"create {quoteArgument(serviceName)} binPath= \"{binFile}\" start= auto";
+                    // option is not parsed. The service is created to start automatically. The path is
+                    // quoted twice so that sc.exe stores it with its quotes.
+                    process.StartInfo.Arguments = $"create {quoteArgument(serviceName)} binPath= {quoteArgument(quoteArgument(binFile))} start= auto";
                     process.StartInfo.RedirectStandardOutput = true;
                     process.StartInfo.RedirectStandardError = true;
                     process.StartInfo.UseShellExecute = false;
