@@ -210,6 +210,7 @@ namespace EvvaNex.Common
                 registryKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run");
             }
             registryKey.SetValue(runName, Application.ExecutablePath);
+            registryKey.Close();
         }
 
         private void ShowNotification(string message)

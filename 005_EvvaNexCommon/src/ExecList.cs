@@ -28,11 +28,12 @@ namespace EvvaNex.Common
 
         /// <summary>
         /// The timer only starts after the first load completes, so ticks never run against a null
-        /// cachedExecs.
+        /// cachedExecs, and not at all once the window has gone meanwhile.
         /// </summary>
         private async void ExecList_Load(object sender, EventArgs e)
         {
             await LoadExecsAsync();
+            if (IsDisposed) return;
             loadExecTimer.Interval = MinRefreshInterval;
             loadExecTimer.Enabled = true;
         }
@@ -71,8 +72,8 @@ namespace EvvaNex.Common
             // because lastRefreshTime starts at DateTime.MinValue.
             if ((DateTime.Now - lastRefreshTime).TotalMilliseconds >= MinRefreshInterval)
             {
-                execViewList.refreshStatus();
                 lastRefreshTime = DateTime.Now;
+                execViewList.refreshStatus();
             }
         }
 

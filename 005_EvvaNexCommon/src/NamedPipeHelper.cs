@@ -137,22 +137,13 @@ namespace EvvaNex.Common
         private bool disposed = false;
 
         /// <summary>
-        /// The semaphore is static, so disposing any instance breaks later calls from every
-        /// instance.
+        /// The semaphore is static and shared by every instance, so it lives as long as the process
+        /// and disposing one instance leaves it alone.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
             if (!disposed)
             {
-                if (disposing)
-                {
-                    if (semaphore != null)
-                    {
-                        semaphore.Dispose();
-                        semaphore = null;
-                    }
-                }
-
                 disposed = true;
             }
         }

@@ -175,7 +175,8 @@ namespace EvvaNex.Tests
                     b => b.Count > 0);
                 Assert.Equal(BTaskStatus.Stopped, ServiceTasks().Single(t => t.Id == task.Id).Status);
 
-                AsUser(() => Call(window, "taskList_TaskDelete", list, new TaskOperateEventArgs { Task = shown }),
+                // As after a refresh has replaced the list's tasks: the row's task is another instance.
+                AsUser(() => Call(window, "taskList_TaskDelete", list, new TaskOperateEventArgs { Task = (BackupStorageTask)shown.Clone() }),
                     b => b.Count > 1);
                 Assert.DoesNotContain(ServiceTasks(), t => t.Id == task.Id);
                 Assert.DoesNotContain(list.Tasks, t => t.Id == task.Id);
@@ -191,6 +192,10 @@ namespace EvvaNex.Tests
                 var runs = Field<ExecViewList>(execList, "execViewList");
                 AsUser(() => execList.Show(), b => runs.Execs != null && runs.Execs.Count > 0);
                 Assert.Contains(runs.Execs, r => r.Tid == fixture.BackupTask.Id);
+
+                var first = runs.Controls.OfType<ExecViewItem>().First();
+                runs.BindExecs(fixture.BackupTask, runs.Execs);
+                Assert.True(first.IsDisposed);
             }
         }
     }

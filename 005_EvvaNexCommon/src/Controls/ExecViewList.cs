@@ -124,8 +124,12 @@ namespace EvvaNex.Common.Controls
         {
             this.SuspendLayout();
 
-            // Clear removes the old entries without disposing them, and their handlers stay
-            // attached.
+            // The old entries are disposed, which also removes them, so their handles and handlers
+            // go with them.
+            foreach (var old in Controls.OfType<Control>().ToList())
+            {
+                old.Dispose();
+            }
             Controls.Clear();
             int top = 0;
             // With Dock set to Top, each new entry is docked above the ones added before it, so

@@ -60,8 +60,7 @@ namespace EvvaNex.Common.Controls
 
         }
         /// <summary>
-        /// Marshals to the UI thread; the item is found by Id, but the list entry is removed by
-        /// reference equality.
+        /// Marshals to the UI thread; the item and the list entry are both found by Id.
         /// </summary>
         public void removeTask(BackupStorageTask task)
         {
@@ -84,7 +83,7 @@ namespace EvvaNex.Common.Controls
 
                 item.Dispose();
             }
-            Tasks.Remove(task);
+            Tasks.Remove(Tasks.FirstOrDefault(t => t.Id == task.Id));
             this.ResumeLayout();
         }
 
@@ -304,15 +303,15 @@ namespace EvvaNex.Common.Controls
         }
 
         /// <summary>
-        /// Children are disposed when the handle goes away, so a recreated handle leaves disposed
-        /// items behind.
+        /// Children are disposed when the handle goes away (a copy is walked, since each disposed
+        /// item leaves Controls), so a recreated handle shows no items until the next bind.
         /// </summary>
         protected override void OnHandleDestroyed(EventArgs e)
         {
             base.OnHandleDestroyed(e);
 
             // 确保所有控件都被正确释放
-            foreach (var control in this.Controls)
+            foreach (var control in this.Controls.OfType<Control>().ToList())
             {
                 if (control is IDisposable disposable)
                 {
