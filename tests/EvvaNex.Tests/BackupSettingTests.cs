@@ -106,6 +106,47 @@ namespace EvvaNex.Tests
         }
 
         [Fact]
+        public void TaskDetailSaveShowsItsMessageForANonNumericPortAndChecksThePreExecOfASingleTask()
+        {
+            var folder = NewFolder();
+            using (var detail = new TaskDetail())
+            {
+                detail.Show();
+                var serverPort = Field<TextBox>(detail, "txtbxServerPort");
+                var port = serverPort.Text;
+                serverPort.Text = "";
+                Assert.Single(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                serverPort.Text = port;
+                var portStart = Field<TextBox>(detail, "txtbxPortStart");
+                var start = portStart.Text;
+                portStart.Text = "x";
+                Assert.Single(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                portStart.Text = start;
+
+                Field<CheckBox>(detail, "chkSingleTask").Checked = true;
+                Field<TextBox>(detail, "txtbxPreExec").Text = Path.Combine(folder, "missing.bat");
+                Assert.Single(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                Field<CheckBox>(detail, "chkTimeTask").Checked = true;
+                Assert.Empty(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                Assert.Equal(string.Empty, detail.transTask.PreExec);
+            }
+        }
+
+        [Fact]
+        public void TaskDetailEditKeepsTheTaskSavedPorts()
+        {
+            var task = (BackupStorageTask)fixture.BackupTask.Clone();
+            using (var detail = new TaskDetail(DisplayMode.Edit, task))
+            {
+                detail.Show();
+                Assert.Empty(AsUser(() => Save(detail, task.ServerPath, task.ServerIp, "Abcdefg1")));
+            }
+            Assert.Equal(fixture.BackupTask.ServerPort, task.ServerPort);
+            Assert.Equal(fixture.BackupTask.DataPortStart, task.DataPortStart);
+            Assert.Equal(fixture.BackupTask.DataPortEnd, task.DataPortEnd);
+        }
+
+        [Fact]
         public void WeeklyTaskSavedInTheWindowIsDueOnItsWeekdayAndTimeAndLoadsBack()
         {
             using (var detail = new TaskDetail())

@@ -116,9 +116,12 @@ namespace EvvaNex.BackupSetting
             this.chkSingleTask.Checked = this.transTask.Mode == TransMode.PUSH;
             this.chkTimeTask.Checked = this.transTask.Mode == TransMode.PULL;
             this.cbxIp.Text = this.transTask.ServerIp;
-            // Assigning Text raises TextChanged, which runs AdjustPorts. That can move a busy
-            // port, and it fills the data port boxes, which are never loaded from the task. A
-            // thread count other than the designer's 10 at the next line runs AdjustPorts again.
+            this.txtbxPortStart.Text = this.transTask.DataPortStart.ToString();
+            this.txtbxPortEnd.Text = this.transTask.DataPortEnd.ToString();
+            // Assigning Text raises TextChanged, which runs AdjustPorts in Add mode only. That can
+            // move a busy port, and it refills the data port boxes just loaded. A thread count
+            // other than the designer's 10 at the next line runs AdjustPorts again. Edit and View
+            // keep the task's saved ports.
             this.txtbxServerPort.Text = this.transTask.ServerPort.ToString();
             this.txtbxPassword.Text = this.transTask.TransPassword;
             this.nudThreadCount.Value = Convert.ToDecimal(this.transTask.ThreadCount);
@@ -183,8 +186,8 @@ namespace EvvaNex.BackupSetting
                 MessageBox.Show(this, "IP地址有误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
-            int serverPort = int.Parse(this.txtbxServerPort.Text);
-            if (serverPort < 0 || serverPort > 65535)
+            int serverPort;
+            if (!int.TryParse(this.txtbxServerPort.Text, out serverPort) || serverPort < 0 || serverPort > 65535)
             {
                 MessageBox.Show(this, "服务端口有误", "提示", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -193,12 +196,12 @@ namespace EvvaNex.BackupSetting
             // those boxes.
             if (this.displayMode == DisplayMode.Add)
             {
-                int portStart = int.Parse(this.txtbxPortStart.Text);
-                bool invalidDataPort = portStart < 0 || portStart > 65535;
+                int portStart;
+                bool invalidDataPort = !int.TryParse(this.txtbxPortStart.Text, out portStart) || portStart < 0 || portStart > 65535;
                 if (!invalidDataPort)
                 {
-                    int portEnd = int.Parse(this.txtbxPortEnd.Text);
-                    invalidDataPort = portEnd < 0 || portEnd > 65535;
+                    int portEnd;
+                    invalidDataPort = !int.TryParse(this.txtbxPortEnd.Text, out portEnd) || portEnd < 0 || portEnd > 65535;
                 }
                 if (invalidDataPort)
                 {
@@ -244,8 +247,8 @@ namespace EvvaNex.BackupSetting
             }
             else if (this.displayMode == DisplayMode.Edit)
             {
-                // Only a changed start or end triggers the busy check. Both values come from
-                // AdjustPorts, not from the saved task.
+                // Only a changed start or end triggers the busy check. Both values are loaded
+                // from the saved task.
                 checkDataPorts = this.transTask.DataPortStart != dataStart || this.transTask.DataPortEnd != dataEnd;
             }
             else
@@ -273,9 +276,9 @@ namespace EvvaNex.BackupSetting
                 return;
             }
 
-            // The file check applies only when the timed-task box is checked and the path is not
+            // The file check applies only when the single-task box is checked and the path is not
             // empty.
-            if (this.chkTimeTask.Checked
+            if (this.chkSingleTask.Checked
                 && !string.IsNullOrEmpty(this.txtbxPreExec.Text)
                 && !File.Exists(this.txtbxPreExec.Text))
             {
@@ -409,10 +412,15 @@ namespace EvvaNex.BackupSetting
         /// <summary>
         /// Moves the server port to a free one, then derives a data range just above it and shifts
         /// that range until no TCP listener falls inside it. It is called from TextChanged and
-        /// ValueChanged, so it also runs while the form loads.
+        /// ValueChanged, so it also runs while the form loads; only in Add mode, since Edit and
+        /// View keep the task's saved ports.
         /// </summary>
         private void AdjustPorts()
         {
+            if (this.displayMode != DisplayMode.Add)
+            {
+                return;
+            }
             int serverPort;
             // Empty or non-numeric text, such as text still being typed, leaves everything as it
             // is.
