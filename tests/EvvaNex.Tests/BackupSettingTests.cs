@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using EvvaNex.BackupSetting;
@@ -221,6 +222,30 @@ namespace EvvaNex.Tests
                 Assert.DoesNotContain(ServiceTasks(), t => t.Id == task.Id);
                 Assert.DoesNotContain(list.Tasks, t => t.Id == task.Id);
             }
+        }
+
+        /// <summary>Calls a static method of the backup settings program's own copy of a class that the storage side has too.</summary>
+        private static object Static(string type, string method, Type[] types, params object[] args) =>
+            typeof(TaskDetail).Assembly.GetType(type).GetMethod(method, types).Invoke(null, args);
+
+        [Fact]
+        public void EncodingDetectionFallsBackOnTruncatedUtf8AndFindsUtf16ByItsMark()
+        {
+            Func<byte[], Encoding> detect = data => (Encoding)Static("SELDABEX.ClsSecurity", "GetByteEncoding", new[] { typeof(byte[]) }, data);
+            Assert.Equal(Encoding.Default, detect(new byte[] { 0x61, 0x62, 0xE4, 0xB8 }));
+            Assert.Equal(Encoding.Unicode, detect(new byte[] { 0xFF, 0xFE, 0x2D, 0x4E }));
+            Assert.Equal(Encoding.BigEndianUnicode, detect(new byte[] { 0xFE, 0xFF, 0x4E, 0x2D }));
+        }
+
+        [Fact]
+        public void AppGlobalsSavesToABareFileNameAndHashesAsStandardMd5Hex()
+        {
+            var name = "evvanex-bare-" + Guid.NewGuid().ToString("N") + ".txt";
+            Static("SELDABEX.AppGlobals", "SaveFile", new[] { typeof(string), typeof(string), typeof(Encoding), typeof(bool) }, name, "x", null, false);
+            Assert.True(File.Exists(name));
+            File.Delete(name);
+            Assert.Equal("0cc175b9c0f1b6a831c399e269772661",
+                Static("SELDABEX.AppGlobals", "ComputeMd5Hex", new[] { typeof(byte[]) }, Encoding.ASCII.GetBytes("a")));
         }
 
         [Fact]

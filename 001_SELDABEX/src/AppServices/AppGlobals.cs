@@ -25,7 +25,7 @@ namespace  SELDABEX
             string m = "";
             for (int o = 0; o < e.Length; o++)
             {
-                m = m + Convert.ToString(e[o], 16);
+                m = m + e[o].ToString("x2");
             }
 
             string t = m;

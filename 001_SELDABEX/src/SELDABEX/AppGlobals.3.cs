@@ -37,6 +37,10 @@ namespace SELDABEX
                     if (addExit) nr += "\r\nexit";
                     p.StandardInput.WriteLine(nr);
                     p.StandardInput.AutoFlush = true;
+                    // Both outputs are read while cmd runs, so a command that writes more than a
+                    // pipe holds does not block on them during the wait below.
+                    var reading = p.StandardOutput.ReadToEndAsync();
+                    p.StandardError.ReadToEndAsync();
                     // Without the appended exit, cmd keeps waiting on stdin and never ends, so the
                     // process is only waited on when exit was added.
                     if (addExit) p.WaitForExit();
@@ -46,7 +50,7 @@ namespace SELDABEX
                     if (WaitOutPut)
                     {
                         //获取cmd窗口的输出信息
-                        output = p.StandardOutput.ReadToEnd();
+                        output = reading.Result;
                     }
                     else
                     {
@@ -79,7 +83,8 @@ namespace SELDABEX
                     p.StandardInput.WriteLine(nr + "\r\nexit");
                     p.StandardInput.AutoFlush = true;
                     // Reading stdout to the end lets cmd run through the appended exit. The text
-                    // itself is discarded.
+                    // itself is discarded, and stderr is drained alongside so it cannot fill up.
+                    p.StandardError.ReadToEndAsync();
                     string output = p.StandardOutput.ReadToEnd();
                     p.WaitForExit();
                     p.Close();
@@ -97,7 +102,7 @@ namespace SELDABEX
             {
                 if (pathes != "") pathes += " ";
                 if(file.Contains(" "))
-                    pathes += file + "\"";
+                    pathes += "\"" + file + "\"";
                 else
                     pathes += file;
             }
@@ -280,7 +285,7 @@ namespace SELDABEX
                 // With no encoding given, text is written in the system ANSI code page.
                 if (end == null) end = Encoding.Default;
                 string fpath = System.IO.Path.GetDirectoryName(Fn);//获取文件的目录名称。
-                bool bl = System.IO.Directory.Exists(fpath);//判断目录是否存在。
+                bool bl = fpath == "" || System.IO.Directory.Exists(fpath);//判断目录是否存在。
                 if (!bl)
                 {
                     //不存在则创建目录。

@@ -112,8 +112,8 @@ namespace SELDABEX
                     DateTime now = DateTime.Now;
                     // Environment.TickCount counts milliseconds since the system started, so
                     // subtracting it gives the boot time. For example, 10:00:00 minus 3,600,000 ms
-                    // gives 09:00:00.
-                    systemStartTimeValue = now.AddMilliseconds(-Environment.TickCount);
+                    // gives 09:00:00. It is read unsigned, as it turns negative after 24.9 days.
+                    systemStartTimeValue = now.AddMilliseconds(-(uint)Environment.TickCount);
                 }
                 return systemStartTimeValue;
             }

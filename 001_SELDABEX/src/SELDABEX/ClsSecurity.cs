@@ -298,7 +298,7 @@ namespace SELDABEX
             }
             if (iBytes > 0)
             {
-                throw new Exception((string)LookupString(5930));
+                return false;
             }
 
             return true;
@@ -331,11 +331,11 @@ namespace SELDABEX
             {
                 encoding = Encoding.UTF8;
             }
-            else if (data[0] == 0xfe && data[1] == 0xff && data[2] == 0x00)
+            else if (data[0] == 0xfe && data[1] == 0xff)
             {
                 encoding = Encoding.BigEndianUnicode;
             }
-            else if (data[0] == 0xff && data[1] == 0xfe && data[2] == 0x41)
+            else if (data[0] == 0xff && data[1] == 0xfe)
             {
                 encoding = Encoding.Unicode;
             }
