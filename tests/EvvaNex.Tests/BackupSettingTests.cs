@@ -249,6 +249,27 @@ namespace EvvaNex.Tests
         }
 
         [Fact]
+        public void ConfigIsSavedInsideItsFolderAndAFailedWriteIsNoSuccess()
+        {
+            var type = typeof(TaskDetail).Assembly.GetType("SELDABEX.ClsIIS7Data");
+            var config = Activator.CreateInstance(type);
+            Func<bool> save = () => (bool)type.GetMethod("SaveFtpTask").Invoke(config, new object[] { Guid.NewGuid().ToString() });
+            var file = Path.Combine(Field<string>(config, "_configPath"), "NodeGetSetconfig.xml");
+            Assert.True(save());
+            Assert.True(File.Exists(file));
+            File.Delete(file);
+            Directory.CreateDirectory(file);
+            try
+            {
+                Assert.False(save());
+            }
+            finally
+            {
+                Directory.Delete(file);
+            }
+        }
+
+        [Fact]
         public void ExecListListsARunOfTheTask()
         {
             System.Threading.Tasks.Task.Run(() => fixture.AfterPasses(1)).Wait();

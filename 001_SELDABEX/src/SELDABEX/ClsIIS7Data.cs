@@ -228,8 +228,8 @@ namespace SELDABEX
         {
             string temp = "";
             bool isOldFormat = false;
-            if (File.Exists(_configPath + _configXmlName))
-                temp = File.ReadAllText(_configPath + _configXmlName, mEncoding).Trim();
+            if (File.Exists(Path.Combine(_configPath, _configXmlName)))
+                temp = File.ReadAllText(Path.Combine(_configPath, _configXmlName), mEncoding).Trim();
             // Old layout is plain text with OldFtpHost/OldFtpSetting tags and no root; the tags
             // are renamed to the current keys, wrapped in the root and later saved in the current
             // format.
@@ -274,7 +274,7 @@ namespace SELDABEX
             }
             // First run: creates the file, and the CONFIG directory if needed, so the watcher has
             // something to watch.
-            if (!File.Exists(_configPath + _configXmlName))
+            if (!File.Exists(Path.Combine(_configPath, _configXmlName)))
             {
                 Save();
             }
@@ -447,8 +447,8 @@ namespace SELDABEX
             XmlNode getnode = this.GetNode(nodeName, RootName);
             if (getnode == null && !AutoAdd)
             {
-                // When AutoAdd is false, a missing node is not created and false is returned; in
-                // every other case the method returns true.
+                // When AutoAdd is false, a missing node is not created and false is returned;
+                // otherwise the method returns whether the file was written.
                 return result;
             }
             if (getnode == null && AutoAdd)
@@ -460,9 +460,8 @@ namespace SELDABEX
             }
             getnode.InnerText = Innertext;
             // Every successful set is written to disk at once, which also raises the file
-            // watcher's event.
-            this.Save();
-            result = true;
+            // watcher's event; a failed write returns false.
+            result = this.Save();
             return result;
         }
         /// <summary>
@@ -476,10 +475,11 @@ namespace SELDABEX
         /// <summary>
         /// 重新生成配置文件
         /// </summary>
-        public void Save()
+        /// <returns>false when the file could not be written</returns>
+        public bool Save()
         {
             string temp;
-            string sFullPath = _configPath + _configXmlName;
+            string sFullPath = Path.Combine(_configPath, _configXmlName);
             // The lock is per instance, while LastXML is shared across instances.
             lock (this.locker)
             {
@@ -488,24 +488,25 @@ namespace SELDABEX
                 // the file already exists.
                 if (LastXML == xml.OuterXml && System.IO.File.Exists(sFullPath))
                 {
-                    return;
+                    return true;
                 }
                 if (this.isEncrypt)//是否加密
                     temp = ClsSecurity.Encode(temp, this.Pwd, this.pwdIv);
-                if (!System.IO.Directory.Exists(_configPath))
-                {
-                    System.IO.Directory.CreateDirectory(_configPath);
-                }
                 try
                 {
+                    if (!System.IO.Directory.Exists(_configPath))
+                    {
+                        System.IO.Directory.CreateDirectory(_configPath);
+                    }
                     System.IO.File.WriteAllText(sFullPath, temp, mEncoding);
                 }
                 catch
                 {
-
+                    return false;
                 }
                 LastXML = xml.OuterXml;
             }
+            return true;
         }
 
 
