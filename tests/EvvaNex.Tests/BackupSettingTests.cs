@@ -270,6 +270,25 @@ namespace EvvaNex.Tests
         }
 
         [Fact]
+        public void ConnectivityTestWithNoResolvableServerReportsNoConnection()
+        {
+            Assert.Equal("#15342", Static("Registration.NetSetting", "TryConnectNetServer", Type.EmptyTypes));
+        }
+
+        [Fact]
+        public void RegStateShowsTheDetailsButtonForAPromptWithTheRecordNumber()
+        {
+            using (var form = new Form())
+            {
+                var state = (Control)Activator.CreateInstance(typeof(TaskDetail).Assembly.GetType("SELDABEX.UcRegState"));
+                form.Controls.Add(state);
+                form.Show();
+                state.GetType().GetMethod("ReSet").Invoke(state, new object[] { "user", "站点备案号" });
+                Assert.True(Field<Button>(state, "button1").Visible);
+            }
+        }
+
+        [Fact]
         public void ExecListListsARunOfTheTask()
         {
             System.Threading.Tasks.Task.Run(() => fixture.AfterPasses(1)).Wait();

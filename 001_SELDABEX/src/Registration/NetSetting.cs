@@ -306,9 +306,13 @@ namespace Registration
         {
             string result = "";
             int _port = NetSetting.ServerPort;
-            // ServerIp must be a parseable address, since IPAddress.Parse throws on an empty
-            // string and is outside any catch.
-            IPAddress _ip = IPAddress.Parse(NetSetting.ServerIp);
+            // An empty or unparseable ServerIp, such as when the server name cannot be resolved,
+            // is reported as no connection.
+            IPAddress _ip;
+            if (!IPAddress.TryParse(NetSetting.ServerIp, out _ip))
+            {
+                return NetSetting.GetResourceString(15342);
+            }
             bool _isConnected = false;
             IPEndPoint _lpEndPoint = new IPEndPoint(_ip, _port);
 

@@ -275,10 +275,11 @@ namespace SELDABEX
         {
             this.ResetBtn();
             bool resizeable = this.showRadius;
+            // The old rounded region is dropped so the new one is built from the current size, or
+            // none remains once ShowRadius is off.
+            base.Region = null;
             if (resizeable)
             {
-                // The old rounded region is dropped so the new one is built from the current size.
-                base.Region = null;
                 this.SetWindowRegionRadius();
             }
         }
@@ -419,12 +420,12 @@ namespace SELDABEX
 
         private void lbl_Left_MouseDown(object sender, MouseEventArgs e)
         {
-            // A double click toggles maximize only when the maximize button is shown; otherwise
-            // every press starts a drag.
+            // A double click starts no drag when the maximize button is shown, and the panel's
+            // DoubleClick handler toggles maximize; otherwise every press starts a drag.
             bool flag = e.Clicks > 1 && this.ShowMax;
             if (flag)
             {
-                this.ToggleMaximize();
+                return;
             }
             else
             {

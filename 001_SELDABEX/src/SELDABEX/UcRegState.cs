@@ -24,10 +24,8 @@ namespace SELDABEX
         public void ReSet(string userName, string userPrompt)
         {
             lblMemo.Text = "用户名：" + userName;
-            // Only ever hides the button; a prompt containing the marker leaves its visibility
-            // unchanged.
-            if (!userPrompt.Contains("站点备案号"))
-                button1.Visible = false;
+            // The details button is shown only for a prompt containing the marker.
+            button1.Visible = userPrompt.Contains("站点备案号");
             lblStatus.Text = "用户名：" + userPrompt;
         }
 
