@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using EvvaNex.BackupSetting;
@@ -106,6 +107,47 @@ namespace EvvaNex.Tests
         }
 
         [Fact]
+        public void TaskDetailSaveShowsItsMessageForANonNumericPortAndChecksThePreExecOfASingleTask()
+        {
+            var folder = NewFolder();
+            using (var detail = new TaskDetail())
+            {
+                detail.Show();
+                var serverPort = Field<TextBox>(detail, "txtbxServerPort");
+                var port = serverPort.Text;
+                serverPort.Text = "";
+                Assert.Single(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                serverPort.Text = port;
+                var portStart = Field<TextBox>(detail, "txtbxPortStart");
+                var start = portStart.Text;
+                portStart.Text = "x";
+                Assert.Single(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                portStart.Text = start;
+
+                Field<CheckBox>(detail, "chkSingleTask").Checked = true;
+                Field<TextBox>(detail, "txtbxPreExec").Text = Path.Combine(folder, "missing.bat");
+                Assert.Single(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                Field<CheckBox>(detail, "chkTimeTask").Checked = true;
+                Assert.Empty(AsUser(() => Save(detail, folder, "127.0.0.1", "Abcdefg1")));
+                Assert.Equal(string.Empty, detail.transTask.PreExec);
+            }
+        }
+
+        [Fact]
+        public void TaskDetailEditKeepsTheTaskSavedPorts()
+        {
+            var task = (BackupStorageTask)fixture.BackupTask.Clone();
+            using (var detail = new TaskDetail(DisplayMode.Edit, task))
+            {
+                detail.Show();
+                Assert.Empty(AsUser(() => Save(detail, task.ServerPath, task.ServerIp, "Abcdefg1")));
+            }
+            Assert.Equal(fixture.BackupTask.ServerPort, task.ServerPort);
+            Assert.Equal(fixture.BackupTask.DataPortStart, task.DataPortStart);
+            Assert.Equal(fixture.BackupTask.DataPortEnd, task.DataPortEnd);
+        }
+
+        [Fact]
         public void WeeklyTaskSavedInTheWindowIsDueOnItsWeekdayAndTimeAndLoadsBack()
         {
             using (var detail = new TaskDetail())
@@ -180,6 +222,70 @@ namespace EvvaNex.Tests
                     b => b.Count > 1);
                 Assert.DoesNotContain(ServiceTasks(), t => t.Id == task.Id);
                 Assert.DoesNotContain(list.Tasks, t => t.Id == task.Id);
+            }
+        }
+
+        /// <summary>Calls a static method of the backup settings program's own copy of a class that the storage side has too.</summary>
+        private static object Static(string type, string method, Type[] types, params object[] args) =>
+            typeof(TaskDetail).Assembly.GetType(type).GetMethod(method, types).Invoke(null, args);
+
+        [Fact]
+        public void EncodingDetectionFallsBackOnTruncatedUtf8AndFindsUtf16ByItsMark()
+        {
+            Func<byte[], Encoding> detect = data => (Encoding)Static("SELDABEX.ClsSecurity", "GetByteEncoding", new[] { typeof(byte[]) }, data);
+            Assert.Equal(Encoding.Default, detect(new byte[] { 0x61, 0x62, 0xE4, 0xB8 }));
+            Assert.Equal(Encoding.Unicode, detect(new byte[] { 0xFF, 0xFE, 0x2D, 0x4E }));
+            Assert.Equal(Encoding.BigEndianUnicode, detect(new byte[] { 0xFE, 0xFF, 0x4E, 0x2D }));
+        }
+
+        [Fact]
+        public void AppGlobalsSavesToABareFileNameAndHashesAsStandardMd5Hex()
+        {
+            var name = "evvanex-bare-" + Guid.NewGuid().ToString("N") + ".txt";
+            Static("SELDABEX.AppGlobals", "SaveFile", new[] { typeof(string), typeof(string), typeof(Encoding), typeof(bool) }, name, "x", null, false);
+            Assert.True(File.Exists(name));
+            File.Delete(name);
+            Assert.Equal("0cc175b9c0f1b6a831c399e269772661",
+                Static("SELDABEX.AppGlobals", "ComputeMd5Hex", new[] { typeof(byte[]) }, Encoding.ASCII.GetBytes("a")));
+        }
+
+        [Fact]
+        public void ConfigIsSavedInsideItsFolderAndAFailedWriteIsNoSuccess()
+        {
+            var type = typeof(TaskDetail).Assembly.GetType("SELDABEX.ClsIIS7Data");
+            var config = Activator.CreateInstance(type);
+            Func<bool> save = () => (bool)type.GetMethod("SaveFtpTask").Invoke(config, new object[] { Guid.NewGuid().ToString() });
+            var file = Path.Combine(Field<string>(config, "_configPath"), "NodeGetSetconfig.xml");
+            Assert.True(save());
+            Assert.True(File.Exists(file));
+            File.Delete(file);
+            Directory.CreateDirectory(file);
+            try
+            {
+                Assert.False(save());
+            }
+            finally
+            {
+                Directory.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ConnectivityTestWithNoResolvableServerReportsNoConnection()
+        {
+            Assert.Equal("#15342", Static("Registration.NetSetting", "TryConnectNetServer", Type.EmptyTypes));
+        }
+
+        [Fact]
+        public void RegStateShowsTheDetailsButtonForAPromptWithTheRecordNumber()
+        {
+            using (var form = new Form())
+            {
+                var state = (Control)Activator.CreateInstance(typeof(TaskDetail).Assembly.GetType("SELDABEX.UcRegState"));
+                form.Controls.Add(state);
+                form.Show();
+                state.GetType().GetMethod("ReSet").Invoke(state, new object[] { "user", "站点备案号" });
+                Assert.True(Field<Button>(state, "button1").Visible);
             }
         }
 
