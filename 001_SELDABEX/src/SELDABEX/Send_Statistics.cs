@@ -82,6 +82,7 @@ namespace SELDABEX
                 step = 2;
                 string text3 = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
                 text2 = text3;
+                text2 = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
                 text2 = Regex.Replace(text2, LookupString(4508), "");
                 // Escaping runs after serialization, so the posted body is ASCII only.
                 text2 = GetUnicode(text2);
