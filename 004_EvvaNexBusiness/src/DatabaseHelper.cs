@@ -1080,7 +1080,7 @@ namespace EvvaNex.Business
                     // 创建SQL命令
                     SQLiteCommand command = new SQLiteCommand(query, connection);
                     // 执行SQL命令
-                    return command.ExecuteReader();
+                    return command.ExecuteReader(CommandBehavior.CloseConnection);
                 }
                 catch (Exception e)
                 {

@@ -14,7 +14,8 @@ namespace EvvaNex.Tests
 {
     /// <summary>
     /// The backup service started as mono-service starts it (constructed, then OnStart), with one PULL task added
-    /// over its pipe, a run now asked for, and an older finished run of that task on disk.
+    /// over its pipe, a run now asked for, and an older finished run of that task on disk; a second task, set to
+    /// every 0 minutes, makes each of the scheduler's passes fail after the first task.
     /// </summary>
     public class BackupServiceFixture : IDisposable
     {
@@ -29,6 +30,7 @@ namespace EvvaNex.Tests
         public readonly DateTime Started = DateTime.Now;
         public readonly BackupStorageTask BackupTask;
         public readonly BackupStorageExecutes OldRun;
+        public readonly BackupStorageTask FailingTask;
 
         public BackupServiceFixture()
         {
@@ -62,6 +64,12 @@ namespace EvvaNex.Tests
             };
             DatabaseHelper.InsertExecute(OldRun);
             NamedPipeHelper.Instance.SendPipeMessageAsync<int, bool>("Immedia", BackupTask.Id).Wait();
+
+            FailingTask = (BackupStorageTask)BackupTask.Clone();
+            FailingTask.ServerPort = FtpServiceTests.FreePort();
+            FailingTask.DataPortStart = FailingTask.DataPortEnd = FtpServiceTests.FreePort();
+            FailingTask.EveryMinutes = "0";
+            FailingTask.Id = NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, int>("AddTask", FailingTask).Result;
         }
 
         /// <summary>The scheduler looks every 30 s; waits until it has looked the given number of times.</summary>
@@ -81,6 +89,8 @@ namespace EvvaNex.Tests
             service.End();
             DatabaseHelper.DeleteExecuteByTid(BackupTask.Id);
             DatabaseHelper.DeleteTask(BackupTask.Id);
+            DatabaseHelper.DeleteExecuteByTid(FailingTask.Id);
+            DatabaseHelper.DeleteTask(FailingTask.Id);
         }
     }
 
@@ -119,6 +129,16 @@ namespace EvvaNex.Tests
             Assert.Equal(Path.Combine(fixture.BackupTask.ServerPath, scheduled.Code), scheduled.Folder);
             Assert.Equal(ExecutionType.Immediate, Assert.Single(runs, r => r.Code.StartsWith("I")).Type);
             Assert.Equal(DateTime.Now.Date, DateTime.ParseExact(scheduled.StartTime, "yyyy-MM-dd HH:mm:ss", null).Date);
+        }
+
+        [Fact]
+        public async Task RunNowAskedOverFtpAfterAFailedPassRunsOnTheNextPass()
+        {
+            await fixture.AfterPasses(1);
+            var failing = fixture.FailingTask;
+            Assert.True(await FtpClientHelper.TaskImmediaExec(new BackupStorageTask { Sid = failing.Id, ServerIp = failing.ServerIp, ServerPort = failing.ServerPort, TransPassword = failing.TransPassword }));
+            await fixture.AfterPasses((int)((DateTime.Now - fixture.Started).TotalSeconds / 30) + 1);
+            Assert.Single(DatabaseHelper.GetExecutesList(failing.Id), r => r.Code.StartsWith("I"));
         }
 
         [Fact]
@@ -165,6 +185,28 @@ namespace EvvaNex.Tests
             waiting.Join();
             Assert.Equal(ExecuteStatusOption.Finish, DatabaseHelper.GetExecutes(run.Id).Status);
             DatabaseHelper.DeleteExecute(run.Id);
+        }
+
+        [Fact]
+        public void PreExecProgramThatFillsStderrBeforeClosingStdoutIsWaitedForAndTheRunGoesOn()
+        {
+            string script = Path.Combine(Path.GetTempPath(), "evvanex-pre-" + Guid.NewGuid().ToString("N") + ".sh");
+            File.WriteAllText(script, "#!/bin/sh\nyes e | head -c 100000 >&2\necho done\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+            var task = new BackupStorageTask { Id = -1, PreExec = script, ServerPath = fixture.BackupTask.ServerPath };
+            var run = new BackupStorageExecutes { Tid = task.Id, Code = "S200001030000", Status = ExecuteStatusOption.Waiting };
+            DatabaseHelper.InsertExecute(run);
+            var waiting = new System.Threading.Thread(new EvvaNexExecuteCommand(task, run, new Dictionary<int, BackupStorageExecutes>()).Execute) { IsBackground = true };
+            waiting.Start();
+            for (int i = 0; i < 100 && DatabaseHelper.GetExecutes(run.Id).Detail != "Data Transferring."; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+
+            string detail = DatabaseHelper.GetExecutes(run.Id).Detail;
+            waiting.Abort();
+            DatabaseHelper.DeleteExecute(run.Id);
+            Assert.Equal("Data Transferring.", detail);
         }
     }
 }

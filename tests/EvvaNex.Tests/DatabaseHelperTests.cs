@@ -76,6 +76,20 @@ namespace EvvaNex.Tests
         }
 
         [Fact]
+        public void DisposingTheTasksReaderClosesItsConnection()
+        {
+            NewTask();
+            long closed = System.Data.SQLite.SQLiteConnection.CloseCount;
+
+            using (var reader = DatabaseHelper.GetTasks())
+            {
+                Assert.True(reader.Read());
+            }
+
+            Assert.True(System.Data.SQLite.SQLiteConnection.CloseCount > closed);
+        }
+
+        [Fact]
         public void NewRunStartsUntransferredAndItsStatusUpdateIsStored()
         {
             var exec = NewExec(NewTask().Id, "2026-01-01 10:00:00", ExecuteStatusOption.Running);

@@ -113,6 +113,7 @@ namespace EvvaNex
             {
                 server = _ftpServers[tid];
                 server.Stop();
+                _ftpServers.Remove(tid);
             }
         }
 
@@ -141,11 +142,11 @@ namespace EvvaNex
 
         private void Run()
         {
-            try
+            DateTime dt;
+            string code;
+            while (this._needBackup)
             {
-                DateTime dt;
-                string code;
-                while (this._needBackup)
+                try
                 {
                     Thread.Sleep(30000);
                     _logger.Trace("检查时间：");
@@ -183,10 +184,10 @@ namespace EvvaNex
                         }
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                _logger.Error(ex, "Run 遇到错误：");
+                catch (Exception ex)
+                {
+                    _logger.Error(ex, "Run 遇到错误：");
+                }
             }
         }
 

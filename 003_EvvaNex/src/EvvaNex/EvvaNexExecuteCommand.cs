@@ -73,12 +73,12 @@ namespace EvvaNex
                         {
                             proc.StartInfo = info;
                             proc.Start();
-                            // Both streams are redirected, so stdout is read to the end before
-                            // stderr and before WaitForExit; if the script filled the stderr
-                            // buffer first while stdout stayed open, these calls would block each
-                            // other.
+                            // Both streams are redirected, so stderr is read in the background
+                            // while stdout is read to the end; a script that fills either buffer
+                            // first does not block the other read.
+                            var errorRead = proc.StandardError.ReadToEndAsync();
                             Output = proc.StandardOutput.ReadToEnd();
-                            Error = proc.StandardError.ReadToEnd();
+                            Error = errorRead.Result;
                             proc.WaitForExit();
 
                             // A non-zero exit code alone does not fail the step; stderr must also
