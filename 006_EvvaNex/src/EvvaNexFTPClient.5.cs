@@ -59,12 +59,12 @@ namespace EvvaNex {
                         process = new Process();
                         process.StartInfo = processStartInfo;
                         process.Start();
-                        // Both streams are read to the end before WaitForExit, so the child is not
-                        // left blocked on a full pipe while this side waits on it. Standard output
-                        // is drained first, so a program that fills its error pipe before exiting
-                        // can still block here.
+                        // Both streams are read to the end before WaitForExit, standard error in
+                        // the background while standard output is drained, so the child is not
+                        // left blocked on a full pipe while this side waits on it.
+                        Task<string> standardErrorRead = process.StandardError.ReadToEndAsync();
                         string standardOutput = process.StandardOutput.ReadToEnd();
-                        string standardError = process.StandardError.ReadToEnd();
+                        string standardError = await standardErrorRead;
                         process.WaitForExit();
                         // A non-zero exit code counts as failure only when the program also wrote
                         // to standard error. A program that fails silently falls through and the
@@ -118,9 +118,10 @@ namespace EvvaNex {
                     var remoteRoot = string.Concat(StringResources.Strings.ND8mq1e2xu(954), this.CurrentExecute.Code);
                     ftp.CreateDirectory(remoteRoot);
 
-                    // The extra 1 skips the separator after the client path. For example, a client
-                    // path "C:\data" (7 chars) gives 8, and "C:\data\a\b" becomes "a\b".
-                    var clientPathLength = BackupTask.ClientPath.Length + 1;
+                    // The extra 1 skips the separator after the client path, with or without a
+                    // trailing one. For example, a client path "C:\data" or "C:\data\" gives 8, and
+                    // "C:\data\a\b" becomes "a\b".
+                    var clientPathLength = BackupTask.ClientPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1;
                     foreach (string path in PendingPaths)
                     {
                         // This assumes every pending path starts with the client path followed by

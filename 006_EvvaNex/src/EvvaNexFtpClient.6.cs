@@ -35,6 +35,14 @@ namespace EvvaNex
                         // per-file catch, and stops the remaining downloads.
                         string relativePath = storageProgress.FullName.Substring(1);
                         string localFilePath = Path.Combine(localDownloadPath, relativePath);
+                        // A remote name whose ".." segments resolve outside the restore folder is
+                        // not downloaded; its entry is marked failed.
+                        if (!StorageService.IsInsideFolder(localDownloadPath, localFilePath))
+                        {
+                            SetProgressState(storageProgress, ProgressStatusOption.Failed, 0, 0L, DateTime.Now.ToString(StringResources.Strings.ND8mq1e2xu(126)));
+                            Logger.Warn("远程文件路径超出目标文件夹范围，已跳过 => " + storageProgress.FullName);
+                            continue;
+                        }
                         try
                         {
                             // Stamped before the download, so a file that fails still shows when

@@ -25,10 +25,10 @@ namespace EvvaNex
 
                     string remoteDir = null;
                     // Skips the client folder and the separator after it, so the remote path keeps
-                    // only the relative part. For example, a clientPath of "C:\b" (length 4) and a
+                    // only the relative part. For example, a clientPath of "C:\b" or "C:\b\" and a
                     // FullName of "C:\b\x\y.bak" give "x\y.bak". This assumes every FullName
                     // starts with clientPath.
-                    int startIndex = clientPath.Length + 1;
+                    int startIndex = clientPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1;
                     string targetFilePath = null;
                     foreach (var bosTable in progresses)
                     {

@@ -67,7 +67,7 @@ namespace EvvaNex
                 if (BackupTask.BackupSourcePath.Type == PathTypeOption.Directory)
                 {
                     ScanDirectory(BackupTask.ClientPath);
-                    DatabaseHelper.UpdateProgressStatus(BackupTask.Id, CurrentExecute.Id, ProgressList);
+                    DatabaseHelper.UpdateProgressStatus(BackupTask.Id, CurrentExecute.Id, ProgressByPath.Values.ToList());
 
                     LogExecuteStatus(BackupTask.ServerIp, BackupTask.ServerPort, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 }
@@ -143,35 +143,44 @@ namespace EvvaNex
             await Task.Run(() =>
             {
                 //连接远程ftp主机
-                FtpClient ftpClient = new FtpClient(ip, "", ftpPassword, port, ftpConfig);
+                using FtpClient ftpClient = new FtpClient(ip, StringResources.Strings.ND8mq1e2xu(880), ftpPassword, port, ftpConfig);
                 ftpClient.Connect();
                 //开始下载
-                ftpClient.DownloadDirectory(localDownloadPath, @"./");
+                // Only this batch's files are downloaded, each under its remote path inside the
+                // target folder, as DownloadAsync does.
+                foreach (var item in progresses)
+                {
+                    string localFilePath = Path.Combine(localDownloadPath, item.FullName.Substring(1));
+                    if (!StorageService.IsInsideFolder(localDownloadPath, localFilePath))
+                    {
+                        Logger.Warn("远程文件路径超出目标文件夹范围，已跳过 => " + item.FullName);
+                        continue;
+                    }
+                    ftpClient.DownloadFile(localFilePath, item.FullName, progress: p => progress?.Report(p));
+                }
             });
         }
 
         private static async Task UploadFilesAsync(List<BackupStorageProgress> progresses, string ip, int port, string ftpPassword, string code, string clientPath, FtpConfig ftpConfig, FtpNLog ftpNLog, IProgress<FtpProgress> progress)
         {
-            await Task.Run(() =>
+            await Task.Run(async () =>
             {
                 //连接远程ftp主机
-                FtpClient ftpClient = new FtpClient(ip, "mySignal", ftpPassword, port, ftpConfig);
+                using FtpClient ftpClient = new FtpClient(ip, "mySignal", ftpPassword, port, ftpConfig);
                 ftpClient.Connect();
 
                 //判斷是否目錄
                 if (IsFTPDirectory(clientPath))
                 {
                     //目錄先在Server端建立
-                    ftpClient.CreateDirectory(clientPath.Substring(clientPath.IndexOf(code)));
+                    ftpClient.CreateDirectory(code);
                 }
-                // The working directory is set to the local client path string. The remote
-                // directory created just above is named from the part of the path starting at
-                // code. If code is absent from the path, IndexOf returns -1 and Substring throws.
-                ftpClient.SetWorkingDirectory(clientPath);
+                // The working directory is the remote directory named by code, created just above.
+                ftpClient.SetWorkingDirectory(code);
 
                 if (!IsFTPDirectory(clientPath))
                 {
-                    ftpClient.UploadFile(clientPath, "./", createRemoteDir: false, existsMode: FtpRemoteExists.Overwrite, verifyOptions: FtpVerify.Throw | FtpVerify.Retry, progress: p => progress?.Report(p));
+                    ftpClient.UploadFile(clientPath, Path.GetFileName(clientPath), createRemoteDir: false, existsMode: FtpRemoteExists.Overwrite, verifyOptions: FtpVerify.Throw | FtpVerify.Retry, progress: p => progress?.Report(p));
                 }
                 else
                 {
@@ -179,7 +188,7 @@ namespace EvvaNex
                     {
                         var localPath = Path.Combine(clientPath, item.Name);
 
-                        UploadFilesAsync(progresses, ip, port, ftpPassword, code, localPath, ftpConfig, ftpNLog, progress);
+                        await UploadFilesAsync(progresses, ip, port, ftpPassword, code, localPath, ftpConfig, ftpNLog, progress);
                     }
                 }
             });

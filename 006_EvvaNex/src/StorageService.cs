@@ -2,6 +2,7 @@ using NLog;
 using EvvaNex.Business;
 using EvvaNex.Common;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
@@ -18,7 +19,7 @@ namespace EvvaNex
 
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
-        private readonly IDictionary<int, EvvaNexFtpClient> currTask = new Dictionary<int, EvvaNexFtpClient>();
+        private readonly IDictionary<int, EvvaNexFtpClient> currTask = new ConcurrentDictionary<int, EvvaNexFtpClient>();
         private Dictionary<int, DateTime> LastSyncTimes = new Dictionary<int, DateTime>();
 
         private IContainer components = null;
@@ -94,7 +95,7 @@ namespace EvvaNex
             }
         }
 
-        private async void startTask()
+        private void startTask()
         {
             while (this.close)
             {
@@ -124,7 +125,8 @@ namespace EvvaNex
                         // recorded time.
                         DateTime lastSyncTime = this.LastSyncTimes.ContainsKey(task.Id) ? this.LastSyncTimes[task.Id] : DateTime.Now.AddHours(-1);
 
-                        IList<BackupStorageExecutes> filtered_executes = await FtpClientHelper.GetExcetues(task.ServerIp, task.ServerPort, task.TransPassword, task.Sid, lastSyncTime);
+                        // Waited for on this thread, so the loop stays on it and OnStop's join waits for the loop.
+                        IList<BackupStorageExecutes> filtered_executes = FtpClientHelper.GetExcetues(task.ServerIp, task.ServerPort, task.TransPassword, task.Sid, lastSyncTime).GetAwaiter().GetResult();
                         foreach (var exec in filtered_executes)
                         {
                             if (exec.Status.Equals(ExecuteStatusOption.Waiting))
@@ -252,7 +254,7 @@ namespace EvvaNex
             }
         }
 
-        private static bool IsInsideFolder(string baseDir, string path)
+        internal static bool IsInsideFolder(string baseDir, string path)
         {
             // The trailing separator stops "C:\data2" from matching a base of "C:\data". An empty
             // base is read as the current directory.

@@ -4,7 +4,9 @@ using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using EvvaNex.Business;
 using EvvaNex.Common;
 using Xunit;
@@ -14,7 +16,8 @@ namespace EvvaNex.Tests
     /// <summary>
     /// The backup side as its own process (out/backup copied to a temp folder: its own data/, its pipe in its own temp
     /// folder) with a PULL and a PUSH task that each get a run; the storage service started here as mono-service starts
-    /// it (constructed, then OnStart), with a task pointing at each, and an older finished run of the PULL task on disk.
+    /// it (constructed, then OnStart), with a task pointing at each (the PUSH task's client path written with a trailing
+    /// separator), and an older finished run of the PULL task on disk.
     /// </summary>
     public class StorageServiceFixture : IDisposable
     {
@@ -57,7 +60,7 @@ namespace EvvaNex.Tests
             PushRun = WaitingRun(remotePush);
 
             PullTask = StorageSideTask(remotePull, TransMode.PULL, Path.Combine(dir, "store"));
-            PushTask = StorageSideTask(remotePush, TransMode.PUSH, Path.Combine(dir, "push"));
+            PushTask = StorageSideTask(remotePush, TransMode.PUSH, Path.Combine(dir, "push") + Path.DirectorySeparatorChar);
             OldRun = new BackupStorageExecutes
             {
                 Tid = PullTask.Id, Type = ExecutionType.Recurring, Code = "S200001010000", Title = "old",
@@ -215,7 +218,34 @@ namespace EvvaNex.Tests
             {
                 Assert.Equal(File.ReadAllBytes(Path.Combine(fixture.PushTask.ClientPath, name)), File.ReadAllBytes(Path.Combine(fixture.Served, fixture.PushRun.Code, name)));
             }
+            // The client folders made ahead of the upload, under the hidden folder name and the code.
+            Assert.True(Directory.Exists(Path.Combine(fixture.Served, "#954" + fixture.PushRun.Code, "d")));
             Assert.Equal(ExecuteStatusOption.Finish, Assert.Single(fixture.Runs(fixture.PushTask)).Status);
+        }
+
+        [Fact]
+        public async Task PreExecThatFailsAfterMuchOnStandardErrorFailsTheRun()
+        {
+            string script = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".sh");
+            File.WriteAllText(script, "#!/bin/sh\nyes | head -c 200000 >&2\nexit 1\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            var task = (BackupStorageTask)fixture.PushTask.Clone();
+            task.PreExec = script;
+            var run = new BackupStorageExecutes { Code = "S200001010000" };
+
+            var backup = Task.Run(() => new EvvaNexFtpClient(task, run, new Dictionary<int, BackupStorageExecutes>()).ExecuteBackup());
+            Assert.Same(backup, await Task.WhenAny(backup, Task.Delay(30000)));
+            File.Delete(script);
+            Assert.False(await backup);
+            Assert.Equal(ExecuteStatusOption.Failed, run.Status);
+        }
+
+        [Fact]
+        public void SyncLoopStaysOnItsThreadSoThatStopWaitsForIt()
+        {
+            // The fixture has waited past the first pass's request to the backup side.
+            var loop = (Thread)typeof(StorageService).GetField("thr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Service);
+            Assert.True(loop.IsAlive);
         }
 
         [Fact]
