@@ -120,6 +120,8 @@ namespace EvvaNex.Tests
 
         private WindowRun ConnectedDetail(string password)
         {
+            // The connect fills the dialog's controls; with this check on, a control touched off its thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
             var run = new WindowRun(() => new TaskDetail());
             run.Do(() =>
             {

@@ -333,11 +333,14 @@ namespace EvvaNex.StorageSetting
                 }
                 else
                 {
+                    // The service did not change the task, so it keeps its status.
+                    args.Task.Status = ts;
                     MessageBox.Show(this, GetResourceString(14618), GetResourceString(82), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
             catch (Exception ex)
             {
+                args.Task.Status = ts;
                 logger.Error(ex, GetResourceString(14650));
                 MessageBox.Show(this, GetResourceString(14668), GetResourceString(210), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }

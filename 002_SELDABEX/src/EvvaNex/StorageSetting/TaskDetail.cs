@@ -123,7 +123,7 @@ namespace EvvaNex.StorageSetting
         /// <param name="e"></param>
         private void BrowseButtonClick(object sender, EventArgs e)
         {
-            var folderBrowserDialog = new FolderBrowserDialog();
+            using var folderBrowserDialog = new FolderBrowserDialog();
             folderBrowserDialog.Description = Resources.SelectDirectory;
             var result = folderBrowserDialog.ShowDialog() == DialogResult.OK;
 
@@ -200,10 +200,7 @@ namespace EvvaNex.StorageSetting
             ConnectButton.Enabled = false;
             CloseButton.Enabled = false;
 
-            await Task.Run(() =>
-            {
-                this.ConnectServer();
-            });
+            await this.ConnectServer();
 
             ConnectButton.Enabled = true;
             CloseButton.Enabled = true;
@@ -216,7 +213,7 @@ namespace EvvaNex.StorageSetting
         /// <param name="e"></param>
         private void AdvanceConfigButton_Click(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
+            using OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = Resources.ExeFile;
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
@@ -294,7 +291,7 @@ namespace EvvaNex.StorageSetting
             }
         }
 
-        private void ConnectServer()
+        private async Task ConnectServer()
         {
             try
             {
@@ -326,10 +323,10 @@ namespace EvvaNex.StorageSetting
                 transTask.ServerIp = ip;
                 transTask.ServerPort = port;
                 transTask.TransPassword = password;
-                // Blocking on Result is acceptable here because ConnectServer runs inside
-                // Task.Run, so the wait holds a worker thread, not the UI thread. The call returns
-                // a new object that replaces the one built just above.
-                transTask = FtpClientHelper.GetTask(transTask).Result;
+                // Awaited on the UI thread, so the window stays responsive and the controls below
+                // are touched only there. The call returns a new object that replaces the one
+                // built just above.
+                transTask = await FtpClientHelper.GetTask(transTask);
                 if (transTask == null)
                 {
                     MessageBox.Show(this, Resources.SpecifyDirectory, Resources.Dialog, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
