@@ -51,10 +51,12 @@ namespace SELDABEX
                     startInfo.WorkingDirectory = workDirectory;
                 }
                 process.Start();
-                // Because of "&&", exit runs only if the command succeeds; if it fails, cmd keeps
-                // waiting on stdin.
+                // Both streams are read while cmd runs, so a full pipe cannot block it while we wait.
+                var output = process.StandardOutput.ReadToEndAsync();
+                process.BeginErrorReadLine();
+                // With "&", exit runs whether the command succeeds or fails.
                 if (addExit)
-                    nr = nr + " && exit";
+                    nr = nr + " & exit";
                 process.StandardInput.WriteLine(nr);
                 process.StandardInput.AutoFlush = true;
                 // Waits only when exit was appended. Without it cmd.exe keeps reading input and
@@ -64,7 +66,7 @@ namespace SELDABEX
                 // Without waiting for output, the caller gets a fixed one-second pause before the
                 // handle is closed, not a wait for completion.
                 if (WaitOutPut)
-                    sbRe = process.StandardOutput.ReadToEnd();
+                    sbRe = output.Result;
                 else
                     DealyTime(1000);
                 process.Close();
@@ -96,10 +98,11 @@ namespace SELDABEX
                 process.StartInfo.RedirectStandardError = true;//重定向标准错误输出
                 process.StartInfo.CreateNoWindow = true;
                 process.Start();
-                process.StandardInput.WriteLine(nr + " && exit");
+                process.BeginErrorReadLine();
+                process.StandardInput.WriteLine(nr + " & exit");
                 process.StandardInput.AutoFlush = true;
-                // Reads all output before WaitForExit so a full output pipe cannot block the child
-                // while we wait on it.
+                // Reads all output before WaitForExit (and errors as they come) so a full output
+                // pipe cannot block the child while we wait on it.
                 e = (string)process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 process.Close();
@@ -120,7 +123,7 @@ namespace SELDABEX
             {
                 if (tmp != "") tmp += " , ";
                 if (file.Contains(" "))
-                    tmp += file + '"';
+                    tmp += '"' + file + '"';
                 else
                     tmp += file;
             }

@@ -161,16 +161,19 @@ namespace SELDABEX
                     runner.Proc.StartInfo.WorkingDirectory = workDirectory;
                 }
                 runner.Proc.Start();
-                // The process is never waited on. After a 200 ms start delay, output is polled for
-                // at most 10 × 20 ms. Whatever text has arrived by then, even empty, is returned
-                // while the batch may still be running.
+                // Errors are drained and input is closed, so the batch can neither block on a full
+                // error pipe nor wait for input that never comes.
+                runner.Proc.BeginErrorReadLine();
+                runner.Proc.StandardInput.Close();
+                // After a 200 ms start delay, output is read until the batch ends, so the whole
+                // output is returned and the caller may delete the batch file afterwards.
                 Thread.Sleep(200);
                 var trd = new Thread(new ThreadStart(runner.ReadResult));
                 trd.Start();
-                for (int i = 0; i < 10; i++)
+                for (;;)
                 {
                     Thread.Sleep(20);
-                    if (runner.Result.Output != "")
+                    if (!trd.IsAlive)
                     {
                         break;
                     }
@@ -209,6 +212,7 @@ namespace SELDABEX
                     watcher.Proc.StartInfo.WorkingDirectory = workDirectory;
                 }
                 watcher.Proc.Start();
+                watcher.Proc.BeginErrorReadLine();
                 // Without AutoFlush the command could stay buffered and never reach cmd before the
                 // reader starts.
                 watcher.Proc.StandardInput.AutoFlush = true;
@@ -219,12 +223,13 @@ namespace SELDABEX
                 Thread.Sleep(100);
                 var trd = new Thread(new ThreadStart(watcher.ReadResult));
                 trd.Start();
-                // The wait is bounded at about 200 ms, after which the reader thread is aborted if
-                // still running.
-                for (int i = 0; i < 10; i++)
+                // With the trailing exit the wait lasts until cmd's output ends. Without it cmd
+                // does not end, so the wait is bounded at about 200 ms, after which the reader
+                // thread is aborted if still running.
+                for (int i = 0; i < 10 || addExit; i++)
                 {
                     Thread.Sleep(20);
-                    if (watcher.Result.Output != "")
+                    if (!trd.IsAlive)
                     {
                         break;
                     }
@@ -239,6 +244,7 @@ namespace SELDABEX
                 // Start or write errors are appended to the buffer rather than thrown.
                 buffer.Output += ResourceStrings.EncodingNameTable.GetString(3056) + e.Message;
             }
+            rslt = buffer.Output;
             return rslt;
         }
         /// <summary>
