@@ -35,7 +35,7 @@ internal abstract class NativeMethods
     public static extern int ShowWindow ( IntPtr p0 , int p1 = 1 ) ;
 
     /// <summary>
-    /// GlobalMemoryStatus fills 32-bit fields; the result is bytes divided twice by 1024, e.g.
+    /// GlobalMemoryStatus fills pointer-sized fields; the result is bytes divided twice by 1024, e.g.
     /// 8589934592 bytes gives 8192 MB.
     /// </summary>
     public static int GetTotalPhysicalMemoryMb ( )
@@ -55,7 +55,7 @@ internal abstract class NativeMethods
       var num =
         Convert . ToInt64 ( status . AvailablePhysical . ToString ( ) ) /
         1024L / 1024L ;
-      // After dividing to megabytes the value fits in int for any 32-bit byte count.
+      // After dividing to megabytes the value fits in int for any byte count below 2048 TB.
       return ( int ) num ;
     }
 
@@ -69,11 +69,11 @@ internal abstract class NativeMethods
     {
       public uint Length;
       public uint MemoryLoad;
-      public uint TotalPhysical;
-      public uint AvailablePhysical;
-      public uint TotalPageFile;
-      public uint AvailablePageFile;
-      public uint TotalVirtual;
-      public uint AvailableVirtual;
+      public UIntPtr TotalPhysical;
+      public UIntPtr AvailablePhysical;
+      public UIntPtr TotalPageFile;
+      public UIntPtr AvailablePageFile;
+      public UIntPtr TotalVirtual;
+      public UIntPtr AvailableVirtual;
     }
   }

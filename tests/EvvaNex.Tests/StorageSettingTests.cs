@@ -206,5 +206,41 @@ namespace EvvaNex.Tests
             Assert.Empty(Stored().ImmediatelyCode);
             Assert.True(task.Immediately);
         }
+
+        /// <summary>The storage program's own SELDABEX classes (the backup program has classes of the same names).</summary>
+        private static object New(string type) => Activator.CreateInstance(typeof(TaskDetail).Assembly.GetType("SELDABEX." + type));
+
+        /// <summary>Calls a method of an object, or a static one of the storage program's class named by a string.</summary>
+        private static object Call(object target, string method, params object[] args)
+        {
+            var type = target as string == null ? target.GetType() : typeof(TaskDetail).Assembly.GetType("SELDABEX." + target);
+            return type.GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(target as string == null ? target : null, args);
+        }
+
+        [Fact]
+        public void FileHelpersSaveToABareNameRecordAFailedCopyAndSetAStoredSetting()
+        {
+            var name = Guid.NewGuid().ToString("N") + ".txt";
+            try
+            {
+                Call("AppGlobals", "SaveFile", name, "text", System.Text.Encoding.UTF8, false);
+                Assert.Equal("text", File.ReadAllText(name));
+                Call("AppGlobals", "SaveFile", name, new byte[] { 1, 2 });
+                Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(name));
+            }
+            finally
+            {
+                File.Delete(name);
+            }
+
+            var progress = New("WebDownUpProgress");
+            Call("AppGlobals", "CopyFile", name, name + ".copy", progress);
+            Assert.NotEmpty((string)Call(progress, "get_Err"));
+
+            var settings = New("ClsIIS7Data");
+            Call(settings, "SaveNode", "Ftp", "one", true);
+            Assert.True((bool)Call(settings, "SetNode", "Ftp", "Set", "two"));
+            Assert.Equal("two", Call(settings, "GetNodeString", "Ftp"));
+        }
     }
 }

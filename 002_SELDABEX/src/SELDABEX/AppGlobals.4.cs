@@ -24,10 +24,10 @@ namespace SELDABEX
                 if (end == null)
                     end = Encoding.UTF8;
 
-                // GetDirectoryName returns null or empty for a root or bare name. The exception
-                // that follows is swallowed, so nothing is written.
+                // GetDirectoryName returns null or empty for a root or bare name; then there is no
+                // folder to create, and a bare name is written in the current folder.
                 string p = Path.GetDirectoryName(Fn);
-                if (!System.IO.Directory.Exists(p))
+                if (!string.IsNullOrEmpty(p) && !System.IO.Directory.Exists(p))
                 {
                     Directory.CreateDirectory(p);
                 }
@@ -54,7 +54,7 @@ namespace SELDABEX
             try
             {
                 string p = Path.GetDirectoryName(Fn);
-                if (!Directory.Exists(p))
+                if (!string.IsNullOrEmpty(p) && !Directory.Exists(p))
                 {
                     Directory.CreateDirectory(p);
                 }

@@ -117,6 +117,10 @@ namespace SELDABEX
 
 		public static void CopyFile(string Sour, string Dest, WebDownUpProgress pgbar)
 		{
+			FileStream fs = null;
+			FileStream fsw = null;
+			try
+			{
 			FileInfo f = new FileInfo(Sour);
 			// The total is only filled in when unset, so a caller can preset a combined length for
 			// several files.
@@ -138,10 +142,6 @@ namespace SELDABEX
 					syncCacheSize = 4086;
 				}
 			}
-			FileStream fs = null;
-			FileStream fsw = null;
-			try
-			{
 				// ReadWrite sharing lets this copy files that another process still has open for
 				// writing.
 				fs = new FileStream(Sour, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);

@@ -246,9 +246,10 @@ namespace SELDABEX
                     DateTime tm = DateTime.Now;
                     // Environment.TickCount counts milliseconds since the system started, so
                     // subtracting it from now gives the boot moment. For example, 10:00:00 minus
-                    // 3,600,000 ms gives 09:00:00. The result is cached, and DateTime.MinValue
-                    // marks "not yet computed".
-                    bootTime = tm.AddMilliseconds(0 - Environment.TickCount);
+                    // 3,600,000 ms gives 09:00:00. Read unsigned, as the system's counter is, it
+                    // does not turn negative after 24.9 days. The result is cached, and
+                    // DateTime.MinValue marks "not yet computed".
+                    bootTime = tm.AddMilliseconds(0 - (long)(uint)Environment.TickCount);
                 }
                 return bootTime;
             }

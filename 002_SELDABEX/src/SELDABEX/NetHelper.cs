@@ -631,7 +631,7 @@ namespace SELDABEX
 			}
 			// The remote stream stays open while the file is written in 1 KB blocks. Both are
 			// closed in the finally block.
-			FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write);
+			FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write);
 			try
 			{
 				byte[] bArr = new byte[1024];

@@ -262,7 +262,7 @@ namespace SELDABEX
 
             bool change = false;
             //修改节点值
-            foreach (System.Xml.XmlNode xn in xml)
+            foreach (System.Xml.XmlNode xn in xml.GetElementsByTagName(NodeName))
             {
                 if (xn.Name == NodeName && xn.ParentNode.Name == parentName)
                 {
