@@ -242,5 +242,47 @@ namespace EvvaNex.Tests
             Assert.True((bool)Call(settings, "SetNode", "Ftp", "Set", "two"));
             Assert.Equal("two", Call(settings, "GetNodeString", "Ftp"));
         }
+
+        [Fact]
+        public void ADoubleClickOnTheTitleOrLogoTogglesMaximiseOnceAndTheBannerTakesThePanelColour()
+        {
+            // What a double click raises on the title or logo, as the window opens and the state is read at once: with no
+            // window manager here, only a window that is still opening takes a new state.
+            foreach (var control in new[] { "PanelTitle", "PictureBoxLogo" })
+            {
+                var state = FormWindowState.Normal;
+                using (new WindowRun(() =>
+                {
+                    var form = (Form)New("FWin");
+                    form.Shown += (s, e) =>
+                    {
+                        Call(form, "set_ShowMax", true);
+                        var target = (Control)form.GetType().GetField(control, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        var raise = BindingFlags.NonPublic | BindingFlags.Instance;
+                        typeof(Control).GetMethod("OnMouseDown", raise).Invoke(target, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+                        typeof(Control).GetMethod("OnDoubleClick", raise).Invoke(target, new object[] { EventArgs.Empty });
+                        state = form.WindowState;
+                    };
+                    return form;
+                }))
+                {
+                }
+                Assert.Equal(FormWindowState.Maximized, state);
+            }
+            using (var run = new WindowRun(() =>
+            {
+                var form = new Form();
+                form.Controls.Add((Control)New("UcRegState"));
+                return form;
+            }))
+            {
+                run.Do(() =>
+                {
+                    var banner = run.Form.Controls[0];
+                    Control Part(string name) => (Control)banner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(banner);
+                    Assert.Equal(Part("panel1").BackColor.ToArgb(), Part("lbTit").BackColor.ToArgb());
+                });
+            }
+        }
     }
 }

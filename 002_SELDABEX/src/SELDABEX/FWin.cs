@@ -507,7 +507,7 @@ namespace SELDABEX
         }
         private void PanelTitle_DoubleClick(object sender, EventArgs e)
         {
-            ToggleMaximize();
+            // The double click was already handled by the second MouseDown above.
         }
         private void ToggleMaximize()
         {
@@ -558,7 +558,7 @@ namespace SELDABEX
         }
         private void PictureBoxLogo_DoubleClick(object sender, EventArgs e)
         {
-            ToggleMaximize();
+            // The double click was already handled by the second MouseDown above.
         }
 
         protected override void Dispose(bool disposing)

@@ -411,7 +411,7 @@ namespace SELDABEX
 
         public static DialogResult ShowYesNo(string Title, string Info, Form FmParent = null)
         {
-            MsgBox ok = new MsgBox(Title, Info, MessageBoxButtons.YesNo);
+            using MsgBox ok = new MsgBox(Title, Info, MessageBoxButtons.YesNo);
             ok.TopMost = true;
             ok.BringToFront();
             DialogResult Result = ok.ShowDialog(FmParent);
@@ -430,7 +430,7 @@ namespace SELDABEX
                 DialogResult invokeResult = DialogResult.OK;
                 f.Invoke(new MethodInvoker(delegate
                 {
-                    MsgBox box = new MsgBox(title, info, MessageBoxButtons.OK);
+                    using MsgBox box = new MsgBox(title, info, MessageBoxButtons.OK);
                     box.TopMost = true;
                     box.DisplayTime = displaySecond;
                     openBoxes.Add(box);
@@ -438,7 +438,7 @@ namespace SELDABEX
                 }));
                 return invokeResult;
             }
-            MsgBox ok = new MsgBox(title, info, MessageBoxButtons.OK);
+            using MsgBox ok = new MsgBox(title, info, MessageBoxButtons.OK);
             ok.TopMost = true;
             ok.DisplayTime = displaySecond;
             openBoxes.Add(ok);
@@ -448,7 +448,7 @@ namespace SELDABEX
 
         public static DialogResult ShowOkCancel(string Title, string Info, Form FmParent = null)
         {
-            MsgBox ok = new MsgBox(Title, Info, MessageBoxButtons.OKCancel);
+            using MsgBox ok = new MsgBox(Title, Info, MessageBoxButtons.OKCancel);
             ok.TopMost = true;
             openBoxes.Add(ok);
             DialogResult Result = ok.ShowDialog(FmParent);
@@ -457,7 +457,7 @@ namespace SELDABEX
 
         public static DialogResult ShowFile(string Title, string Info, Form FmParent = null)
         {
-            MsgBox ok = new MsgBox(Title, Info, MessageBoxButtons.OK, true);
+            using MsgBox ok = new MsgBox(Title, Info, MessageBoxButtons.OK, true);
             ok.TopMost = true;
             openBoxes.Add(ok);
             DialogResult Result = ok.ShowDialog(FmParent);

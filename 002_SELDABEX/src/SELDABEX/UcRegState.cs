@@ -59,9 +59,9 @@ namespace SELDABEX
 
             //随父容器色更改而更改
             string HxStr = colorRGBtoHx16(((System.Drawing.Color)this.panel1.BackColor).R, ((System.Drawing.Color)this.panel1.BackColor).G, ((System.Drawing.Color)this.panel1.BackColor).B);
-            // The hex text is stripped of every "FF" pair, not only an alpha prefix, so a channel
-            // of 255 also disappears from the string.
-            HxStr = HxStr.Replace("FF", "");
+            // The "#RRGGBB" text gets an opaque alpha in front, the "#AARRGGBB" form that
+            // colorHx16toRGB reads.
+            HxStr = HxStr.Replace("#", "#FF");
 
             System.Drawing.Color myColor = colorHx16toRGB(HxStr);
             Color C;
