@@ -120,6 +120,8 @@ namespace EvvaNex.Tests
 
         private WindowRun ConnectedDetail(string password)
         {
+            // The connect fills the dialog's controls; with this check on, a control touched off its thread throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
             var run = new WindowRun(() => new TaskDetail());
             run.Do(() =>
             {
@@ -203,6 +205,84 @@ namespace EvvaNex.Tests
             Assert.True(Stored().Immediately);
             Assert.Empty(Stored().ImmediatelyCode);
             Assert.True(task.Immediately);
+        }
+
+        /// <summary>The storage program's own SELDABEX classes (the backup program has classes of the same names).</summary>
+        private static object New(string type) => Activator.CreateInstance(typeof(TaskDetail).Assembly.GetType("SELDABEX." + type));
+
+        /// <summary>Calls a method of an object, or a static one of the storage program's class named by a string.</summary>
+        private static object Call(object target, string method, params object[] args)
+        {
+            var type = target as string == null ? target.GetType() : typeof(TaskDetail).Assembly.GetType("SELDABEX." + target);
+            return type.GetMethod(method, args.Select(a => a.GetType()).ToArray()).Invoke(target as string == null ? target : null, args);
+        }
+
+        [Fact]
+        public void FileHelpersSaveToABareNameRecordAFailedCopyAndSetAStoredSetting()
+        {
+            var name = Guid.NewGuid().ToString("N") + ".txt";
+            try
+            {
+                Call("AppGlobals", "SaveFile", name, "text", System.Text.Encoding.UTF8, false);
+                Assert.Equal("text", File.ReadAllText(name));
+                Call("AppGlobals", "SaveFile", name, new byte[] { 1, 2 });
+                Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(name));
+            }
+            finally
+            {
+                File.Delete(name);
+            }
+
+            var progress = New("WebDownUpProgress");
+            Call("AppGlobals", "CopyFile", name, name + ".copy", progress);
+            Assert.NotEmpty((string)Call(progress, "get_Err"));
+
+            var settings = New("ClsIIS7Data");
+            Call(settings, "SaveNode", "Ftp", "one", true);
+            Assert.True((bool)Call(settings, "SetNode", "Ftp", "Set", "two"));
+            Assert.Equal("two", Call(settings, "GetNodeString", "Ftp"));
+        }
+
+        [Fact]
+        public void ADoubleClickOnTheTitleOrLogoTogglesMaximiseOnceAndTheBannerTakesThePanelColour()
+        {
+            // What a double click raises on the title or logo, as the window opens and the state is read at once: with no
+            // window manager here, only a window that is still opening takes a new state.
+            foreach (var control in new[] { "PanelTitle", "PictureBoxLogo" })
+            {
+                var state = FormWindowState.Normal;
+                using (new WindowRun(() =>
+                {
+                    var form = (Form)New("FWin");
+                    form.Shown += (s, e) =>
+                    {
+                        Call(form, "set_ShowMax", true);
+                        var target = (Control)form.GetType().GetField(control, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        var raise = BindingFlags.NonPublic | BindingFlags.Instance;
+                        typeof(Control).GetMethod("OnMouseDown", raise).Invoke(target, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
+                        typeof(Control).GetMethod("OnDoubleClick", raise).Invoke(target, new object[] { EventArgs.Empty });
+                        state = form.WindowState;
+                    };
+                    return form;
+                }))
+                {
+                }
+                Assert.Equal(FormWindowState.Maximized, state);
+            }
+            using (var run = new WindowRun(() =>
+            {
+                var form = new Form();
+                form.Controls.Add((Control)New("UcRegState"));
+                return form;
+            }))
+            {
+                run.Do(() =>
+                {
+                    var banner = run.Form.Controls[0];
+                    Control Part(string name) => (Control)banner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(banner);
+                    Assert.Equal(Part("panel1").BackColor.ToArgb(), Part("lbTit").BackColor.ToArgb());
+                });
+            }
         }
     }
 }
