@@ -148,8 +148,16 @@ namespace EvvaNex.Tests
         }
 
         [Fact]
-        public void WeeklyTaskSavedInTheWindowIsDueOnItsWeekdayAndTimeAndLoadsBack()
+        public void ScheduleSavedInTheWindowIsDueAtItsTimesAndLoadsBack()
         {
+            // An interval ticked with the box left as it opens is a whole number of minutes, never 0.
+            using (var detail = new TaskDetail())
+            {
+                detail.Show();
+                Field<CheckBox>(detail, "chkEveryDay").Checked = true;
+                Assert.Empty(AsUser(() => Save(detail, NewFolder(), "127.0.0.1", "Abcdefg1")));
+                Assert.True(new BackupScheduleTests.Schedule().Check(DateTime.Today, detail.transTask.EveryMinutes, null, DateTime.Today.AddMinutes(3), out _));
+            }
             using (var detail = new TaskDetail())
             {
                 detail.Show();

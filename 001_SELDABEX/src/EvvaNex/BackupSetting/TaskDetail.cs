@@ -102,7 +102,7 @@ namespace EvvaNex.BackupSetting
             this.txtbxPreExec.Text = this.transTask.PreExec;
             this.txtbxStoragePath.Text = this.transTask.ServerPath;
             this.chkEveryDay.Checked = !string.IsNullOrEmpty(this.transTask.EveryMinutes);
-            // The interval box shows 0 when the task has no interval schedule.
+            // The interval box shows its least value, 1, when the task has no interval schedule.
             this.nudEveryMinutes.Text = this.chkEveryDay.Checked ? this.transTask.EveryMinutes : "0";
             this.chkEveryWeek.Checked = !string.IsNullOrEmpty(this.transTask.Weekly);
             // Weekly is stored as "weekday,HH:mm", the format Save writes, so Split(',') gives the
@@ -288,7 +288,8 @@ namespace EvvaNex.BackupSetting
 
             // Every check runs before this point, so a rejected save leaves transTask untouched.
             this.transTask.ServerPath = this.txtbxStoragePath.Text;
-            this.transTask.EveryMinutes = this.chkEveryDay.Checked ? this.nudEveryMinutes.Text : "";
+            // Value holds the box's text kept within its range, so no interval of 0 minutes is saved.
+            this.transTask.EveryMinutes = this.chkEveryDay.Checked ? this.nudEveryMinutes.Value.ToString() : "";
             // Written as "weekday,HH:mm", which TaskDetail_Load splits at the comma; the weekday is the
             // combo's index, which is the DayOfWeek number that the scheduler parses.
             this.transTask.Weekly = this.chkEveryWeek.Checked ? this.cbxWeekday.SelectedIndex + "," + this.dtpTime.Text : "";
@@ -961,6 +962,7 @@ namespace EvvaNex.BackupSetting
             this.nudEveryMinutes.Font = new Font("宋体", 12F);
             this.nudEveryMinutes.Location = new Point(300, 400);
             this.nudEveryMinutes.Maximum = new decimal(new int[] { 999999, 0, 0, 0 });
+            this.nudEveryMinutes.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.nudEveryMinutes.Name = "nudEveryMinutes";
             this.nudEveryMinutes.Size = new Size(75, 26);
             this.nudEveryMinutes.TabIndex = 20;
