@@ -1,6 +1,7 @@
 using NLog;
 using EvvaNex.Business;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
@@ -30,12 +31,12 @@ namespace EvvaNex.Common
         /// <summary>
         /// 定时任务ID集合
         /// </summary>
-        protected readonly IDictionary<int, BackupStorageTask> Tasks = new Dictionary<int, BackupStorageTask>();
+        protected readonly IDictionary<int, BackupStorageTask> Tasks = new ConcurrentDictionary<int, BackupStorageTask>();
 
         /// <summary>
         /// 定时任务执行ID集合
         /// </summary>
-        protected readonly IDictionary<int, BackupStorageExecutes> Execs = new Dictionary<int, BackupStorageExecutes>();
+        protected readonly IDictionary<int, BackupStorageExecutes> Execs = new ConcurrentDictionary<int, BackupStorageExecutes>();
 
         protected readonly IList<string> LastNotifys = new List<string>();
 
@@ -119,8 +120,12 @@ namespace EvvaNex.Common
                     {
                         case "Notify":
                             // 返回数据给客户端
-                            writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(LastNotifys));
-                            LastNotifys.Clear();
+                            // Runs add to the list from their own threads, so it is read and cleared under its lock.
+                            lock (LastNotifys)
+                            {
+                                writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(LastNotifys));
+                                LastNotifys.Clear();
+                            }
                             break;
                         case "Status":
                             // 返回数据给客户端

@@ -202,7 +202,7 @@ namespace EvvaNex
                 exec.Folder = clientDir;
                 // "#notready" is sent now and "#ready" only after a successful download, so a
                 // failed run never sends "#ready".
-                LastNotifys.Add(exec.Title + "#notready");
+                lock (LastNotifys) LastNotifys.Add(exec.Title + "#notready");
 
                 if (DatabaseHelper.HasUnfinishedExecute(task.Id))
                 {
@@ -239,7 +239,7 @@ namespace EvvaNex
                         // Removing here and again in finally is harmless, because Remove just
                         // returns false once the key is gone.
                         currTask.Remove(exec.Id);
-                        LastNotifys.Add(exec.Title + "#ready");
+                        lock (LastNotifys) LastNotifys.Add(exec.Title + "#ready");
                     }
                     catch (Exception e)
                     {
