@@ -23,7 +23,7 @@ namespace SELDABEX
 			string strResult = "";
 			for (int i = 0; i < hash.Length; i++)
 			{
-				strResult = strResult + Convert.ToString(hash[i], 16);
+				strResult = strResult + hash[i].ToString("x2");
 			}
 			string md5value = strResult;
 			return md5value;
