@@ -484,12 +484,13 @@ namespace SELDABEX
 				myHttpWebRequest.Proxy = null;
 				myHttpWebRequest.KeepAlive = true;
 				myHttpWebRequest.ContentLength = postBytes.Length;
+				// Headers are set before the body is written, as the request takes none after that.
+				myHttpWebRequest.UserAgent = GetResource(10520);
 				// Once the body is written, the request is committed. A failure from here on comes
 				// back as error text, not as an exception.
 				System.IO.Stream outstream = myHttpWebRequest.GetRequestStream();
 				outstream.Write(postBytes, 0, postBytes.Length);
 				outstream.Close();
-				myHttpWebRequest.UserAgent = GetResource(10520);
 				try
 				{
 					ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls |

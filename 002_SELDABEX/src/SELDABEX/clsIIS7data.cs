@@ -314,9 +314,8 @@ namespace SELDABEX
             }
             theNode.InnerText = Innertext;
             // Every call tries to save; the write is skipped only when the whole document is
-            // unchanged and the file exists.
-            Save();
-            change = true;
+            // unchanged and the file exists. A failed write returns false.
+            change = Save();
             return change;
         }
 
@@ -332,7 +331,7 @@ namespace SELDABEX
         /// <summary>
         /// 保存文件到硬盘，内容没有变化且文件存在时不写入
         /// </summary>
-        public void Save()
+        public bool Save()
         {
             // Backslashes are turned to forward slashes to match the form BasePath was built in.
             string filename = (BasePath + FileName).Replace("\\", "/");
@@ -346,7 +345,7 @@ namespace SELDABEX
                 // cost nothing until a value really differs.
                 if (xmlString == xml.OuterXml && File.Exists(filename))
                 {
-                    return;
+                    return true;
                 }
                 if (isEncrypt)
                 {
@@ -362,11 +361,13 @@ namespace SELDABEX
                 }
                 catch
                 {
+                    return false;
                 }
-                // Updated even when the write above failed silently, so a failed write is not
-                // retried by a later Save until the content changes again.
+                // Updated only once the write above succeeded, so a failed write is tried again by
+                // the next Save.
                 xmlString = xml.OuterXml;
             }
+            return true;
         }
 
         public string GetFtpHost()
