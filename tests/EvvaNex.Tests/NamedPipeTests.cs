@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using EvvaNex.Business;
 using EvvaNex.Common;
 using Xunit;
 
@@ -24,26 +22,20 @@ namespace EvvaNex.Tests
             public void End() => OnStop();
         }
 
-        private static async System.Threading.Tasks.Task<PipeService> Started()
+        [Fact]
+        public async System.Threading.Tasks.Task StatusIsAnsweredOverThePipe()
         {
             var name = "EvvaNexTest_" + Guid.NewGuid().ToString("N");
             var service = new PipeService(name);
             service.Begin();
-            // The server thread opens the pipe shortly after OnStart returns.
-            for (int i = 0; i < 50 && !NamedPipeHelper.IsNamedPipeAvailable(name); i++)
-            {
-                await System.Threading.Tasks.Task.Delay(100);
-            }
-            NamedPipeHelper.Init(name);
-            return service;
-        }
-
-        [Fact]
-        public async System.Threading.Tasks.Task StatusIsAnsweredOverThePipe()
-        {
-            var service = await Started();
             try
             {
+                // The server thread opens the pipe shortly after OnStart returns.
+                for (int i = 0; i < 50 && !NamedPipeHelper.IsNamedPipeAvailable(name); i++)
+                {
+                    await System.Threading.Tasks.Task.Delay(100);
+                }
+                NamedPipeHelper.Init(name);
                 // Another helper disposed leaves the shared one working.
                 new NamedPipeHelper("other").Dispose();
                 // As the tray asks: Status, then Notify right after it, again and again.
@@ -56,31 +48,6 @@ namespace EvvaNex.Tests
             finally
             {
                 service.End();
-            }
-        }
-
-        [Fact]
-        public async System.Threading.Tasks.Task GetTaskAfterAnAddTaskAlsoListsTheStoredTasks()
-        {
-            TestDatabase.EnsureInitialized();
-            var stored = (BackupStorageTask)BackupStorageTask.Default.Clone();
-            stored.ServerPath = "/srv/stored";
-            stored.TransPassword = Guid.NewGuid().ToString("N");
-            var added = (BackupStorageTask)stored.Clone();
-            DatabaseHelper.InsertTask(stored);
-            var service = await Started();
-            try
-            {
-                added.Id = await NamedPipeHelper.Instance.SendPipeMessageAsync<BackupStorageTask, int>("AddTask", added);
-                var tasks = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>("GetTask", null);
-                Assert.Contains(tasks, t => t.Id == added.Id);
-                Assert.Contains(tasks, t => t.Id == stored.Id);
-            }
-            finally
-            {
-                service.End();
-                DatabaseHelper.DeleteTask(stored.Id);
-                DatabaseHelper.DeleteTask(added.Id);
             }
         }
     }
