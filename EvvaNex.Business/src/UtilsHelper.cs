@@ -9,14 +9,14 @@ namespace EvvaNex.Business
         /// <returns></returns>
         public static string GetFriendlySpeedText(long speedInByte)
         {
-            return GetGetFriendlySizeText(speedInByte) + "/s";
+            return GetFriendlySizeText(speedInByte) + "/s";
         }
         /// <summary>
         /// 获取大小文本可读性
         /// </summary>
         /// <param name="sizeInByte">字节</param>
         /// <returns></returns>
-        public static string GetGetFriendlySizeText(long sizeInByte)
+        public static string GetFriendlySizeText(long sizeInByte)
         {
             // Thresholds use 1024 multiples and are checked from largest down, so the first match
             // selects the unit. For example, 1536 gives "1.50 KB" and 1073741824 gives "1.00 GB".

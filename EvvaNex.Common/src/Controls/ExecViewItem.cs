@@ -36,7 +36,7 @@ namespace EvvaNex.Common.Controls
             titleValue.Text = string.Format("{0}（{1}）", Exec.Title, Mode.Equals(TransMode.PUSH) ? "从管理端备份到客户端" : "从客户端备份到管理端");
             statusValue.Text = GetStatusText(Exec.Status);
             detailValue.Text = Exec.Detail;
-            sizeValue.Text = string.Format("{0} / {1}", UtilsHelper.GetGetFriendlySizeText(Exec.TransedSize), UtilsHelper.GetGetFriendlySizeText(Exec.TotalSize));
+            sizeValue.Text = string.Format("{0} / {1}", UtilsHelper.GetFriendlySizeText(Exec.TransedSize), UtilsHelper.GetFriendlySizeText(Exec.TotalSize));
             timeValue.Text = string.Format("{0} - {1}", Exec.StartTime, Exec.FinishTime);
             // A paused run offers "继续" (resume); every other state offers "暂停".
             execPauseLinkLabel.Text = Exec.Status.Equals(ExecuteStatusOption.Pause) ? "继续" : "暂停";
