@@ -491,11 +491,11 @@ namespace EvvaNex.Business
                         // 打开连接
                         connection.Open();
                         // 创建SQL语句
-                        string updateQuery = @"
+                        string deleteQuery = @"
                         DELETE FROM task
                         WHERE id = @id";
                         // 创建SQL命令
-                        using (SQLiteCommand command = new SQLiteCommand(updateQuery, connection))
+                        using (SQLiteCommand command = new SQLiteCommand(deleteQuery, connection))
                         {
                             // 设置SQL参数
                             command.Parameters.AddWithValue("@id", id);
@@ -1439,11 +1439,11 @@ namespace EvvaNex.Business
                         // 打开连接
                         connection.Open();
                         // 创建SQL语句
-                        string updateQuery = @"
+                        string deleteQuery = @"
                         DELETE FROM exec
                         WHERE id = @id";
                         // 创建SQL命令
-                        SQLiteCommand command = new SQLiteCommand(updateQuery, connection);
+                        SQLiteCommand command = new SQLiteCommand(deleteQuery, connection);
                         // 设置SQL参数
                         command.Parameters.AddWithValue("@id", id);
                         // 执行SQL命令
@@ -1478,11 +1478,11 @@ namespace EvvaNex.Business
                         // 打开连接
                         connection.Open();
                         // 创建SQL语句
-                        string updateQuery = @"
+                        string deleteQuery = @"
                         DELETE FROM exec
                         WHERE tid = @tid";
                         // 创建SQL命令
-                        SQLiteCommand command = new SQLiteCommand(updateQuery, connection);
+                        SQLiteCommand command = new SQLiteCommand(deleteQuery, connection);
                         // 设置SQL参数
                         command.Parameters.AddWithValue("@tid", tid);
                         // 执行SQL命令
