@@ -1,6 +1,5 @@
 using EvvaNex.Business;
 using EvvaNex.FtpService.Arguments;
-using EvvaNex.StorageSetting;
 using FluentFTP;
 using System.Collections.Generic;
 using System.Net;

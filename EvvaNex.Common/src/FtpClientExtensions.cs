@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
 
-namespace EvvaNex.StorageSetting
+namespace EvvaNex.Common
 {
     public static class FtpClientExtensions
     {
