@@ -122,7 +122,7 @@ namespace EvvaNex.Common
         /// On failure the empty list created above is returned, so callers cannot tell an error
         /// from a run with no executions.
         /// </summary>
-        public static async Task<IList<BackupStorageExecutes>> GetExcetues(string ip, int port, string transPassword, int tid, DateTime lastStartTime)
+        public static async Task<IList<BackupStorageExecutes>> GetExecutes(string ip, int port, string transPassword, int tid, DateTime lastStartTime)
         {
 
 

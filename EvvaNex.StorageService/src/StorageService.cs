@@ -126,7 +126,7 @@ namespace EvvaNex
                         DateTime lastSyncTime = this.LastSyncTimes.ContainsKey(task.Id) ? this.LastSyncTimes[task.Id] : DateTime.Now.AddHours(-1);
 
                         // Waited for on this thread, so the loop stays on it and OnStop's join waits for the loop.
-                        IList<BackupStorageExecutes> filtered_executes = FtpClientHelper.GetExcetues(task.ServerIp, task.ServerPort, task.TransPassword, task.Sid, lastSyncTime).GetAwaiter().GetResult();
+                        IList<BackupStorageExecutes> filtered_executes = FtpClientHelper.GetExecutes(task.ServerIp, task.ServerPort, task.TransPassword, task.Sid, lastSyncTime).GetAwaiter().GetResult();
                         foreach (var exec in filtered_executes)
                         {
                             if (exec.Status.Equals(ExecuteStatusOption.Waiting))

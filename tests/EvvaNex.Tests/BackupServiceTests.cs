@@ -146,7 +146,7 @@ namespace EvvaNex.Tests
         {
             await fixture.AfterPasses(1);
             var task = fixture.BackupTask;
-            var found = await FtpClientHelper.GetExcetues(task.ServerIp, task.ServerPort, task.TransPassword, task.Id, fixture.Started.AddMinutes(-1));
+            var found = await FtpClientHelper.GetExecutes(task.ServerIp, task.ServerPort, task.TransPassword, task.Id, fixture.Started.AddMinutes(-1));
             var run = found.Single(r => r.Code.StartsWith("S"));
             Assert.Equal(ExecuteStatusOption.Waiting, run.Status);
 

@@ -154,7 +154,7 @@ namespace EvvaNex.Tests
         }
 
         public static IList<BackupStorageExecutes> BackupSideRuns(BackupStorageTask task) =>
-            FtpClientHelper.GetExcetues(task.ServerIp, task.ServerPort, task.TransPassword, task.Sid > 0 ? task.Sid : task.Id, DateTime.Now.AddHours(-1)).Result;
+            FtpClientHelper.GetExecutes(task.ServerIp, task.ServerPort, task.TransPassword, task.Sid > 0 ? task.Sid : task.Id, DateTime.Now.AddHours(-1)).Result;
 
         public IList<BackupStorageExecutes> Runs(BackupStorageTask task) => DatabaseHelper.GetExecutesList(task.Id);
 
