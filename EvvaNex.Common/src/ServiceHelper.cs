@@ -40,7 +40,7 @@ namespace EvvaNex.Common
             if (isNew)
             {
                 createService(serviceName, description, serviceInstallerPath);
-                addFilewallRule(serviceTitle, serviceInstallerPath);
+                addFirewallRule(serviceTitle, serviceInstallerPath);
             }
             else
             {
@@ -57,10 +57,10 @@ namespace EvvaNex.Common
                 // mismatch and is registered again quoted.
                 if (oldBinPath != quoteArgument(serviceInstallerPath))
                 {
-                    removeFilewallRule(serviceTitle, oldBinPath);
+                    removeFirewallRule(serviceTitle, oldBinPath);
                     deleteService(serviceName);
                     createService(serviceName, description, serviceInstallerPath);
-                    addFilewallRule(serviceTitle, serviceInstallerPath);
+                    addFirewallRule(serviceTitle, serviceInstallerPath);
                 }
             }
 
@@ -81,7 +81,7 @@ namespace EvvaNex.Common
             return "\"" + (value ?? string.Empty).Replace("\"", "\\\"") + "\"";
         }
 
-        private void removeFilewallRule(string serviceTitle, string oldBinPath)
+        private void removeFirewallRule(string serviceTitle, string oldBinPath)
         {
             try
             {
@@ -118,7 +118,7 @@ namespace EvvaNex.Common
         /// Adds an inbound allow rule for the program. Unlike removal, a failure here also shows a
         /// message box, so a user can whitelist binPath by hand.
         /// </summary>
-        private void addFilewallRule(string serviceTitle, string binPath)
+        private void addFirewallRule(string serviceTitle, string binPath)
         {
             try
             {
@@ -148,7 +148,7 @@ namespace EvvaNex.Common
             }
         }
 
-        public bool IsRuning(string serviceName)
+        public bool IsRunning(string serviceName)
         {
             return serviceIsRunning(serviceName);
         }
