@@ -94,8 +94,7 @@ namespace EvvaNex.Common
                 if (result)
                 {
                     // The cache is rebuilt without the deleted id so later lookups by id skip it.
-                    var _execs = cachedExecs.Where(x => x.Id != args.Exec.Id).ToList();
-                    cachedExecs = _execs;
+                    cachedExecs = cachedExecs.Where(x => x.Id != args.Exec.Id).ToList();
                     if (execViewList.IsHandleCreated && execViewList.InvokeRequired)
                     {
                         execViewList.Invoke(new Action(() =>

@@ -24,8 +24,7 @@ namespace EvvaNex.Common
                 {
                     throw new Exception("Failed to execute command " + command + " " + response.Message);
                 }
-                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<TReturn>(response.Message);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<TReturn>(response.Message);
             }
             catch (Exception ex)
             {

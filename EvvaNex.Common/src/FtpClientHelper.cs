@@ -18,8 +18,6 @@ namespace EvvaNex.Common
         /// </summary>
         public static async Task<BackupStorageTask> GetTask(BackupStorageTask transTask)
         {
-            string ip = transTask.ServerIp;
-            int port = transTask.ServerPort;
 
 
             // Every call opens its own connection with the fixed user "transfer" and disconnects
@@ -31,8 +29,7 @@ namespace EvvaNex.Common
                     ftpClient.Credentials = new NetworkCredential("transfer", transTask.TransPassword);
                     await ftpClient.Connect().ConfigureAwait(false);
                     var args = transTask.Adapt<GetTaskCommandArguments>();
-                    var t = await ftpClient.ExecuteCommand<GetTaskCommandArguments, BackupStorageTask>("GTSK", args).ConfigureAwait(false);
-                    return t;
+                    return await ftpClient.ExecuteCommand<GetTaskCommandArguments, BackupStorageTask>("GTSK", args).ConfigureAwait(false);
                 }
                 catch (Exception ex)
                 {
@@ -67,7 +64,7 @@ namespace EvvaNex.Common
                     args.Id = transTask.Sid;
                     // The reply string is ignored; reaching this point with code 200 counts as
                     // success.
-                    var t = await ftpClient.ExecuteCommand<UpdateTaskCommandArguments, string>("UTSK", args).ConfigureAwait(false);
+                    await ftpClient.ExecuteCommand<UpdateTaskCommandArguments, string>("UTSK", args).ConfigureAwait(false);
                     logger.Trace($"更新任务成功。");
                     return true;
                 }
@@ -102,7 +99,7 @@ namespace EvvaNex.Common
                     await ftpClient.Connect().ConfigureAwait(false);
                     var args = transTask.Adapt<ImmediaExecTaskCommandArguments>();
                     args.Id = transTask.Sid;
-                    var t = await ftpClient.ExecuteCommand<ImmediaExecTaskCommandArguments, string>("ETSK", args).ConfigureAwait(false);
+                    await ftpClient.ExecuteCommand<ImmediaExecTaskCommandArguments, string>("ETSK", args).ConfigureAwait(false);
                     logger.Trace($"立即执行任务成功。");
                     return true;
                 }
@@ -170,7 +167,7 @@ namespace EvvaNex.Common
                     await ftpClient.Connect().ConfigureAwait(false);
                     var args = transExec.Adapt<UpdateExecuteStatusCommandArguments>();
                     args.Id = transExec.Sid;
-                    var t = await ftpClient.ExecuteCommand<UpdateExecuteStatusCommandArguments, string>("UEST", args).ConfigureAwait(false);
+                    await ftpClient.ExecuteCommand<UpdateExecuteStatusCommandArguments, string>("UEST", args).ConfigureAwait(false);
                     logger.Trace($"更新执行任务状态成功。");
                 }
                 catch (Exception ex)
@@ -201,7 +198,7 @@ namespace EvvaNex.Common
                     await ftpClient.Connect().ConfigureAwait(false);
                     var args = transExec.Adapt<UpdateExecuteTotalSizeCommandArguments>();
                     args.Id = transExec.Sid;
-                    var t = await ftpClient.ExecuteCommand<UpdateExecuteTotalSizeCommandArguments, string>("UETS", args).ConfigureAwait(false);
+                    await ftpClient.ExecuteCommand<UpdateExecuteTotalSizeCommandArguments, string>("UETS", args).ConfigureAwait(false);
                     logger.Trace($"更新执行任务总大小成功。");
                 }
                 catch (Exception ex)
