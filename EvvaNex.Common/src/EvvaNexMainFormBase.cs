@@ -52,7 +52,7 @@ namespace EvvaNex.Common
             try
             {
                 //加载最后几条日志
-                IList<Log> logs = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, IList<Log>>("GetLogs", PreLogs);
+                IList<Log> logs = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, IList<Log>>(MessageType.GetLogs, PreLogs);
                 if (logs != null)
                 {
                     List<string> logMessages = new List<string>();

@@ -118,7 +118,7 @@ namespace EvvaNex.Common
 
                     switch (command)
                     {
-                        case "Notify":
+                        case MessageType.Notify:
                             // 返回数据给客户端
                             // Runs add to the list from their own threads, so it is read and cleared under its lock.
                             lock (LastNotifys)
@@ -127,41 +127,41 @@ namespace EvvaNex.Common
                                 LastNotifys.Clear();
                             }
                             break;
-                        case "Status":
+                        case MessageType.Status:
                             // 返回数据给客户端
                             writer.WriteLine(Execs.Values.Any(e => e.Status == ExecuteStatusOption.Running) ? "\"Running\"" : "\"Waiting\"");
                             break;
-                        case "AddTask":
+                        case MessageType.AddTask:
                             BackupStorageTask task = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
                             DatabaseHelper.InsertTask(task);
                             Tasks.Add(task.Id, task);
                             writer.WriteLine(task.Id.ToString());
                             break;
-                        case "GetLogs":
+                        case MessageType.GetLogs:
                             var size = int.Parse(message);
                             var logs = DatabaseHelper.GetLogsList(size);
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(logs));
                             break;
-                        case "DelTask":
+                        case MessageType.DelTask:
                             var id = int.Parse(message);
                             DatabaseHelper.DeleteTask(id);
                             DatabaseHelper.DeleteExecuteByTid(id);
                             stopTask(id);
                             writer.WriteLine("true");
                             break;
-                        case "UpdTask":
+                        case MessageType.UpdTask:
                             BackupStorageTask updTask = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
                             DatabaseHelper.UpdateTask(updTask);
                             Tasks[updTask.Id] = updTask;
                             writer.WriteLine("true");
                             break;
-                        case "UpdTStu":
+                        case MessageType.UpdTStu:
                             BackupStorageTask stuTask = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
                             DatabaseHelper.UpdateTaskStatus(stuTask);
                             if(Tasks.ContainsKey(stuTask.Id))Tasks[stuTask.Id].Status = stuTask.Status;
                             writer.WriteLine("true");
                             break;
-                        case "GetTask":
+                        case MessageType.GetTask:
                             if (!tasksLoaded)
                             {
                                 IList<BackupStorageTask> taskList = DatabaseHelper.GetTasksList();
@@ -174,7 +174,7 @@ namespace EvvaNex.Common
                             // 返回数据给客户端
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(Tasks.Values.ToList()));
                             break;
-                        case "DelExec":
+                        case MessageType.DelExec:
                             var execId = int.Parse(message);
                             DatabaseHelper.DeleteExecute(execId);
                             if (Execs.ContainsKey(execId))
@@ -189,22 +189,22 @@ namespace EvvaNex.Common
                             }
                             writer.WriteLine("true");
                             break;
-                        case "UpdEStu":
+                        case MessageType.UpdEStu:
                             BackupStorageExecutes stuExec = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageExecutes>(message);
                             DatabaseHelper.UpdateExecuteStatus(stuExec);
                             if (Execs.ContainsKey(stuExec.Id))Execs[stuExec.Id].Status = stuExec.Status;
                             writer.WriteLine("true");
                             break;
-                        case "GetExec":
-                        case "GetEstu":
+                        case MessageType.GetExec:
+                        case MessageType.GetEstu:
                             IEnumerable<BackupStorageExecutes> execList = Execs.Values.Where(e => e.Tid == int.Parse(message)).OrderBy(e => e.Id);
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(execList.ToList()));
                             break;
-                        case "GetStau":
+                        case MessageType.GetStau:
                             var stat = DatabaseHelper.CalcTasksStatList(Tasks.Values.ToList(), Execs.Values.ToList());
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(stat));
                             break;
-                        case "Immedia":
+                        case MessageType.Immedia:
                             DatabaseHelper.UpdateImmediately(int.Parse(message), true, string.Empty);
                             writer.WriteLine("true");
                             break;

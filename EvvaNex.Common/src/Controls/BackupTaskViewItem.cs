@@ -185,7 +185,7 @@ namespace EvvaNex.Common.Controls
         {
             // The message goes to a named pipe and carries only the task Id. A false result is
             // reported to the user as the background service not running.
-            var result = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, bool>("Immedia", Task.Id);
+            var result = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, bool>(MessageType.Immedia, Task.Id);
             if (result)
             {
                 // These flags are changed only on the local Task object, and only after the

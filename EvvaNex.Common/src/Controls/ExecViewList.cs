@@ -78,7 +78,7 @@ namespace EvvaNex.Common.Controls
         {
             // Runs on the thread that called this; the awaited reply from the background service
             // may resume elsewhere, so control changes below go through Invoke.
-            var execs = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, IList<BackupStorageExecutes>>("GetExec", Task.Id);
+            var execs = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, IList<BackupStorageExecutes>>(MessageType.GetExec, Task.Id);
             if(execs != null)
             {
                 var deletedExecs = Execs?.Where(t => !execs.Any(e => e.Id == t.Id))?.ToList();

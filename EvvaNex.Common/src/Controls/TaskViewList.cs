@@ -137,7 +137,7 @@ namespace EvvaNex.Common.Controls
         /// </summary>
         public async void refreshStatus()
         {
-            var data = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>("GetStau", null);
+            var data = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>(MessageType.GetStau, null);
             if (data!=null)
             {
                 Tasks = data;
