@@ -35,7 +35,7 @@ namespace EvvaNex.Common
 
         private int currentIconIndex = 0;
 
-        private string trayStatus = "Stopped";
+        private string trayStatus = TrayStatus.Stopped;
 
         private IList<Icon> icons = new List<Icon>();
 
@@ -109,12 +109,12 @@ namespace EvvaNex.Common
             {
                 try
                 {
-                    string status = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, string>("Status", null);
+                    string status = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, string>(MessageType.Status, null);
                     if (status == null)
                     {
-                        if (trayStatus != "Stopped")
+                        if (trayStatus != TrayStatus.Stopped)
                         {
-                            trayStatus = "Stopped";
+                            trayStatus = TrayStatus.Stopped;
                             if (zt)
                             {
                                 ShowNotification("服务停止 正在启动");
@@ -134,7 +134,7 @@ namespace EvvaNex.Common
                         }
                     }
 
-                    var notify = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<string>>("Notify", null);
+                    var notify = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<string>>(MessageType.Notify, null);
                     if (notify != null && notify.Count > 0)
                     {
                         foreach (var message in notify)
@@ -222,15 +222,15 @@ namespace EvvaNex.Common
 
         private void toolStripServiceControl_Click(object sender, EventArgs e)
         {
-            if (trayStatus == "Stopped")
+            if (trayStatus == TrayStatus.Stopped)
             {
                 ServiceHelper.Instance.Start(serviceName);
-                trayStatus = "Waiting";
+                trayStatus = TrayStatus.Waiting;
             }
             else
             {
                 ServiceHelper.Instance.Stop(serviceName);
-                trayStatus = "Stopped";
+                trayStatus = TrayStatus.Stopped;
             }
         }
 
@@ -242,14 +242,14 @@ namespace EvvaNex.Common
                 {
                     switch (trayStatus)
                     {
-                        case "Running":
+                        case TrayStatus.Running:
                             currentIconIndex = (currentIconIndex + 1) % (transferIcons.Images.Count - 2);
                             notifyIcon.Icon = icons[currentIconIndex + 2];
                             break;
-                        case "Stopped":
+                        case TrayStatus.Stopped:
                             notifyIcon.Icon = icons[1];
                             break;
-                        case "Waiting":
+                        case TrayStatus.Waiting:
                             notifyIcon.Icon = icons[0];
                             break;
                     }
