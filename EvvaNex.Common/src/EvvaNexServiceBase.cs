@@ -279,12 +279,12 @@ namespace EvvaNex.Common
             }
             if (!string.IsNullOrEmpty(everyMinutes))
             {
-                int emn = int.Parse(everyMinutes);
-                int tms = (int)(now.Date.AddHours(now.Hour).AddMinutes(now.Minute) - createTime.Date.AddHours(createTime.Hour).AddMinutes(createTime.Minute)).TotalMinutes;
-                int mds = tms % emn;
-                if (mds <= 1)
+                int intervalMinutes = int.Parse(everyMinutes);
+                int elapsedMinutes = (int)(now.Date.AddHours(now.Hour).AddMinutes(now.Minute) - createTime.Date.AddHours(createTime.Hour).AddMinutes(createTime.Minute)).TotalMinutes;
+                int minutesPastMark = elapsedMinutes % intervalMinutes;
+                if (minutesPastMark <= 1)
                 {
-                    code = now.AddMinutes(-mds).ToString("yyyyMMddHHmm");
+                    code = now.AddMinutes(-minutesPastMark).ToString("yyyyMMddHHmm");
                     return true;
                 }
             }
