@@ -43,10 +43,8 @@ namespace EvvaNex.Common
 
         private static void LoadStyleFromConfig()
         {
-            string mode = ConfigurationManager.AppSettings["PaletteMode"];
             string backHtml = ConfigurationManager.AppSettings["BackColor"];
             string foreHtml = ConfigurationManager.AppSettings["ForeColor"];
-            string font = ConfigurationManager.AppSettings["FontName"];
 
             CurrentStyle.BackColor = ColorTranslator.FromHtml(backHtml);
             CurrentStyle.ForeColor = ColorTranslator.FromHtml(foreHtml);
