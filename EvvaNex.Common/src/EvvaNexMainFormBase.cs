@@ -25,13 +25,13 @@ namespace EvvaNex.Common
 
         protected void ConfigureNLog(TextBox textBox)
         {
-            LoggingConfiguration Config = LogManager.Configuration;
+            LoggingConfiguration config = LogManager.Configuration;
             textBoxTarget = new TextBoxTarget(textBox)
             {
                 Layout = "${longdate} ${level:uppercase=true}${newline}${message} ${exception:format=toString}${newline}"
             };
-            Config.AddRule(LogLevel.Info, LogLevel.Info, textBoxTarget);
-            LogManager.Configuration = Config;
+            config.AddRule(LogLevel.Info, LogLevel.Info, textBoxTarget);
+            LogManager.Configuration = config;
         }
 
         public void Append(string log)
