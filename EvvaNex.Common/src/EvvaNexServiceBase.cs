@@ -156,9 +156,9 @@ namespace EvvaNex.Common
                             writer.WriteLine("true");
                             break;
                         case MessageType.UpdTStu:
-                            BackupStorageTask stuTask = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
-                            DatabaseHelper.UpdateTaskStatus(stuTask);
-                            if(Tasks.ContainsKey(stuTask.Id))Tasks[stuTask.Id].Status = stuTask.Status;
+                            BackupStorageTask statusTask = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
+                            DatabaseHelper.UpdateTaskStatus(statusTask);
+                            if(Tasks.ContainsKey(statusTask.Id))Tasks[statusTask.Id].Status = statusTask.Status;
                             writer.WriteLine("true");
                             break;
                         case MessageType.GetTask:
@@ -179,20 +179,20 @@ namespace EvvaNex.Common
                             DatabaseHelper.DeleteExecute(execId);
                             if (Execs.ContainsKey(execId))
                             {
-                                BackupStorageExecutes dltExec = Execs[execId];
+                                BackupStorageExecutes deletedExec = Execs[execId];
                                 Execs.Remove(execId);
-                                if (Tasks.ContainsKey(dltExec.Tid))
+                                if (Tasks.ContainsKey(deletedExec.Tid))
                                 {
-                                    BackupStorageTask dltTask = Tasks[dltExec.Tid];
-                                    delExecFile(dltTask, dltExec);
+                                    BackupStorageTask ownerTask = Tasks[deletedExec.Tid];
+                                    delExecFile(ownerTask, deletedExec);
                                 }
                             }
                             writer.WriteLine("true");
                             break;
                         case MessageType.UpdEStu:
-                            BackupStorageExecutes stuExec = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageExecutes>(message);
-                            DatabaseHelper.UpdateExecuteStatus(stuExec);
-                            if (Execs.ContainsKey(stuExec.Id))Execs[stuExec.Id].Status = stuExec.Status;
+                            BackupStorageExecutes statusExec = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageExecutes>(message);
+                            DatabaseHelper.UpdateExecuteStatus(statusExec);
+                            if (Execs.ContainsKey(statusExec.Id))Execs[statusExec.Id].Status = statusExec.Status;
                             writer.WriteLine("true");
                             break;
                         case MessageType.GetExec:
