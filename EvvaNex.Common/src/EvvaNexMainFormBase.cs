@@ -25,13 +25,13 @@ namespace EvvaNex.Common
 
         protected void ConfigureNLog(TextBox textBox)
         {
-            LoggingConfiguration Config = LogManager.Configuration;
+            LoggingConfiguration config = LogManager.Configuration;
             textBoxTarget = new TextBoxTarget(textBox)
             {
                 Layout = "${longdate} ${level:uppercase=true}${newline}${message} ${exception:format=toString}${newline}"
             };
-            Config.AddRule(LogLevel.Info, LogLevel.Info, textBoxTarget);
-            LogManager.Configuration = Config;
+            config.AddRule(LogLevel.Info, LogLevel.Info, textBoxTarget);
+            LogManager.Configuration = config;
         }
 
         public void Append(string log)
@@ -52,7 +52,7 @@ namespace EvvaNex.Common
             try
             {
                 //加载最后几条日志
-                IList<Log> logs = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, IList<Log>>("GetLogs", PreLogs);
+                IList<Log> logs = await NamedPipeHelper.Instance.SendPipeMessageAsync<int, IList<Log>>(MessageType.GetLogs, PreLogs);
                 if (logs != null)
                 {
                     List<string> logMessages = new List<string>();

@@ -118,7 +118,7 @@ namespace EvvaNex.Common
 
                     switch (command)
                     {
-                        case "Notify":
+                        case MessageType.Notify:
                             // 返回数据给客户端
                             // Runs add to the list from their own threads, so it is read and cleared under its lock.
                             lock (LastNotifys)
@@ -127,41 +127,41 @@ namespace EvvaNex.Common
                                 LastNotifys.Clear();
                             }
                             break;
-                        case "Status":
+                        case MessageType.Status:
                             // 返回数据给客户端
                             writer.WriteLine(Execs.Values.Any(e => e.Status == ExecuteStatusOption.Running) ? "\"Running\"" : "\"Waiting\"");
                             break;
-                        case "AddTask":
+                        case MessageType.AddTask:
                             BackupStorageTask task = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
                             DatabaseHelper.InsertTask(task);
                             Tasks.Add(task.Id, task);
                             writer.WriteLine(task.Id.ToString());
                             break;
-                        case "GetLogs":
+                        case MessageType.GetLogs:
                             var size = int.Parse(message);
                             var logs = DatabaseHelper.GetLogsList(size);
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(logs));
                             break;
-                        case "DelTask":
+                        case MessageType.DelTask:
                             var id = int.Parse(message);
                             DatabaseHelper.DeleteTask(id);
                             DatabaseHelper.DeleteExecuteByTid(id);
                             stopTask(id);
                             writer.WriteLine("true");
                             break;
-                        case "UpdTask":
+                        case MessageType.UpdTask:
                             BackupStorageTask updTask = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
                             DatabaseHelper.UpdateTask(updTask);
                             Tasks[updTask.Id] = updTask;
                             writer.WriteLine("true");
                             break;
-                        case "UpdTStu":
-                            BackupStorageTask stuTask = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
-                            DatabaseHelper.UpdateTaskStatus(stuTask);
-                            if(Tasks.ContainsKey(stuTask.Id))Tasks[stuTask.Id].Status = stuTask.Status;
+                        case MessageType.UpdTStu:
+                            BackupStorageTask statusTask = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageTask>(message);
+                            DatabaseHelper.UpdateTaskStatus(statusTask);
+                            if(Tasks.ContainsKey(statusTask.Id))Tasks[statusTask.Id].Status = statusTask.Status;
                             writer.WriteLine("true");
                             break;
-                        case "GetTask":
+                        case MessageType.GetTask:
                             if (!tasksLoaded)
                             {
                                 IList<BackupStorageTask> taskList = DatabaseHelper.GetTasksList();
@@ -174,37 +174,37 @@ namespace EvvaNex.Common
                             // 返回数据给客户端
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(Tasks.Values.ToList()));
                             break;
-                        case "DelExec":
+                        case MessageType.DelExec:
                             var execId = int.Parse(message);
                             DatabaseHelper.DeleteExecute(execId);
                             if (Execs.ContainsKey(execId))
                             {
-                                BackupStorageExecutes dltExec = Execs[execId];
+                                BackupStorageExecutes deletedExec = Execs[execId];
                                 Execs.Remove(execId);
-                                if (Tasks.ContainsKey(dltExec.Tid))
+                                if (Tasks.ContainsKey(deletedExec.Tid))
                                 {
-                                    BackupStorageTask dltTask = Tasks[dltExec.Tid];
-                                    delExecFile(dltTask, dltExec);
+                                    BackupStorageTask ownerTask = Tasks[deletedExec.Tid];
+                                    delExecFile(ownerTask, deletedExec);
                                 }
                             }
                             writer.WriteLine("true");
                             break;
-                        case "UpdEStu":
-                            BackupStorageExecutes stuExec = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageExecutes>(message);
-                            DatabaseHelper.UpdateExecuteStatus(stuExec);
-                            if (Execs.ContainsKey(stuExec.Id))Execs[stuExec.Id].Status = stuExec.Status;
+                        case MessageType.UpdEStu:
+                            BackupStorageExecutes statusExec = Newtonsoft.Json.JsonConvert.DeserializeObject<BackupStorageExecutes>(message);
+                            DatabaseHelper.UpdateExecuteStatus(statusExec);
+                            if (Execs.ContainsKey(statusExec.Id))Execs[statusExec.Id].Status = statusExec.Status;
                             writer.WriteLine("true");
                             break;
-                        case "GetExec":
-                        case "GetEstu":
+                        case MessageType.GetExec:
+                        case MessageType.GetEstu:
                             IEnumerable<BackupStorageExecutes> execList = Execs.Values.Where(e => e.Tid == int.Parse(message)).OrderBy(e => e.Id);
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(execList.ToList()));
                             break;
-                        case "GetStau":
+                        case MessageType.GetStau:
                             var stat = DatabaseHelper.CalcTasksStatList(Tasks.Values.ToList(), Execs.Values.ToList());
                             writer.WriteLine(Newtonsoft.Json.JsonConvert.SerializeObject(stat));
                             break;
-                        case "Immedia":
+                        case MessageType.Immedia:
                             DatabaseHelper.UpdateImmediately(int.Parse(message), true, string.Empty);
                             writer.WriteLine("true");
                             break;
@@ -279,12 +279,12 @@ namespace EvvaNex.Common
             }
             if (!string.IsNullOrEmpty(everyMinutes))
             {
-                int emn = int.Parse(everyMinutes);
-                int tms = (int)(now.Date.AddHours(now.Hour).AddMinutes(now.Minute) - createTime.Date.AddHours(createTime.Hour).AddMinutes(createTime.Minute)).TotalMinutes;
-                int mds = tms % emn;
-                if (mds <= 1)
+                int intervalMinutes = int.Parse(everyMinutes);
+                int elapsedMinutes = (int)(now.Date.AddHours(now.Hour).AddMinutes(now.Minute) - createTime.Date.AddHours(createTime.Hour).AddMinutes(createTime.Minute)).TotalMinutes;
+                int minutesPastMark = elapsedMinutes % intervalMinutes;
+                if (minutesPastMark <= 1)
                 {
-                    code = now.AddMinutes(-mds).ToString("yyyyMMddHHmm");
+                    code = now.AddMinutes(-minutesPastMark).ToString("yyyyMMddHHmm");
                     return true;
                 }
             }

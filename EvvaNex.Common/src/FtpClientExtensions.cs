@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
 
-namespace EvvaNex.StorageSetting
+namespace EvvaNex.Common
 {
     public static class FtpClientExtensions
     {
@@ -24,8 +24,7 @@ namespace EvvaNex.StorageSetting
                 {
                     throw new Exception("Failed to execute command " + command + " " + response.Message);
                 }
-                var result = Newtonsoft.Json.JsonConvert.DeserializeObject<TReturn>(response.Message);
-                return result;
+                return Newtonsoft.Json.JsonConvert.DeserializeObject<TReturn>(response.Message);
             }
             catch (Exception ex)
             {
