@@ -18,8 +18,6 @@ namespace EvvaNex.Common
         /// </summary>
         public static async Task<BackupStorageTask> GetTask(BackupStorageTask transTask)
         {
-
-
             // Every call opens its own connection with the fixed user "transfer" and disconnects
             // in finally, even after a failure.
             using (var ftpClient = new AsyncFtpClient(transTask.ServerIp, transTask.ServerPort))
