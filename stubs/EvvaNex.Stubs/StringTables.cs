@@ -29,5 +29,5 @@ namespace StringResources
 
 public static class Strings
 {
-    public static string T9dSIjcsq(int id) => "#" + id;
+    public static string GetString(int id) => "#" + id;
 }

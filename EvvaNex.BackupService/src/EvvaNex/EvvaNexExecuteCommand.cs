@@ -31,7 +31,7 @@ namespace EvvaNex
 
         public void Execute()
         {
-            Logger.Info(Strings.T9dSIjcsq(908) + _dbExec.Code + Strings.T9dSIjcsq(930));
+            Logger.Info(Strings.GetString(908) + _dbExec.Code + Strings.GetString(930));
 
             try
             {
@@ -50,7 +50,7 @@ namespace EvvaNex
                     {
                         Logger.Error("Batch File not exists : " + _task.PreExec);
                         _dbExec.Status = ExecuteStatusOption.Failed;
-                        _dbExec.Detail = "Bat File not exists Continue Process : " + _task.PreExec + Strings.T9dSIjcsq(1018);
+                        _dbExec.Detail = "Bat File not exists Continue Process : " + _task.PreExec + Strings.GetString(1018);
                         DatabaseHelper.UpdateExecuteStatus(_dbExec);
                         return;
                     }
@@ -142,7 +142,7 @@ namespace EvvaNex
                 // Cleanup runs after any end of the wait, not only after Finish, because only Finish
                 // records are counted and removed.
                 RemoveOverKeepCount(_task, true);
-                Logger.Info(Strings.T9dSIjcsq(1186) + _dbExec.Code + Strings.T9dSIjcsq(1200));
+                Logger.Info(Strings.GetString(1186) + _dbExec.Code + Strings.GetString(1200));
             }
             // A thread abort is the service stopping (its domain unloading), not a failed run: the run keeps its stored status.
             catch (Exception e) when (!(e is ThreadAbortException))
@@ -157,7 +157,7 @@ namespace EvvaNex
         /// FILE 관리(보관수 초과시)
         private void RemoveOverKeepCount(BackupStorageTask task, bool isDeleteFolder = true)
         {
-            Logger.Trace(Strings.T9dSIjcsq(1248) + task.Id.ToString());
+            Logger.Trace(Strings.GetString(1248) + task.Id.ToString());
 
             IList<BackupStorageExecutes> executeList = DatabaseHelper.GetExecutesList(task.Id);
             int cnt = 0;
