@@ -38,16 +38,15 @@ namespace EvvaNex
 
         private sealed class FolderCleaner
         {
-            public BackupStorageExecutes Execute2;
+            public BackupStorageExecutes ExecuteRecord;
 
             internal void DeleteFolder(object state)
             {
                 try
                 {
-                    var isExistsDir = Directory.Exists(Execute2.Folder);
-                    if (isExistsDir)
+                    if (Directory.Exists(ExecuteRecord.Folder))
                     {
-                        Directory.Delete(Execute2.Folder, true);
+                        Directory.Delete(ExecuteRecord.Folder, true);
                     }
                 }
                 catch (Exception ex)

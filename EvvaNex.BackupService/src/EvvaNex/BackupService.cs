@@ -193,7 +193,7 @@ namespace EvvaNex
 
         private void ExecuteTask(BackupStorageTask task, ExecutionType exeType, string code, DateTime now)
         {
-            var content = new ExecuteJob
+            var job = new ExecuteJob
             {
                 Owner = this
             };
@@ -229,15 +229,15 @@ namespace EvvaNex
                 }
             }
 
-            var path2 = task.Mode == TransMode.PULL ? Path.Combine(task.ServerPath, code) : task.ServerPath;
-            var title = string.Format(task.Mode == TransMode.PULL ? "Pull{0}_{1}_{2}" : "Push{0}_{1}_{2}", task.ServerIp, task.ServerPort, path2);
-            content.ExecuteRecord = new BackupStorageExecutes
+            var folder = task.Mode == TransMode.PULL ? Path.Combine(task.ServerPath, code) : task.ServerPath;
+            var title = string.Format(task.Mode == TransMode.PULL ? "Pull{0}_{1}_{2}" : "Push{0}_{1}_{2}", task.ServerIp, task.ServerPort, folder);
+            job.ExecuteRecord = new BackupStorageExecutes
             {
                 Tid = tid,
                 Type = exeType,
                 Code = code,
                 Title = title,
-                Folder = path2,
+                Folder = folder,
                 Status = status,
                 Detail = detail,
                 StartTime = startTime,
@@ -245,15 +245,15 @@ namespace EvvaNex
             };
 
             // 流水
-            DatabaseHelper.InsertExecute(content.ExecuteRecord);
+            DatabaseHelper.InsertExecute(job.ExecuteRecord);
 
-            Execs[content.ExecuteRecord.Id] = content.ExecuteRecord;
+            Execs[job.ExecuteRecord.Id] = job.ExecuteRecord;
 
-            content.Command = new EvvaNexExecuteCommand(task, content.ExecuteRecord, Execs);
+            job.Command = new EvvaNexExecuteCommand(task, job.ExecuteRecord, Execs);
 
-            _commands.Add(content.ExecuteRecord.Id, content.Command);
+            _commands.Add(job.ExecuteRecord.Id, job.Command);
 
-            ThreadPool.QueueUserWorkItem(new WaitCallback(content.RunCommand));
+            ThreadPool.QueueUserWorkItem(new WaitCallback(job.RunCommand));
         }
 
         protected override void delExecFile(BackupStorageTask task, BackupStorageExecutes exec)
@@ -262,13 +262,13 @@ namespace EvvaNex
             {
                 var isPull = task.Mode == TransMode.PULL;
 
-                var d = new FolderCleaner
+                var cleaner = new FolderCleaner
                 {
-                    Execute2 = exec
+                    ExecuteRecord = exec
                 };
 
                 if (isPull)
-                    ThreadPool.QueueUserWorkItem(new WaitCallback(d.DeleteFolder));
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(cleaner.DeleteFolder));
             }
             catch (Exception ex)
             {
