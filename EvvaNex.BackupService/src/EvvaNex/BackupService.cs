@@ -64,13 +64,10 @@ namespace EvvaNex
         {
             try
             {
-                bool exist;
-                exist = _ftpServers.ContainsKey(task.Id);
-                EvvaNexFtpServer server;
-                if (!exist)
+                if (!_ftpServers.ContainsKey(task.Id))
                 {
                     _logger.Info(string.Format("打开远程备份任务：地址 {0}，端口：{1}", task.ServerIp, task.ServerPort));
-                    server = new EvvaNexFtpServer(task, this);
+                    var server = new EvvaNexFtpServer(task, this);
                     _ftpServers.Add(task.Id, server);
                     server.Start();
                 }
@@ -85,13 +82,10 @@ namespace EvvaNex
         {
             try
             {
-                bool exist;
-                EvvaNexFtpServer server;
-                exist = _ftpServers.ContainsKey(task.Id);
-                if (exist)
+                if (_ftpServers.ContainsKey(task.Id))
                 {
                     _logger.Info(string.Format("关闭远程备份任务：地址 {0}，端口：{1}", task.ServerIp, task.ServerPort));
-                    server = _ftpServers[task.Id];
+                    var server = _ftpServers[task.Id];
                     server.Stop();
                     _ftpServers.Remove(task.Id);
                 }
@@ -106,12 +100,9 @@ namespace EvvaNex
         {
             base.stopTask(tid);
 
-            bool exist;
-            EvvaNexFtpServer server;
-            exist = _ftpServers.ContainsKey(tid);
-            if (exist)
+            if (_ftpServers.ContainsKey(tid))
             {
-                server = _ftpServers[tid];
+                var server = _ftpServers[tid];
                 server.Stop();
                 _ftpServers.Remove(tid);
             }
@@ -122,8 +113,7 @@ namespace EvvaNex
             try
             {
                 _logger.Info("服务将要停止");
-                var needStop = _needBackup;
-                if (needStop)
+                if (_needBackup)
                 {
                     _needBackup = false;
                     _thread.Abort();
@@ -142,7 +132,7 @@ namespace EvvaNex
 
         private void Run()
         {
-            DateTime dt;
+            DateTime now;
             string code;
             while (this._needBackup)
             {
@@ -150,12 +140,11 @@ namespace EvvaNex
                 {
                     Thread.Sleep(30000);
                     _logger.Trace("检查时间：");
-                    dt = DateTime.Now;
+                    now = DateTime.Now;
 
                     foreach (var task in DatabaseHelper.GetTasksList())
                     {
-                        var existTask = Tasks.ContainsKey(task.Id);
-                        if (existTask)
+                        if (Tasks.ContainsKey(task.Id))
                             Tasks[task.Id] = task;
                         else
                             Tasks.Add(task.Id, task);
@@ -171,16 +160,16 @@ namespace EvvaNex
                         code = string.Empty;
                         if (task.Immediately && string.IsNullOrEmpty(task.ImmediatelyCode))
                         {
-                            code = "I" + dt.ToString("yyyyMMddHHmmss");
-                            ExecuteTask(task, ExecutionType.Immediate, code, dt);
+                            code = "I" + now.ToString("yyyyMMddHHmmss");
+                            ExecuteTask(task, ExecutionType.Immediate, code, now);
                             task.ImmediatelyCode = code;
                             DatabaseHelper.UpdateImmediately(task.Id, true, code);
                         }
 
-                        if (IsBackupTime(task.CreateTime, task.EveryMinutes, task.Weekly, dt, ref code))
+                        if (IsBackupTime(task.CreateTime, task.EveryMinutes, task.Weekly, now, ref code))
                         {
                             code = "S" + code;
-                            ExecuteTask(task, ExecutionType.Recurring, code, dt);
+                            ExecuteTask(task, ExecutionType.Recurring, code, now);
                         }
                     }
                 }
@@ -210,8 +199,7 @@ namespace EvvaNex
             var startTime = timeStr;
             var createTime = timeStr;
 
-            var existUnfinish = DatabaseHelper.HasUnfinishedExecute(task.Id);
-            if (existUnfinish)
+            if (DatabaseHelper.HasUnfinishedExecute(task.Id))
             {
                 _logger.Trace("任务中设置的遗漏处理方式为：" + task.UnfinishedHandling.ToString());
 
@@ -306,8 +294,7 @@ namespace EvvaNex
         private void GTSK(FtpSession session, StringRequestInfo requestInfo)
         {
             var bodyStr = requestInfo.Body;
-            var empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -324,8 +311,7 @@ namespace EvvaNex
         private void UTSK(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -337,8 +323,7 @@ namespace EvvaNex
 
             DatabaseHelper.UpdateTaskKeepCount(task);
 
-            var existTask = Tasks.ContainsKey(task.Id);
-            if (existTask)
+            if (Tasks.ContainsKey(task.Id))
                 Tasks[task.Id].KeepCount = task.KeepCount;
             else
                 Tasks.Add(task.Id, task);
@@ -350,8 +335,7 @@ namespace EvvaNex
         private void ETSK(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -368,8 +352,7 @@ namespace EvvaNex
         private void GEXC(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -387,8 +370,7 @@ namespace EvvaNex
         private void UEST(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -421,8 +403,7 @@ namespace EvvaNex
         private void UETS(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -435,8 +416,7 @@ namespace EvvaNex
             DatabaseHelper.UpdateExecuteTotalSize(execute);
 
             var executeKey = execute.Id;
-            var existExecute = Execs.ContainsKey(executeKey);
-            if (existExecute)
+            if (Execs.ContainsKey(executeKey))
             {
                 Execs[executeKey].StartTime = execute.StartTime;
                 Execs[executeKey].TotalSize = execute.TotalSize;
