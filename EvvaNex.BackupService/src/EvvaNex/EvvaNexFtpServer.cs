@@ -31,18 +31,15 @@ namespace EvvaNex
             };
         }
 
-        private static RBFtpServer CreateAppServer(object config)
+        private static RBFtpServer CreateAppServer(EvvaNex.Business.BackupStorageTask task)
         {
-            // The config argument must be a BackupStorageTask; any other type throws
-            // InvalidCastException here.
-            string serverPath = ((EvvaNex.Business.BackupStorageTask)config).ServerPath;
-            string transPwd = ((EvvaNex.Business.BackupStorageTask)config).TransPassword;
-            int threadCnt = ((EvvaNex.Business.BackupStorageTask)config).ThreadCount;
+            string serverPath = task.ServerPath;
+            string transPwd = task.TransPassword;
 
             ServerConfig svrConfig = new ServerConfig
             {
-                Ip = ((EvvaNex.Business.BackupStorageTask)config).ServerIp,
-                Port = ((EvvaNex.Business.BackupStorageTask)config).ServerPort,
+                Ip = task.ServerIp,
+                Port = task.ServerPort,
                 MaxConnectionNumber = 100,
                 Mode = SocketMode.Tcp,
                 MaxRequestLength = 10 * 1024 * 1024,
@@ -58,7 +55,7 @@ namespace EvvaNex
             svrConfig.Options = new NameValueCollection();
             // The storage task's data-port bounds are passed as one "start,end" string, e.g.
             // DataPortStart 50000 and DataPortEnd 50100 become "50000,50100".
-            svrConfig.Options[BackupCommand.PASSIVE_PORT_RANGE] = string.Format("{0},{1}", ((EvvaNex.Business.BackupStorageTask)config).DataPortStart, ((EvvaNex.Business.BackupStorageTask)config).DataPortEnd);
+            svrConfig.Options[BackupCommand.PASSIVE_PORT_RANGE] = string.Format("{0},{1}", task.DataPortStart, task.DataPortEnd);
             svrConfig.Options[BackupCommand.OPTION_SERVERTYPE] = BackupCommand.SERVERTYPE_STORAGE;
             // The transfer password and storage path travel as server options, so they reach the
             // server only through this collection and not through ServerConfig fields.
@@ -89,9 +86,7 @@ namespace EvvaNex
 
         public void Start()
         {
-            bool started = (_appServer != null);
-
-            if (started)
+            if (_appServer != null)
             {
                 _appServer.Start();
             }
@@ -99,9 +94,7 @@ namespace EvvaNex
 
         public void Stop()
         {
-            bool started = (_appServer != null);
-
-            if (!started)
+            if (_appServer == null)
             {
                 return;
             }
