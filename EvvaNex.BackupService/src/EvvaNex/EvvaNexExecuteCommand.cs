@@ -27,26 +27,20 @@ namespace EvvaNex
             _execDic = transExecDic;
         }
 
-        #region
-
         public void Execute()
         {
             Logger.Info(Strings.GetString(908) + _dbExec.Code + Strings.GetString(930));
 
             try
             {
-                bool isPreExec = _task.PreExec != null && _task.PreExec.Length > 0;
-
-                if (isPreExec)
+                if (_task.PreExec != null && _task.PreExec.Length > 0)
                 {
                     Logger.Info("Starting the Bat on " + _task.PreExec);
                     _dbExec.Detail = "Starting the Bat on " + _task.PreExec;
 
                     // A configured but missing script ends the whole execute as Fail, so no
                     // transfer is requested and no retention cleanup runs.
-                    bool isBreak = !File.Exists(_task.PreExec);
-
-                    if (isBreak)
+                    if (!File.Exists(_task.PreExec))
                     {
                         Logger.Error("Batch File not exists : " + _task.PreExec);
                         _dbExec.Status = ExecuteStatusOption.Failed;
@@ -67,8 +61,8 @@ namespace EvvaNex
                         info.RedirectStandardOutput = true;
                         info.RedirectStandardError = true;
 
-                        string Output;
-                        string Error;
+                        string output;
+                        string error;
                         using (Process proc = new Process())
                         {
                             proc.StartInfo = info;
@@ -77,25 +71,23 @@ namespace EvvaNex
                             // while stdout is read to the end; a script that fills either buffer
                             // first does not block the other read.
                             var errorRead = proc.StandardError.ReadToEndAsync();
-                            Output = proc.StandardOutput.ReadToEnd();
-                            Error = errorRead.Result;
+                            output = proc.StandardOutput.ReadToEnd();
+                            error = errorRead.Result;
                             proc.WaitForExit();
 
                             // A non-zero exit code alone does not fail the step; stderr must also
                             // be non-empty. Equally, stderr output with exit code 0 is not treated
                             // as a failure.
-                            bool isLog = proc.ExitCode != 0 && Error != "";
-
-                            if (isLog)
+                            if (proc.ExitCode != 0 && error != "")
                             {
-                                Logger.Error("Starting Bat Output : " + Error);
+                                Logger.Error("Starting Bat Output : " + error);
                                 _dbExec.Status = ExecuteStatusOption.Failed;
-                                _dbExec.Detail = "Starting Bat Output : " + Error;
+                                _dbExec.Detail = "Starting Bat Output : " + error;
                                 DatabaseHelper.UpdateExecuteStatus(_dbExec);
                                 return;
                             }
 
-                            Logger.Info("Start Bat Output : " + Output);
+                            Logger.Info("Start Bat Output : " + output);
                         }
                     }
                     catch (Exception exp)
@@ -129,9 +121,7 @@ namespace EvvaNex
 
                 // The one-off run request is cleared whatever the final status was, so a failed
                 // immediate run is not retried automatically.
-                bool isComp = _dbExec.Type == ExecutionType.Immediate;
-
-                if (isComp)
+                if (_dbExec.Type == ExecutionType.Immediate)
                 {
                     _task.Immediately = false;
                     _task.ImmediatelyCode = string.Empty;
@@ -166,31 +156,22 @@ namespace EvvaNex
                 BackupStorageExecutes exec = executeList[i];
 
                 ///성공만 +1
-                bool isSuccess = exec.Status == ExecuteStatusOption.Finish;
-
-                if (isSuccess)
+                if (exec.Status == ExecuteStatusOption.Finish)
                 {
                     cnt++;
 
                     // Successful runs are counted in list order, so the runs kept are the first
                     // KeepCount Finish entries returned by GetExecutesList. With KeepCount 3, the
                     // 4th and later Finish entries are removed.
-                    bool isCntOver = cnt > task.KeepCount;
-
-                    if (isCntOver)
+                    if (cnt > task.KeepCount)
                     {
                         // Folders are deleted only in PULL mode. In other modes the record is
                         // still deleted, but its folder is left on disk.
-                        bool isRemoveCon = isDeleteFolder && task.Mode.Equals(TransMode.PULL);
-
-                        if (isRemoveCon)
+                        if (isDeleteFolder && task.Mode.Equals(TransMode.PULL))
                         {
-                            var dirPath = exec.Folder;
-                            bool isExists = Directory.Exists(dirPath);
-
-                            if (isExists)
+                            if (Directory.Exists(exec.Folder))
                             {
-                                Directory.Delete(dirPath, true);
+                                Directory.Delete(exec.Folder, true);
                             }
                         }
 
@@ -202,8 +183,6 @@ namespace EvvaNex
                 }
             }
         }
-
-        #endregion
 
         public void Dispose()
         {
