@@ -138,7 +138,7 @@ namespace EvvaNex
             {
                 try
                 {
-                    Thread.Sleep(30000);
+                    Thread.Sleep(interval);
                     _logger.Trace("检查时间：");
                     now = DateTime.Now;
 
