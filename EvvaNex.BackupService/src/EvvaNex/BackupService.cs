@@ -64,13 +64,10 @@ namespace EvvaNex
         {
             try
             {
-                bool exist;
-                exist = _ftpServers.ContainsKey(task.Id);
-                EvvaNexFtpServer server;
-                if (!exist)
+                if (!_ftpServers.ContainsKey(task.Id))
                 {
                     _logger.Info(string.Format("打开远程备份任务：地址 {0}，端口：{1}", task.ServerIp, task.ServerPort));
-                    server = new EvvaNexFtpServer(task, this);
+                    var server = new EvvaNexFtpServer(task, this);
                     _ftpServers.Add(task.Id, server);
                     server.Start();
                 }
@@ -85,13 +82,10 @@ namespace EvvaNex
         {
             try
             {
-                bool exist;
-                EvvaNexFtpServer server;
-                exist = _ftpServers.ContainsKey(task.Id);
-                if (exist)
+                if (_ftpServers.ContainsKey(task.Id))
                 {
                     _logger.Info(string.Format("关闭远程备份任务：地址 {0}，端口：{1}", task.ServerIp, task.ServerPort));
-                    server = _ftpServers[task.Id];
+                    var server = _ftpServers[task.Id];
                     server.Stop();
                     _ftpServers.Remove(task.Id);
                 }
@@ -106,12 +100,9 @@ namespace EvvaNex
         {
             base.stopTask(tid);
 
-            bool exist;
-            EvvaNexFtpServer server;
-            exist = _ftpServers.ContainsKey(tid);
-            if (exist)
+            if (_ftpServers.ContainsKey(tid))
             {
-                server = _ftpServers[tid];
+                var server = _ftpServers[tid];
                 server.Stop();
                 _ftpServers.Remove(tid);
             }
@@ -122,8 +113,7 @@ namespace EvvaNex
             try
             {
                 _logger.Info("服务将要停止");
-                var needStop = _needBackup;
-                if (needStop)
+                if (_needBackup)
                 {
                     _needBackup = false;
                     _thread.Abort();
@@ -142,20 +132,19 @@ namespace EvvaNex
 
         private void Run()
         {
-            DateTime dt;
+            DateTime now;
             string code;
             while (this._needBackup)
             {
                 try
                 {
-                    Thread.Sleep(30000);
+                    Thread.Sleep(interval);
                     _logger.Trace("检查时间：");
-                    dt = DateTime.Now;
+                    now = DateTime.Now;
 
                     foreach (var task in DatabaseHelper.GetTasksList())
                     {
-                        var existTask = Tasks.ContainsKey(task.Id);
-                        if (existTask)
+                        if (Tasks.ContainsKey(task.Id))
                             Tasks[task.Id] = task;
                         else
                             Tasks.Add(task.Id, task);
@@ -171,16 +160,16 @@ namespace EvvaNex
                         code = string.Empty;
                         if (task.Immediately && string.IsNullOrEmpty(task.ImmediatelyCode))
                         {
-                            code = "I" + dt.ToString("yyyyMMddHHmmss");
-                            ExecuteTask(task, ExecutionType.Immediate, code, dt);
+                            code = "I" + now.ToString("yyyyMMddHHmmss");
+                            ExecuteTask(task, ExecutionType.Immediate, code, now);
                             task.ImmediatelyCode = code;
                             DatabaseHelper.UpdateImmediately(task.Id, true, code);
                         }
 
-                        if (IsBackupTime(task.CreateTime, task.EveryMinutes, task.Weekly, dt, ref code))
+                        if (IsBackupTime(task.CreateTime, task.EveryMinutes, task.Weekly, now, ref code))
                         {
                             code = "S" + code;
-                            ExecuteTask(task, ExecutionType.Recurring, code, dt);
+                            ExecuteTask(task, ExecutionType.Recurring, code, now);
                         }
                     }
                 }
@@ -193,7 +182,7 @@ namespace EvvaNex
 
         private void ExecuteTask(BackupStorageTask task, ExecutionType exeType, string code, DateTime now)
         {
-            var content = new ExecuteJob
+            var job = new ExecuteJob
             {
                 Owner = this
             };
@@ -210,8 +199,7 @@ namespace EvvaNex
             var startTime = timeStr;
             var createTime = timeStr;
 
-            var existUnfinish = DatabaseHelper.HasUnfinishedExecute(task.Id);
-            if (existUnfinish)
+            if (DatabaseHelper.HasUnfinishedExecute(task.Id))
             {
                 _logger.Trace("任务中设置的遗漏处理方式为：" + task.UnfinishedHandling.ToString());
 
@@ -229,15 +217,15 @@ namespace EvvaNex
                 }
             }
 
-            var path2 = task.Mode == TransMode.PULL ? Path.Combine(task.ServerPath, code) : task.ServerPath;
-            var title = string.Format(task.Mode == TransMode.PULL ? "Pull{0}_{1}_{2}" : "Push{0}_{1}_{2}", task.ServerIp, task.ServerPort, path2);
-            content.ExecuteRecord = new BackupStorageExecutes
+            var folder = task.Mode == TransMode.PULL ? Path.Combine(task.ServerPath, code) : task.ServerPath;
+            var title = string.Format(task.Mode == TransMode.PULL ? "Pull{0}_{1}_{2}" : "Push{0}_{1}_{2}", task.ServerIp, task.ServerPort, folder);
+            job.ExecuteRecord = new BackupStorageExecutes
             {
                 Tid = tid,
                 Type = exeType,
                 Code = code,
                 Title = title,
-                Folder = path2,
+                Folder = folder,
                 Status = status,
                 Detail = detail,
                 StartTime = startTime,
@@ -245,15 +233,15 @@ namespace EvvaNex
             };
 
             // 流水
-            DatabaseHelper.InsertExecute(content.ExecuteRecord);
+            DatabaseHelper.InsertExecute(job.ExecuteRecord);
 
-            Execs[content.ExecuteRecord.Id] = content.ExecuteRecord;
+            Execs[job.ExecuteRecord.Id] = job.ExecuteRecord;
 
-            content.Command = new EvvaNexExecuteCommand(task, content.ExecuteRecord, Execs);
+            job.Command = new EvvaNexExecuteCommand(task, job.ExecuteRecord, Execs);
 
-            _commands.Add(content.ExecuteRecord.Id, content.Command);
+            _commands.Add(job.ExecuteRecord.Id, job.Command);
 
-            ThreadPool.QueueUserWorkItem(new WaitCallback(content.RunCommand));
+            ThreadPool.QueueUserWorkItem(new WaitCallback(job.RunCommand));
         }
 
         protected override void delExecFile(BackupStorageTask task, BackupStorageExecutes exec)
@@ -262,13 +250,13 @@ namespace EvvaNex
             {
                 var isPull = task.Mode == TransMode.PULL;
 
-                var d = new FolderCleaner
+                var cleaner = new FolderCleaner
                 {
-                    Execute2 = exec
+                    ExecuteRecord = exec
                 };
 
                 if (isPull)
-                    ThreadPool.QueueUserWorkItem(new WaitCallback(d.DeleteFolder));
+                    ThreadPool.QueueUserWorkItem(new WaitCallback(cleaner.DeleteFolder));
             }
             catch (Exception ex)
             {
@@ -306,8 +294,7 @@ namespace EvvaNex
         private void GTSK(FtpSession session, StringRequestInfo requestInfo)
         {
             var bodyStr = requestInfo.Body;
-            var empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -324,8 +311,7 @@ namespace EvvaNex
         private void UTSK(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -337,8 +323,7 @@ namespace EvvaNex
 
             DatabaseHelper.UpdateTaskKeepCount(task);
 
-            var existTask = Tasks.ContainsKey(task.Id);
-            if (existTask)
+            if (Tasks.ContainsKey(task.Id))
                 Tasks[task.Id].KeepCount = task.KeepCount;
             else
                 Tasks.Add(task.Id, task);
@@ -350,8 +335,7 @@ namespace EvvaNex
         private void ETSK(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -368,8 +352,7 @@ namespace EvvaNex
         private void GEXC(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -387,8 +370,7 @@ namespace EvvaNex
         private void UEST(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -421,8 +403,7 @@ namespace EvvaNex
         private void UETS(FtpSession session, StringRequestInfo requestInfo)
         {
             string bodyStr = requestInfo.Body;
-            bool empty = string.IsNullOrEmpty(bodyStr);
-            if (empty)
+            if (string.IsNullOrEmpty(bodyStr))
             {
                 session.Send(FtpCoreResource.InvalidArguments_501);
                 return;
@@ -435,8 +416,7 @@ namespace EvvaNex
             DatabaseHelper.UpdateExecuteTotalSize(execute);
 
             var executeKey = execute.Id;
-            var existExecute = Execs.ContainsKey(executeKey);
-            if (existExecute)
+            if (Execs.ContainsKey(executeKey))
             {
                 Execs[executeKey].StartTime = execute.StartTime;
                 Execs[executeKey].TotalSize = execute.TotalSize;
