@@ -6,7 +6,6 @@ namespace SELDABEX
     using System.Text.RegularExpressions;
     using System.Threading;
     using WebScraping;
-    using App.Caching;
     public class Send_Statistics
     {
         /// <summary>
@@ -23,9 +22,9 @@ namespace SELDABEX
                     var model = new StatisticsModel
                     {
                         Atotal = aTotal,
-                        UserId = (string)PageCache.StatusText,
-                        UserName = (string)PageCache.ErrorMessage,
-                        UserLevel = PageCache.LastError,
+                        UserId = UserInfo.UserId,
+                        UserName = UserInfo.UserName,
+                        UserLevel = UserInfo.UserLevel,
                         StartAppDate = AppGlobals.StartTime,
                         ApplictionId = Product_ID,
                         De_scription = LookupString(7688) + AppGlobals.VerSion + LookupString(4420) + scription,
@@ -40,9 +39,9 @@ namespace SELDABEX
                 var model = new StatisticsModel
                 {
                     Atotal = aTotal,
-                    UserId = (string)PageCache.StatusText,
-                    UserName = (string)PageCache.ErrorMessage,
-                    UserLevel = PageCache.LastError,
+                    UserId = UserInfo.UserId,
+                    UserName = UserInfo.UserName,
+                    UserLevel = UserInfo.UserLevel,
                     StartAppDate = AppGlobals.StartTime,
                     ApplictionId = Product_ID,
                     De_scription = LookupString(7688) + AppGlobals.VerSion + LookupString(4420) + scription,
@@ -65,8 +64,8 @@ namespace SELDABEX
             try
             {
                 PageScraper.ScrapedEntry entry = (PageScraper.ScrapedEntry)PageScraper.ScrapeEntry();
-                string computerId = Computera.ComputerId;
-                string ipAddress = Computera.IpAddress;
+                string computerId = LocalComputer.ComputerId;
+                string ipAddress = LocalComputer.IpAddress;
                 step = 1;
                 JavaScriptSerializer javaScriptSerializer = new JavaScriptSerializer();
                 mod.InternalIp = ipAddress;
@@ -78,7 +77,7 @@ namespace SELDABEX
                 // Overwrites any StartAppDate the caller set.
                 mod.StartAppDate = AppGlobals.StartTime;
                 mod.OperationDate = DateTime.Now;
-                mod.AgentCode = (string)PageCache.LoadConfigPath();
+                mod.AgentCode = UserInfo.LoadConfigPath();
                 step = 2;
                 string text3 = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
                 text2 = text3;

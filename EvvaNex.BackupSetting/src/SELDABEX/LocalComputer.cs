@@ -6,7 +6,7 @@ namespace SELDABEX
     /// This computer as the statistics name it: its id is the machine's registration id and its
     /// address the first local IPv4 address.
     /// </summary>
-    public static class Computera
+    public static class LocalComputer
     {
         public static string ComputerId => clsRDHReg.LoadRegGuid();
 
