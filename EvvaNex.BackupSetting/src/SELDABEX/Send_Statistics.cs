@@ -14,8 +14,7 @@ namespace SELDABEX
         /// </summary>
         public static void SendData(string scription, StatisticsType tp, int Product_ID = -1, int aTotal = 0, bool useThread = true)
         {
-            bool flag = useThread;
-            if (flag)
+            if (useThread)
             {
                 Thread thread = new Thread(delegate ()
                 {
@@ -53,17 +52,17 @@ namespace SELDABEX
 
         /// <summary>
         /// Never throws; any failure is logged. step shows how far it got: 0 reading machine and
-        /// network details, 1 filling the model, 2 serializing, 3 posting. text and text2 stay
+        /// network details, 1 filling the model, 2 serializing, 3 posting. url and body stay
         /// empty in the log if it failed before they were set.
         /// </summary>
         public static void SendData(StatisticsModel mod)
         {
-            string text = "";
-            string text2 = "";
+            string url = "";
+            string body = "";
             int step = 0;
             try
             {
-                PageScraper.ScrapedEntry entry = (PageScraper.ScrapedEntry)PageScraper.ScrapeEntry();
+                PageScraper.ScrapedEntry entry = PageScraper.ScrapeEntry();
                 string computerId = LocalComputer.ComputerId;
                 string ipAddress = LocalComputer.IpAddress;
                 step = 1;
@@ -79,20 +78,17 @@ namespace SELDABEX
                 mod.OperationDate = DateTime.Now;
                 mod.AgentCode = UserInfo.LoadConfigPath();
                 step = 2;
-                string text3 = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
-                text2 = text3;
-                text2 = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
-                text2 = Regex.Replace(text2, LookupString(4508), "");
+                body = javaScriptSerializer.Serialize(mod).Replace(LookupString(4544), LookupString(4420));
+                body = Regex.Replace(body, LookupString(4508), "");
                 // Escaping runs after serialization, so the posted body is ASCII only.
-                text2 = GetUnicode(text2);
+                body = GetUnicode(body);
                 step = 3;
-                string text4 = NetHelper.get_FastUrl(10) + LookupString(7714);
-                text = text4;
-                NetHelper.HttpPostText(text, LookupString(7778) + text2);
+                url = NetHelper.get_FastUrl(10) + LookupString(7714);
+                NetHelper.HttpPostText(url, LookupString(7778) + body);
             }
             catch (Exception ex)
             {
-                AppGlobals.AppendAppLog(LookupString(7798) + string.Format(LookupString(7818), text, text2, step) + ex.Message, true);
+                AppGlobals.AppendAppLog(LookupString(7798) + string.Format(LookupString(7818), url, body, step) + ex.Message, true);
             }
         }
 
@@ -103,29 +99,26 @@ namespace SELDABEX
         /// </summary>
         protected static string GetUnicode(string text)
         {
-            string text2 = "";
-            int num = 0;
-            bool flag2 = num < text.Length;
-            while (flag2)
+            string result = "";
+            int i = 0;
+            while (i < text.Length)
             {
-                bool flag3 = text[num] > ' ' && text[num] < '\u007f';
-                if (flag3)
+                if (text[i] > ' ' && text[i] < '\u007f')
                 {
-                    text2 += text[num].ToString();
+                    result += text[i].ToString();
                 }
                 else
                 {
-                    text2 += string.Format(LookupString(7864), (int)text[num]);
+                    result += string.Format(LookupString(7864), (int)text[i]);
                 }
-                num++;
-                flag2 = (num < text.Length);
+                i++;
             }
-            return text2;
+            return result;
         }
 
         internal static string LookupString(int id)
         {
-            return (string)StringTable.StringTable.dVhNE0iC6y(id);
+            return StringTable.StringTable.GetString(id);
         }
     }
 }
