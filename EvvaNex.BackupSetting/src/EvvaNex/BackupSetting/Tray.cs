@@ -36,7 +36,7 @@ namespace EvvaNex.BackupSetting
 		{
 			get
 			{
-				return (string)GetResourceString(3164);
+				return GetResourceString(3164);
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace EvvaNex.BackupSetting
 		{
 			get
 			{
-				return (string)GetResourceString(3452);
+				return GetResourceString(3452);
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace EvvaNex.BackupSetting
 		{
 			get
 			{
-				return (string)GetResourceString(3182);
+				return GetResourceString(3182);
 			}
 		}
 
@@ -63,7 +63,7 @@ namespace EvvaNex.BackupSetting
 		{
 			get
 			{
-				return (string)GetResourceString(3182);
+				return GetResourceString(3182);
 			}
 		}
 
@@ -82,10 +82,10 @@ namespace EvvaNex.BackupSetting
 			Thread thread = new Thread(() =>
 			{
 				SELDABEX.NetHelper.TestZKWZ();
-				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, (string)GetResourceString(16134), (string)GetResourceString(16134));
+				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, GetResourceString(16134), GetResourceString(16134));
 			});
 			thread.Start();
-			Tray.ReleasBaseFiles((string)Application.StartupPath, false);
+			Tray.ReleasBaseFiles(Application.StartupPath, false);
 			return new MainForm();
 		}
 
@@ -95,16 +95,16 @@ namespace EvvaNex.BackupSetting
 		/// </summary>
 		public static void ReleasBaseFiles(string SetUpFullDir, bool _Force = false)
 		{
-			string text = "";
-			foreach (string text2 in ((string)GetResourceString(3304)).Split(new char[] { ';' }))
+			string filePath = "";
+			foreach (string fileName in GetResourceString(3304).Split(new char[] { ';' }))
 			{
-				bool flag = _Force;
-				text = SetUpFullDir + (string)GetResourceString(3126) + text2;
-				text = text.Replace((string)StringTable.StringTable.GetString(3118), (string)StringTable.StringTable.GetString(3126));
-				byte[] resource = SELDABEX.AppGlobals.GetResource(text2, (string)StringTable.StringTable.GetString(3612));
-				if (!File.Exists(text))
+				bool rewrite = _Force;
+				filePath = SetUpFullDir + GetResourceString(3126) + fileName;
+				filePath = filePath.Replace(StringTable.StringTable.GetString(3118), StringTable.StringTable.GetString(3126));
+				byte[] resource = SELDABEX.AppGlobals.GetResource(fileName, StringTable.StringTable.GetString(3612));
+				if (!File.Exists(filePath))
 				{
-					// This sets _Force, not flag, so every later file in the list is rewritten
+					// This sets _Force, not rewrite, so every later file in the list is rewritten
 					// without a hash check.
 					_Force = true;
 				}
@@ -112,30 +112,30 @@ namespace EvvaNex.BackupSetting
 				{
 					try
 					{
-						string text3 = SELDABEX.AppGlobals.ComputeMd5Hex(resource);
-						string text4 = SELDABEX.AppGlobals.ComputeMd5Hex(SELDABEX.AppGlobals.GetFileByte(text));
-						if (text3 != text4)
+						string resourceHash = SELDABEX.AppGlobals.ComputeMd5Hex(resource);
+						string fileHash = SELDABEX.AppGlobals.ComputeMd5Hex(SELDABEX.AppGlobals.GetFileByte(filePath));
+						if (resourceHash != fileHash)
 						{
-							flag = true;
-							SELDABEX.AppGlobals.AddLog((string)GetResourceString(3622) + text3 + (string)GetResourceString(3646) + text4, true);
+							rewrite = true;
+							SELDABEX.AppGlobals.AddLog(GetResourceString(3622) + resourceHash + GetResourceString(3646) + fileHash, true);
 						}
 					}
 					catch (Exception ex)
 					{
 						// A file that cannot be read or hashed counts as changed.
 						SELDABEX.AppGlobals.AddLog(ex.Message, false);
-						flag = true;
+						rewrite = true;
 					}
-					if (!flag)
+					if (!rewrite)
 					{
 						continue;
 					}
 				}
 				// The service is stopped before each write and is not restarted here.
-				ServiceHelper.Instance.Stop((string)xserviceName);
+				ServiceHelper.Instance.Stop(xserviceName);
 				try
 				{
-					SELDABEX.AppGlobals.SaveFile(text, resource);
+					SELDABEX.AppGlobals.SaveFile(filePath, resource);
 				}
 				catch (Exception)
 				{
@@ -148,7 +148,7 @@ namespace EvvaNex.BackupSetting
 			Tray.logger = LogManager.GetCurrentClassLogger();
 		}
 
-		internal static object GetResourceString(int id)
+		internal static string GetResourceString(int id)
 		{
 			return StringTable.StringTable.GetString(id);
 		}
@@ -165,23 +165,23 @@ namespace EvvaNex.BackupSetting
 		private void InitializeComponent()
 		{
 			components = new Container();
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager((Type)typeof(Tray));
+			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(Tray));
 			imageList = new ImageList(components);
 			base.SuspendLayout();
-			imageList.ImageStream = (ImageListStreamer)componentResourceManager.GetObject((string)GetResourceString(3656));
+			imageList.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(GetResourceString(3656));
 			imageList.TransparentColor = Color.Transparent;
-			imageList.Images.SetKeyName(0, (string)GetResourceString(3712));
-			imageList.Images.SetKeyName(1, (string)GetResourceString(3736));
-			imageList.Images.SetKeyName(2, (string)GetResourceString(3772));
-			imageList.Images.SetKeyName(3, (string)GetResourceString(3798));
-			imageList.Images.SetKeyName(4, (string)GetResourceString(3824));
-			imageList.Images.SetKeyName(5, (string)GetResourceString(3850));
+			imageList.Images.SetKeyName(0, GetResourceString(3712));
+			imageList.Images.SetKeyName(1, GetResourceString(3736));
+			imageList.Images.SetKeyName(2, GetResourceString(3772));
+			imageList.Images.SetKeyName(3, GetResourceString(3798));
+			imageList.Images.SetKeyName(4, GetResourceString(3824));
+			imageList.Images.SetKeyName(5, GetResourceString(3850));
 			base.AutoScaleDimensions = new SizeF(96f, 96f);
 			base.AutoScaleMode = AutoScaleMode.Dpi;
 			base.ClientSize = new Size(188, 61);
-			base.Icon = (Icon)componentResourceManager.GetObject((string)GetResourceString(2100));
+			base.Icon = (Icon)componentResourceManager.GetObject(GetResourceString(2100));
 			base.Margin = new Padding(305, 64, 305, 64);
-			base.Name = (string)GetResourceString(3876);
+			base.Name = GetResourceString(3876);
 			base.Text = "";
 			base.ResumeLayout(false);
 		}
