@@ -13,37 +13,37 @@ namespace Startup
 {
 	internal abstract class Program
 	{
-		private static readonly object logger = GetLogger();
+		private static readonly Logger logger = GetLogger();
 
 		[STAThread]
 		private static void Main()
 		{
 			DatabaseHelper.InitializeDatabase();
-			ServiceHelper.Instance.InitializeService((string)StringTable.StringTable.GetString(3164), (string)StringTable.StringTable.GetString(3182), (string)StringTable.StringTable.GetString(3234), (string)StringTable.StringTable.GetString(3304));
-			NamedPipeHelper.Init((string)StringTable.StringTable.GetString(3358));
+			ServiceHelper.Instance.InitializeService(StringTable.StringTable.GetString(3164), StringTable.StringTable.GetString(3182), StringTable.StringTable.GetString(3234), StringTable.StringTable.GetString(3304));
+			NamedPipeHelper.Init(StringTable.StringTable.GetString(3358));
 			// The connection string is written into the NLog config file before that file is
 			// loaded below, so the loaded targets already use it.
-			NLogHelper.UpdateNLogConnectionString((string)StringTable.StringTable.GetString(3412), DatabaseHelper.setLogsConnectionString);
-			LogManager.Setup().LoadConfigurationFromFile((string)StringTable.StringTable.GetString(3412), true);
-			bool flag;
-			// flag is true only when this call created the named mutex; a copy started while
+			NLogHelper.UpdateNLogConnectionString(StringTable.StringTable.GetString(3412), DatabaseHelper.setLogsConnectionString);
+			LogManager.Setup().LoadConfigurationFromFile(StringTable.StringTable.GetString(3412), true);
+			bool createdNew;
+			// createdNew is true only when this call created the named mutex; a copy started while
 			// another holds it only shows a message and exits.
-			using (Mutex mutex = new Mutex(true, (string)StringTable.StringTable.GetString(3452), out flag))
+			using (Mutex mutex = new Mutex(true, StringTable.StringTable.GetString(3452), out createdNew))
 			{
 				try
 				{
-					if (flag)
+					if (createdNew)
 					{
-						((Logger)logger).Info((string)StringTable.StringTable.GetString(3490));
+						logger.Info(StringTable.StringTable.GetString(3490));
 						Application.EnableVisualStyles();
 						Application.SetCompatibleTextRenderingDefault(false);
 						Application.Run(new EvvaNex.BackupSetting.Tray());
-						((Logger)logger).Info((string)StringTable.StringTable.GetString(3512));
+						logger.Info(StringTable.StringTable.GetString(3512));
 					}
 					else
 					{
-						((Logger)logger).Trace((string)StringTable.StringTable.GetString(3534));
-						MessageBox.Show((string)StringTable.StringTable.GetString(3562), (string)StringTable.StringTable.GetString(3604), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+						logger.Trace(StringTable.StringTable.GetString(3534));
+						MessageBox.Show(StringTable.StringTable.GetString(3562), StringTable.StringTable.GetString(3604), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					}
 				}
 				finally
@@ -56,7 +56,7 @@ namespace Startup
 			}
 		}
 
-		internal static object GetLogger()
+		internal static Logger GetLogger()
 		{
 			return LogManager.GetCurrentClassLogger();
 		}
