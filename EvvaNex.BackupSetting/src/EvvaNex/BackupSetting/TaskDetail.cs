@@ -170,7 +170,7 @@ namespace EvvaNex.BackupSetting
             }
             // Runs explicitly so the layout matches the mode even when neither mode checkbox
             // changed state during loading.
-            CBSingleTask_TimeTask_SelectedIndexChanged();
+            UpdatePreExecRow();
         }
 
 
@@ -322,12 +322,11 @@ namespace EvvaNex.BackupSetting
             this.chkCover.Checked = !this.chkKeep.Checked;
         }
 
-        private void btnSelectBackupPath_Click(object sender, EventArgs e)
+        private void btnSelectPreExec_Click(object sender, EventArgs e)
         {
             var dialog = new OpenFileDialog();
             dialog.Filter = "可执行文件(*.exe;*.bat;*.cmd)|*.exe;*.bat;*.cmd|所有文件(*.*)|*.*";
-            var ok = dialog.ShowDialog() == DialogResult.OK;
-            if (ok)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 this.txtbxPreExec.Text = dialog.FileName;
             }
@@ -336,37 +335,35 @@ namespace EvvaNex.BackupSetting
         private void btnSelectStoragePath_Click(object sender, EventArgs e)
         {
             var dialog = new FolderBrowserDialog();
-            var ok = dialog.ShowDialog() == DialogResult.OK;
-            if (ok)
+            if (dialog.ShowDialog() == DialogResult.OK)
             {
                 this.txtbxStoragePath.Text = dialog.SelectedPath;
             }
         }
 
-        private void CBEveryDay_EveryWeek_SelectedIndexChanged()
+        private void UpdateScheduleInputs()
         {
             this.nudEveryMinutes.Enabled = this.chkEveryDay.Checked;
             this.cbxWeekday.Enabled = this.chkEveryWeek.Checked;
             this.dtpTime.Enabled = this.chkEveryWeek.Checked;
         }
-        private void RdbEveryDay_CheckedChanged(object sender, EventArgs e)
+        private void chkEveryDay_CheckedChanged(object sender, EventArgs e)
         {
             this.chkEveryWeek.Checked = !this.chkEveryDay.Checked;
-            CBEveryDay_EveryWeek_SelectedIndexChanged();
+            UpdateScheduleInputs();
         }
-        private void RdbEveryWeek_CheckedChanged(object sender, EventArgs e)
+        private void chkEveryWeek_CheckedChanged(object sender, EventArgs e)
         {
             this.chkEveryDay.Checked = !this.chkEveryWeek.Checked;
-            CBEveryDay_EveryWeek_SelectedIndexChanged();
+            UpdateScheduleInputs();
         }
 
         /// <summary>
         /// Shows the pre-exec row only for single tasks and resizes the form to match.
         /// </summary>
-        private void CBSingleTask_TimeTask_SelectedIndexChanged()
+        private void UpdatePreExecRow()
         {
-            bool singleTask = this.chkSingleTask.Checked;
-            if (singleTask)
+            if (this.chkSingleTask.Checked)
             {
                 this.lblPreExec.Visible = true;
                 this.txtbxPreExec.Visible = true;
@@ -383,16 +380,16 @@ namespace EvvaNex.BackupSetting
                 this.lblServerPath.Text = "上传文件备份：上传文件必须填写远程路径";
             }
         }
-        private void CBHkTimeTask_CheckedChanged(object sender, EventArgs e)
+        private void chkSingleTask_CheckedChanged(object sender, EventArgs e)
         {
             this.chkTimeTask.Checked = !this.chkSingleTask.Checked;
-            CBSingleTask_TimeTask_SelectedIndexChanged();
+            UpdatePreExecRow();
         }
 
-        private void CBSingleTask_CheckedChanged(object sender, EventArgs e)
+        private void chkTimeTask_CheckedChanged(object sender, EventArgs e)
         {
             this.chkSingleTask.Checked = !this.chkTimeTask.Checked;
-            CBSingleTask_TimeTask_SelectedIndexChanged();
+            UpdatePreExecRow();
         }
 
         private void btnGeneratePassword_Click(object sender, EventArgs e)
@@ -652,7 +649,7 @@ namespace EvvaNex.BackupSetting
             this.btnSelectPreExec.TabIndex = 2;
             this.btnSelectPreExec.Text = "浏览...";
             this.btnSelectPreExec.UseVisualStyleBackColor = true;
-            this.btnSelectPreExec.Click += new EventHandler(this.btnSelectBackupPath_Click);
+            this.btnSelectPreExec.Click += new EventHandler(this.btnSelectPreExec_Click);
             // 
             // lblTitle
             // 
@@ -787,7 +784,7 @@ namespace EvvaNex.BackupSetting
             this.chkEveryDay.TabIndex = 7;
             this.chkEveryDay.Text = "每隔";
             this.chkEveryDay.UseVisualStyleBackColor = true;
-            this.chkEveryDay.CheckedChanged += new EventHandler(this.RdbEveryDay_CheckedChanged);
+            this.chkEveryDay.CheckedChanged += new EventHandler(this.chkEveryDay_CheckedChanged);
             // 
             // chkEveryWeek
             // 
@@ -800,7 +797,7 @@ namespace EvvaNex.BackupSetting
             this.chkEveryWeek.TabIndex = 8;
             this.chkEveryWeek.Text = "每周";
             this.chkEveryWeek.UseVisualStyleBackColor = true;
-            this.chkEveryWeek.CheckedChanged += new EventHandler(this.RdbEveryWeek_CheckedChanged);
+            this.chkEveryWeek.CheckedChanged += new EventHandler(this.chkEveryWeek_CheckedChanged);
             // 
             // lblMinutes
             // 
@@ -886,7 +883,7 @@ namespace EvvaNex.BackupSetting
             this.chkTimeTask.TabIndex = 16;
             this.chkTimeTask.Text = "定时任务";
             this.chkTimeTask.UseVisualStyleBackColor = true;
-            this.chkTimeTask.CheckedChanged += new EventHandler(this.CBSingleTask_CheckedChanged);
+            this.chkTimeTask.CheckedChanged += new EventHandler(this.chkTimeTask_CheckedChanged);
             // 
             // chkSingleTask
             // 
@@ -899,7 +896,7 @@ namespace EvvaNex.BackupSetting
             this.chkSingleTask.TabIndex = 17;
             this.chkSingleTask.Text = "单次任务";
             this.chkSingleTask.UseVisualStyleBackColor = true;
-            this.chkSingleTask.CheckedChanged += new EventHandler(this.CBHkTimeTask_CheckedChanged);
+            this.chkSingleTask.CheckedChanged += new EventHandler(this.chkSingleTask_CheckedChanged);
             // 
             // btnGeneratePassword
             // 
