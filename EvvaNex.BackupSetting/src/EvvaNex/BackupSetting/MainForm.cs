@@ -514,12 +514,10 @@ namespace EvvaNex.BackupSetting
 
 		private void DownloadAndRestart(string updaterPath, string versionInfo)
 		{
-			bool flag = MsgBox.ShowYesNo("启动新版本", versionInfo + "是否需要客户端自动跟新", this) == DialogResult.Yes;
-			if (flag)
+			if (MsgBox.ShowYesNo("启动新版本", versionInfo + "是否需要客户端自动跟新", this) == DialogResult.Yes)
 			{
 				string strPar = AppGlobals.GetNetAppUpdatePar();
-				bool res = AppGlobals.ReleaseFile("/BackupUpdate.exe", updaterPath, "ok", true);
-				if (res)
+				if (AppGlobals.ReleaseFile("/BackupUpdate.exe", updaterPath, "ok", true))
 				{
 					// The updater is started only if it was released. The app exits either way
 					// once the user answers yes.
