@@ -152,7 +152,7 @@ namespace SELDABEX {
                     bool equal = name.Equals(AppName);
                     if (equal == true) {
                         //获取当前注册表键值中指向的应用程序的（绝对）路径
-                        string sValue = rk.GetValue(sNames[i]).ToString().Replace((string)GetStringById(8976), "").Trim();
+                        string sValue = rk.GetValue(sNames[i]).ToString().Replace(GetStringById(8976), "").Trim();
                         //如果给定了与应用程序绝对路径相同的值，则说明自启动有我们的应用程序
                         bool blHasBootUp = sValue.StartsWith(AppFullName);
                         if (blHasBootUp == true) {

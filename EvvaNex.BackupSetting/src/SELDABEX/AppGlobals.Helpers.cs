@@ -60,7 +60,7 @@ namespace  SELDABEX
             DateTime c = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
             // The text of string 9002 is appended to the digits of d, and the result is parsed as
             // a tick count.
-            TimeSpan m = new TimeSpan(long.Parse(d.ToString() + (string)AppGlobals.GetStringById(9002)));
+            TimeSpan m = new TimeSpan(long.Parse(d.ToString() + AppGlobals.GetStringById(9002)));
             DateTime o = c.Add(m);
 
             return o;
@@ -72,7 +72,7 @@ namespace  SELDABEX
             try
             {
                 DateTime c = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                TimeSpan m = new TimeSpan(long.Parse(longDt + (string)AppGlobals.GetStringById(9002)));
+                TimeSpan m = new TimeSpan(long.Parse(longDt + AppGlobals.GetStringById(9002)));
                 t = c.Add(m);
             }
             catch
@@ -105,7 +105,7 @@ namespace  SELDABEX
                 for (int i = 0; i < e.Length; i++)
                 {
                     byte t = e[i];
-                    c = c + string.Format((string)AppGlobals.GetStringById(9014), t);
+                    c = c + string.Format(AppGlobals.GetStringById(9014), t);
                 }
                 string m = c;
                 return m;
@@ -207,9 +207,9 @@ namespace  SELDABEX
 		{
 			return Application.ExecutablePath;
 		}
-		internal static object GetStringById(int c)
+		internal static string GetStringById(int id)
 		{
-			return StringTable.StringTable.dVhNE0iC6y(c);
+			return StringTable.StringTable.GetString(id);
 		}
 		/// <summary>
 		/// string.Replace throws ArgumentException when e is empty.

@@ -35,9 +35,9 @@ namespace SELDABEX
                 string Arguments = AppGlobals.GetNetAppUpdatePar();
 
                 // 释放更新程序
-                if (ReleaseFile(UpdateExeSource, UpdatePath, (string)GetStringById(3612), true) == false)
+                if (ReleaseFile(UpdateExeSource, UpdatePath, GetStringById(3612), true) == false)
                 {
-                    MessageBox.Show((string)GetStringById(8118));
+                    MessageBox.Show(GetStringById(8118));
                 }
                 else
                 {
@@ -85,10 +85,10 @@ namespace SELDABEX
                 // Only the first line whose first field matches the product name, ignoring case,
                 // is appended. With no match or an empty reply, only the product name and version
                 // are returned.
-                string[] Lines = ResultText.Split(new string[] { (string)GetStringById(6768) }, StringSplitOptions.RemoveEmptyEntries);
+                string[] Lines = ResultText.Split(new string[] { GetStringById(6768) }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string Line in Lines)
                 {
-                    string[] Items = Line.Split(new string[] { (string)GetStringById(256) }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] Items = Line.Split(new string[] { GetStringById(256) }, StringSplitOptions.RemoveEmptyEntries);
                     if (Items[0].ToLower() == ProductName.ToLower())
                     {
                         functionReturnValue = functionReturnValue + GetStringById(8236) + Line;

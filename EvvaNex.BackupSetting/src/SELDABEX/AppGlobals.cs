@@ -59,7 +59,7 @@ namespace SELDABEX
             {
                 string text;
                 text = Application.ExecutablePath;
-                return text.Replace((string)GetStringById(3118), "\\");
+                return text.Replace(GetStringById(3118), "\\");
             }
         }
 
@@ -78,9 +78,9 @@ namespace SELDABEX
             if(Addtime)
             {
                 DateTime now = DateTime.Now;
-                txt = now.ToString() + (string)GetStringById(7884) + txt;
+                txt = now.ToString() + GetStringById(7884) + txt;
             }
-            AppendFile((string)GetStringById(7890), (string)GetStringById(6768) + txt, null);
+            AppendFile(GetStringById(7890), GetStringById(6768) + txt, null);
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -197,12 +197,12 @@ namespace SELDABEX
         {
             try
             {
-                string resourceName = AppGlobals.NameSpace + (string)GetStringById(8082) + SourceName;
+                string resourceName = AppGlobals.NameSpace + GetStringById(8082) + SourceName;
                 // An empty ParentDirtory drops the folder segment, giving NameSpace, separator,
                 // SourceName. The default "lib" inserts it between separators.
                 if(ParentDirtory != "")
                 {
-                    resourceName = AppGlobals.NameSpace + (string)GetStringById(8082) + ParentDirtory + (string)GetStringById(8082) + SourceName;
+                    resourceName = AppGlobals.NameSpace + GetStringById(8082) + ParentDirtory + GetStringById(8082) + SourceName;
                 }
                 using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
                 {
@@ -227,7 +227,7 @@ namespace SELDABEX
                 bool flag;
                 // Products whose name contains this text log beside the executable instead of
                 // under LogRoot.
-                flag = Application.ProductName.Contains((string)GetStringById(4446));
+                flag = Application.ProductName.Contains(GetStringById(4446));
                 if(flag)
                 {
                     DateTime now = DateTime.Now;
@@ -246,7 +246,7 @@ namespace SELDABEX
             path = AppGlobals.GetRunLogFullName(Tm);
             // This always reads the file named by GetRunLogFullName, with the same yyyyMMdd.log
             // pattern used elsewhere under LogRoot.
-            return GetFile(path, Encoding.GetEncoding((string)GetStringById(2268)));
+            return GetFile(path, Encoding.GetEncoding(GetStringById(2268)));
         }
 
         public static string GetRunLog(DateTime tm)
@@ -278,7 +278,7 @@ namespace SELDABEX
             get
             {
                 // The Log folder is created on demand whenever the path is requested.
-                string path = (Application.StartupPath + "\\Log").Replace((string)GetStringById(8042), "\\Log");
+                string path = (Application.StartupPath + "\\Log").Replace(GetStringById(8042), "\\Log");
                 if(!Directory.Exists(path))
                 {
                     Directory.CreateDirectory(path);
@@ -303,15 +303,15 @@ namespace SELDABEX
                 if(AddTime)
                 {
                     DateTime now = DateTime.Now;
-                    logtxt = now.ToString((string)GetStringById(7908)) + (string)GetStringById(7884) + logtxt + (string)GetStringById(6768);
+                    logtxt = now.ToString(GetStringById(7908)) + GetStringById(7884) + logtxt + GetStringById(6768);
                 }
                 else
                 {
-                    logtxt = logtxt + (string)GetStringById(6768);
+                    logtxt = logtxt + GetStringById(6768);
                 }
                 // AddLog uses the same encoding lookup as LoadLog, so a day's log is read back
                 // with the encoding it was written in.
-                Encoding encoding = Encoding.GetEncoding((string)GetStringById(2268));
+                Encoding encoding = Encoding.GetEncoding(GetStringById(2268));
                 try
                 {
                     // Write failures are swallowed, so logging never throws to the caller and the
