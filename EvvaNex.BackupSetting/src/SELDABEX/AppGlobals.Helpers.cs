@@ -20,24 +20,21 @@ namespace  SELDABEX
     {
         public static string ComputeMd5Hex(byte[] input)
         {
-            MD5 c = MD5.Create();
-            byte[] e = c.ComputeHash(input);
-            string m = "";
-            for (int o = 0; o < e.Length; o++)
+            MD5 md5 = MD5.Create();
+            byte[] hash = md5.ComputeHash(input);
+            string hex = "";
+            for (int i = 0; i < hash.Length; i++)
             {
-                m = m + e[o].ToString("x2");
+                hex = hex + hash[i].ToString("x2");
             }
 
-            string t = m;
-
-            return t;
+            return hex;
         }
         public static string ComputeMd5HexOfText(string input)
         {
             // The text is hashed as UTF-8 bytes, so the same text gives the same hash on any
             // machine.
-            string c = AppGlobals.ComputeMd5Hex(Encoding.UTF8.GetBytes(input));
-            return c;
+            return AppGlobals.ComputeMd5Hex(Encoding.UTF8.GetBytes(input));
         }
         /// <summary>
         /// 1970年1月1日以来的毫秒时间(JAVA)
@@ -46,48 +43,46 @@ namespace  SELDABEX
         {
             // The 1970 epoch is moved into local time, so dt is measured against local midnight of
             // 1 January 1970.
-            DateTime c = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            TimeSpan e = dt.Subtract(c);
-            long m = e.Ticks;
+            DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+            TimeSpan span = dt.Subtract(epoch);
+            long time = span.Ticks;
             // Dropping the last four digits of the tick count divides by 10,000 and turns ticks
             // into milliseconds. For example, 15,000,000 ticks gives "1500" ms.
-            m = long.Parse(m.ToString().Substring(0, m.ToString().Length - 4));
+            time = long.Parse(time.ToString().Substring(0, time.ToString().Length - 4));
 
-            return m;
+            return time;
         }
         public static DateTime ConvertLongDateTime(long d)
         {
-            DateTime c = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+            DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
             // The text of string 9002 is appended to the digits of d, and the result is parsed as
             // a tick count.
-            TimeSpan m = new TimeSpan(long.Parse(d.ToString() + AppGlobals.GetStringById(9002)));
-            DateTime o = c.Add(m);
+            TimeSpan span = new TimeSpan(long.Parse(d.ToString() + AppGlobals.GetStringById(9002)));
 
-            return o;
+            return epoch.Add(span);
         }
         public static DateTime ConvertLongDateTime(string longDt)
         {
             // Any parse or range failure yields default(DateTime) rather than an exception.
-            DateTime t;
+            DateTime result;
             try
             {
-                DateTime c = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-                TimeSpan m = new TimeSpan(long.Parse(longDt + AppGlobals.GetStringById(9002)));
-                t = c.Add(m);
+                DateTime epoch = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
+                TimeSpan span = new TimeSpan(long.Parse(longDt + AppGlobals.GetStringById(9002)));
+                result = epoch.Add(span);
             }
             catch
             {
-                t = default(DateTime);
+                result = default(DateTime);
             }
 
-            return t;
+            return result;
         }
         public static string[] Split(string Source, string SplitString)
         {
             // SplitString is a regular expression, so characters such as "." or "|" must be
             // escaped to split on them literally.
-            string[] c = new Regex(SplitString).Split(Source);
-            return c;
+            return new Regex(SplitString).Split(Source);
         }
         /// <summary>
         /// Byte转16进制字符串
@@ -96,19 +91,17 @@ namespace  SELDABEX
         /// <returns></returns>
         public static string ToHexString(this byte[] bytes)
         {
-            string c = string.Empty;
+            string hex = string.Empty;
             // A null or empty array returns an empty string; each byte is formatted with string
             // 9014.
             if (bytes != null && bytes.Length >= 1)
             {
-                byte[] e = bytes;
-                for (int i = 0; i < e.Length; i++)
+                for (int i = 0; i < bytes.Length; i++)
                 {
-                    byte t = e[i];
-                    c = c + string.Format(AppGlobals.GetStringById(9014), t);
+                    byte b = bytes[i];
+                    hex = hex + string.Format(AppGlobals.GetStringById(9014), b);
                 }
-                string m = c;
-                return m;
+                return hex;
             }
             return "";
         }
