@@ -19,7 +19,6 @@ namespace SELDABEX
         /// </summary>
         public static bool CheckAppNewVersion(string AppName, string UpdateExeName, string UpdateExeSource)
         {
-            bool functionReturnValue = false;
             string UpdatePath = (Application.StartupPath + @"\" + UpdateExeName).Replace(@"/", @"\");
             string RV = "";
             string NetV = NetHelper.GetWebAppVersion(AppName, ref RV);
@@ -47,8 +46,7 @@ namespace SELDABEX
                     // release failed. The caller still gets true.
                     AppGlobals.ExitApp();
                 }
-                functionReturnValue = true;
-                return functionReturnValue;
+                return true;
             }
 
             // With no update due, any updater left by an earlier run is removed.
@@ -56,7 +54,7 @@ namespace SELDABEX
             {
                 File.Delete(UpdatePath);
             }
-            return functionReturnValue;
+            return false;
         }
 
         public static string GetNetAppUpdatePar()
@@ -105,7 +103,6 @@ namespace SELDABEX
         public static bool IsNewVersion(string Nv, string Ov)
         {
             bool functionReturnValue = false;
-            functionReturnValue = false;
             if (!string.IsNullOrEmpty(Nv))
             {
 
@@ -166,7 +163,6 @@ namespace SELDABEX
         {
 
             bool functionReturnValue = false;
-            functionReturnValue = false;
             // Any exception, including a failed resource read or decompression, yields false. True
             // means the file exists after writing.
             try
@@ -204,16 +200,12 @@ namespace SELDABEX
         /// </summary>
         public static bool ReleaseFile(string SourceName, string FileName)
         {
-            bool functionReturnValue = false;
-            functionReturnValue = ReleaseFile(SourceName, FileName, "lib", false);
-            return functionReturnValue;
+            return ReleaseFile(SourceName, FileName, "lib", false);
         }
 
         public static bool ReleaseFile(string SourceName, string FileName, string ParentName)
         {
-            bool functionReturnValue = false;
-            functionReturnValue = ReleaseFile(SourceName, FileName, ParentName, false);
-            return functionReturnValue;
+            return ReleaseFile(SourceName, FileName, ParentName, false);
         }
 
         /// <summary>
@@ -275,11 +267,8 @@ namespace SELDABEX
         /// </summary>
         public static string GetNowString()
         {
-            string functionReturnValue = null;
             // The format follows the current culture, so the text differs between machines.
-            functionReturnValue = (DateTime.Now.ToString());
-
-            return functionReturnValue;
+            return DateTime.Now.ToString();
         }
 
         /// <summary>
@@ -287,12 +276,8 @@ namespace SELDABEX
         /// </summary>
         public static string GetNowDateTimeString()
         {
-            string functionReturnValue = null;
-            DateTime TimeT = DateTime.Now;
             // Gives 14 digits with a 24-hour clock, so the strings sort as text in time order.
-            functionReturnValue = TimeT.ToString("yyyyMMddHHmmss");
-
-            return functionReturnValue;
+            return DateTime.Now.ToString("yyyyMMddHHmmss");
         }
 
         /// <summary>
@@ -300,10 +285,7 @@ namespace SELDABEX
         /// </summary>
         public static string GetDateString(DateTime tm)
         {
-            string functionReturnValue = null;
-            functionReturnValue = tm.ToString("yyyyMMdd");
-
-            return functionReturnValue;
+            return tm.ToString("yyyyMMdd");
         }
 
         /// <summary>
@@ -311,10 +293,7 @@ namespace SELDABEX
         /// </summary>
         public static string GetTimeString(DateTime tm)
         {
-            string functionReturnValue = null;
-            functionReturnValue = tm.ToString("HHmmss");
-
-            return functionReturnValue;
+            return tm.ToString("HHmmss");
         }
 
         /// <summary>
@@ -322,10 +301,7 @@ namespace SELDABEX
         /// </summary>
         public static string GetDateTimeString(DateTime tm)
         {
-            string functionReturnValue = null;
-            functionReturnValue = tm.ToString("yyyy-MM-dd HH:mm:ss");
-
-            return functionReturnValue;
+            return tm.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         /// <summary>
@@ -388,12 +364,9 @@ namespace SELDABEX
         /// </summary>
         public static string GetExeVersion(string FileName)
         {
-            string functionReturnValue = null;
-            FileVersionInfo V1 = FileVersionInfo.GetVersionInfo(FileName);
+            FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(FileName);
             // This is null when the file has no version resource.
-            functionReturnValue = V1.FileVersion;
-
-            return functionReturnValue;
+            return versionInfo.FileVersion;
         }
 
         /// <summary>
