@@ -57,9 +57,7 @@ namespace SELDABEX
         {
             get
             {
-                string text;
-                text = Application.ExecutablePath;
-                return text.Replace(GetStringById(3118), "\\");
+                return Application.ExecutablePath.Replace(GetStringById(3118), "\\");
             }
         }
 
@@ -122,10 +120,8 @@ namespace SELDABEX
         {
             get
             {
-                TimeSpan timeSpan;
                 // StartTime must be set first. If it is not, this measures from DateTime.MinValue.
-                timeSpan = DateTime.Now - AppGlobals.StartTime;
-                return timeSpan.TotalMilliseconds;
+                return (DateTime.Now - AppGlobals.StartTime).TotalMilliseconds;
             }
         }
         public static Image GetResourceImage(string MainDirectory, string SourceName)
@@ -150,13 +146,10 @@ namespace SELDABEX
         {
             Assembly assembly;
             Stream stream;
-            Image result;
             try
             {
                 assembly = Assembly.GetExecutingAssembly();
-                string text;
-                text = SourceName;
-                stream = assembly.GetManifestResourceStream(text);
+                stream = assembly.GetManifestResourceStream(SourceName);
                 if(stream != null)
                 {
                     // The stream is deliberately not disposed, because GDI+ needs the source
@@ -167,8 +160,7 @@ namespace SELDABEX
             catch (Exception)
             {
             }
-            result = null;
-            return result;
+            return null;
         }
 
         public static byte[] GetResourceB(string SourceName)
@@ -224,11 +216,9 @@ namespace SELDABEX
         {
             get
             {
-                bool flag;
                 // Products whose name contains this text log beside the executable instead of
                 // under LogRoot.
-                flag = Application.ProductName.Contains(GetStringById(4446));
-                if(flag)
+                if(Application.ProductName.Contains(GetStringById(4446)))
                 {
                     DateTime now = DateTime.Now;
                     // The path is rebuilt from the local date on every call, so a run that crosses
