@@ -26,11 +26,11 @@ namespace SELDABEX {
         /// <param name="Bts">文件的二进制数据</param>
         public static void SaveFile(string Fn, byte[] Bts) {
             try {
-                string bd = Path.GetDirectoryName(Fn);
+                string directory = Path.GetDirectoryName(Fn);
                 // GetDirectoryName gives an empty string for a bare file name, and then the file
                 // is written relative to the current directory. Any failure is swallowed.
-                if (!string.IsNullOrEmpty(bd) && !Directory.Exists(bd)) {
-                    Directory.CreateDirectory(bd);
+                if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory)) {
+                    Directory.CreateDirectory(directory);
                 }
                 File.WriteAllBytes(Fn, Bts);
             } catch(Exception ex) {
@@ -97,7 +97,7 @@ namespace SELDABEX {
         /// </summary>
         /// <returns>成功返回true &nbsp;&nbsp; 失败返回false</returns>
         public static bool RemovAppFromBootUp() {
-            bool Flag = true;
+            bool removed = true;
 
             try {
                 RegistryKey rk = Registry.LocalMachine.OpenSubKey(AppAutoRunKey, true);
@@ -110,10 +110,10 @@ namespace SELDABEX {
                 // returns true.
                 rk.DeleteValue(AppAutoRunName, false);
             } catch (Exception err) {
-                Flag = false;
+                removed = false;
             }
 
-            return Flag;
+            return removed;
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace SELDABEX
                     // Reading stdout to the end lets cmd run through the appended exit. The text
                     // itself is discarded, and stderr is drained alongside so it cannot fill up.
                     p.StandardError.ReadToEndAsync();
-                    string output = p.StandardOutput.ReadToEnd();
+                    p.StandardOutput.ReadToEnd();
                     p.WaitForExit();
                     p.Close();
                 }
@@ -184,10 +184,10 @@ namespace SELDABEX
                     Process p = procs[i];
                     // This skips the running tool itself when it matches the name.
                     if (p.Id == nowProcessID) continue;
-                    bool b = p.CloseMainWindow();
+                    bool closed = p.CloseMainWindow();
                     // If no window accepted the close message, the process is killed. A process
                     // that did accept it is not waited on.
-                    if (!b) p.Kill();
+                    if (!closed) p.Kill();
                 }
             }
             catch { }
@@ -285,8 +285,8 @@ namespace SELDABEX
                 // With no encoding given, text is written in the system ANSI code page.
                 if (end == null) end = Encoding.Default;
                 string fpath = System.IO.Path.GetDirectoryName(Fn);//获取文件的目录名称。
-                bool bl = fpath == "" || System.IO.Directory.Exists(fpath);//判断目录是否存在。
-                if (!bl)
+                bool directoryExists = fpath == "" || System.IO.Directory.Exists(fpath);//判断目录是否存在。
+                if (!directoryExists)
                 {
                     //不存在则创建目录。
                     System.IO.Directory.CreateDirectory(fpath);
