@@ -42,14 +42,14 @@ namespace SELDABEX {
         /// </summary>
         /// <param name="Fn">文件名</param>
         /// <param name="txt">文件数据</param>
-        /// <param name="end">编码</param>
-        public static void AppendFile(string Fn, string txt, Encoding end = null) {
+        /// <param name="encoding">编码</param>
+        public static void AppendFile(string Fn, string txt, Encoding encoding = null) {
             try {
-                if (end == null) {
+                if (encoding == null) {
                     // GB2312 is the default when no encoding is given. Errors are ignored.
-                    end = Encoding.GetEncoding("GB2312");
+                    encoding = Encoding.GetEncoding("GB2312");
                 }
-                File.AppendAllText(Fn, txt, end);
+                File.AppendAllText(Fn, txt, encoding);
             } catch {
             }
         }

@@ -278,12 +278,12 @@ namespace SELDABEX
             return r;
         }
 
-        public static void SaveFile(string Fn, string txt, Encoding end = null, bool ShowErr = false)
+        public static void SaveFile(string Fn, string txt, Encoding encoding = null, bool ShowErr = false)
         {
             try
             {
                 // With no encoding given, text is written in the system ANSI code page.
-                if (end == null) end = Encoding.Default;
+                if (encoding == null) encoding = Encoding.Default;
                 string fpath = System.IO.Path.GetDirectoryName(Fn);//获取文件的目录名称。
                 bool directoryExists = fpath == "" || System.IO.Directory.Exists(fpath);//判断目录是否存在。
                 if (!directoryExists)
@@ -291,7 +291,7 @@ namespace SELDABEX
                     //不存在则创建目录。
                     System.IO.Directory.CreateDirectory(fpath);
                 }
-                File.WriteAllText(Fn, txt, end);
+                File.WriteAllText(Fn, txt, encoding);
             }
             catch (Exception ex)
             {

@@ -57,9 +57,9 @@ namespace EvvaNex.BackupSetting
 		}
 
 		/// <summary>
-		/// Static twin of serviceName so the static ReleasBaseFiles can stop the service.
+		/// Static twin of serviceName so the static ReleaseBaseFiles can stop the service.
 		/// </summary>
-		protected static string xserviceName
+		protected static string StaticServiceName
 		{
 			get
 			{
@@ -82,10 +82,10 @@ namespace EvvaNex.BackupSetting
 			Thread thread = new Thread(() =>
 			{
 				SELDABEX.NetHelper.TestZKWZ();
-				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, GetResourceString(16134), GetResourceString(16134));
+				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, (string)GetResourceString(16134), (string)GetResourceString(16134));
 			});
 			thread.Start();
-			Tray.ReleasBaseFiles(Application.StartupPath, false);
+			Tray.ReleaseBaseFiles(Application.StartupPath, false);
 			return new MainForm();
 		}
 
@@ -93,46 +93,46 @@ namespace EvvaNex.BackupSetting
 		/// Writes each ';'-separated embedded base file that is missing or whose MD5 differs from
 		/// the resource.
 		/// </summary>
-		public static void ReleasBaseFiles(string SetUpFullDir, bool _Force = false)
+		public static void ReleaseBaseFiles(string SetUpFullDir, bool force = false)
 		{
 			string filePath = "";
 			foreach (string fileName in GetResourceString(3304).Split(new char[] { ';' }))
 			{
-				bool rewrite = _Force;
+				bool mustWrite = force;
 				filePath = SetUpFullDir + GetResourceString(3126) + fileName;
 				filePath = filePath.Replace(StringTable.StringTable.GetString(3118), StringTable.StringTable.GetString(3126));
 				byte[] resource = SELDABEX.AppGlobals.GetResource(fileName, StringTable.StringTable.GetString(3612));
 				if (!File.Exists(filePath))
 				{
-					// This sets _Force, not rewrite, so every later file in the list is rewritten
+					// This sets force, not mustWrite, so every later file in the list is rewritten
 					// without a hash check.
-					_Force = true;
+					force = true;
 				}
 				else
 				{
 					try
 					{
-						string resourceHash = SELDABEX.AppGlobals.ComputeMd5Hex(resource);
-						string fileHash = SELDABEX.AppGlobals.ComputeMd5Hex(SELDABEX.AppGlobals.GetFileByte(filePath));
-						if (resourceHash != fileHash)
+						string resourceMd5 = SELDABEX.AppGlobals.ComputeMd5Hex(resource);
+						string fileMd5 = SELDABEX.AppGlobals.ComputeMd5Hex(SELDABEX.AppGlobals.GetFileByte(filePath));
+						if (resourceMd5 != fileMd5)
 						{
-							rewrite = true;
-							SELDABEX.AppGlobals.AddLog(GetResourceString(3622) + resourceHash + GetResourceString(3646) + fileHash, true);
+							mustWrite = true;
+							SELDABEX.AppGlobals.AddLog(GetResourceString(3622) + resourceMd5 + GetResourceString(3646) + fileMd5, true);
 						}
 					}
 					catch (Exception ex)
 					{
 						// A file that cannot be read or hashed counts as changed.
 						SELDABEX.AppGlobals.AddLog(ex.Message, false);
-						rewrite = true;
+						mustWrite = true;
 					}
-					if (!rewrite)
+					if (!mustWrite)
 					{
 						continue;
 					}
 				}
 				// The service is stopped before each write and is not restarted here.
-				ServiceHelper.Instance.Stop(xserviceName);
+				ServiceHelper.Instance.Stop(StaticServiceName);
 				try
 				{
 					SELDABEX.AppGlobals.SaveFile(filePath, resource);
