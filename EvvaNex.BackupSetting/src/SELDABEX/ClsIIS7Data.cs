@@ -64,7 +64,7 @@ namespace SELDABEX
         /// Toggles between 0 and 1, so evDbChange is raised on the first, third, fifth and later
         /// odd Changed notifications only; a single write can produce more than one notification.
         /// </summary>
-        int MyTimerCounter = 0;
+        int changeToggle = 0;
         readonly object locker = new object();
 
         /// <summary>
@@ -118,9 +118,7 @@ namespace SELDABEX
         /// <param name="Ftptxt">FTP完整地址</param>
         public bool SaveFtpHost(string Ftptxt)
         {
-            bool reflag = false;
-            reflag = SaveNode(_Ftp_Host_key, Ftptxt);
-            return reflag;
+            return SaveNode(_Ftp_Host_key, Ftptxt);
         }
 
         /// <summary>
@@ -130,9 +128,7 @@ namespace SELDABEX
         /// <param name="Ftptxt">FTP完整地址</param>
         public bool Ftptask(string Ftptxt)
         {
-            bool reflag = false;
-            reflag = SaveNode(_Ftp_task_key, Ftptxt);
-            return reflag;
+            return SaveNode(_Ftp_task_key, Ftptxt);
         }
 
         /// <summary>
@@ -151,9 +147,7 @@ namespace SELDABEX
         /// <param name="Ftptx">FTP完整地址</param>
         public bool SaveUSER_data(string Ftptx)
         {
-            bool reflag = false;
-            reflag = SaveNode(_UserData_key, Ftptx);
-            return reflag;
+            return SaveNode(_UserData_key, Ftptx);
         }
         string _UserData_key = "_UserData_key";
 
@@ -184,9 +178,7 @@ namespace SELDABEX
         /// <param name="Ftpsettingtxt">FTPSETTING保存配置的账号信息</param>
         public bool SaveFtpSetting(string Ftpsettingtxt)
         {
-            bool reflag = false;
-            reflag = SaveNode(_Ftp_Setting_key, Ftpsettingtxt);
-            return reflag;
+            return SaveNode(_Ftp_Setting_key, Ftpsettingtxt);
         }
         /// <summary>
         /// 保存ftp setting 配置信息
@@ -216,10 +208,7 @@ namespace SELDABEX
         /// <param name="Ftptxt">FTP账号信息</param>
         public bool SaveFtpTask(string Ftptxt)
         {
-            bool reflag = false;
-
-            reflag = SaveNode(_Ftptask_key, Ftptxt);
-            return reflag;
+            return SaveNode(_Ftptask_key, Ftptxt);
         }
 
 
@@ -299,8 +288,8 @@ namespace SELDABEX
         {
             if (evDbChange != null)
             {
-                MyTimerCounter = 1 - MyTimerCounter;
-                if (MyTimerCounter == 1)
+                changeToggle = 1 - changeToggle;
+                if (changeToggle == 1)
                     evDbChange(source, e);
             }
         }
