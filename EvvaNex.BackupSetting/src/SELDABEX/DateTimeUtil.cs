@@ -64,8 +64,7 @@ namespace SELDABEX
         }
         public static long GetTimeStampInt64()
         {
-            var timeStamp = GetTimeStampInt64(DateTime.Now);
-            return timeStamp;
+            return GetTimeStampInt64(DateTime.Now);
         }
 
 
@@ -84,8 +83,7 @@ namespace SELDABEX
         }
         public static long GetTimeStampInt32()
         {
-            long timeStamp = GetTimeStampInt32(DateTime.Now);
-            return timeStamp;
+            return GetTimeStampInt32(DateTime.Now);
         }
 
         #endregion

@@ -101,32 +101,32 @@ namespace SELDABEX
 				stopwatch.Start();
 				return;
 			}
-			long num = stopwatch.ElapsedMilliseconds;
-			if (num < 1)
+			long elapsed = stopwatch.ElapsedMilliseconds;
+			if (elapsed < 1)
 			{
-				num = 1L;
+				elapsed = 1L;
 			}
 			// Average bytes per second since the stopwatch started, e.g. 5,000,000 bytes after
 			// 2,000 ms gives 2,500,000.
-			speed = (int)(didSize * 1000 / num);
+			speed = (int)(didSize * 1000 / elapsed);
 		}
 
 		public float Percent
 		{
 			get
 			{
-				float num;
+				float percent;
 				if (didSize == 0L)
 				{
-					num = 0f;
+					percent = 0f;
 				}
 				else
 				{
 					// Whole-number percent, divided as long before conversion to float; Size must
 					// be nonzero once bytes are counted.
-					num = didSize * 100 / Size;
+					percent = didSize * 100 / Size;
 				}
-				return num;
+				return percent;
 			}
 		}
 
@@ -139,13 +139,13 @@ namespace SELDABEX
 				if (speed > 1048576)
 				{
 					// Truncates, e.g. 3,000,000 gives 2MB/S.
-					int num = speed / 1024 / 1024;
-					return num + "MB/S";
+					int megabytes = speed / 1024 / 1024;
+					return megabytes + "MB/S";
 				}
 				if (speed > 1024)
 				{
-					int num = speed / 1024;
-					return num + "KB/S";
+					int kilobytes = speed / 1024;
+					return kilobytes + "KB/S";
 				}
 				return speed + "B/S";
 			}
