@@ -57,9 +57,7 @@ namespace SELDABEX
         {
             get
             {
-                string text;
-                text = Application.ExecutablePath;
-                return text.Replace((string)GetStringById(3118), "\\");
+                return Application.ExecutablePath.Replace(GetStringById(3118), "\\");
             }
         }
 
@@ -78,9 +76,9 @@ namespace SELDABEX
             if(Addtime)
             {
                 DateTime now = DateTime.Now;
-                txt = now.ToString() + (string)GetStringById(7884) + txt;
+                txt = now.ToString() + GetStringById(7884) + txt;
             }
-            AppendFile((string)GetStringById(7890), (string)GetStringById(6768) + txt, null);
+            AppendFile(GetStringById(7890), GetStringById(6768) + txt, null);
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -122,10 +120,8 @@ namespace SELDABEX
         {
             get
             {
-                TimeSpan timeSpan;
                 // StartTime must be set first. If it is not, this measures from DateTime.MinValue.
-                timeSpan = DateTime.Now - AppGlobals.StartTime;
-                return timeSpan.TotalMilliseconds;
+                return (DateTime.Now - AppGlobals.StartTime).TotalMilliseconds;
             }
         }
         public static Image GetResourceImage(string MainDirectory, string SourceName)
@@ -150,13 +146,10 @@ namespace SELDABEX
         {
             Assembly assembly;
             Stream stream;
-            Image result;
             try
             {
                 assembly = Assembly.GetExecutingAssembly();
-                string text;
-                text = SourceName;
-                stream = assembly.GetManifestResourceStream(text);
+                stream = assembly.GetManifestResourceStream(SourceName);
                 if(stream != null)
                 {
                     // The stream is deliberately not disposed, because GDI+ needs the source
@@ -167,8 +160,7 @@ namespace SELDABEX
             catch (Exception)
             {
             }
-            result = null;
-            return result;
+            return null;
         }
 
         public static byte[] GetResourceB(string SourceName)
@@ -197,12 +189,12 @@ namespace SELDABEX
         {
             try
             {
-                string resourceName = AppGlobals.NameSpace + (string)GetStringById(8082) + SourceName;
+                string resourceName = AppGlobals.NameSpace + GetStringById(8082) + SourceName;
                 // An empty ParentDirtory drops the folder segment, giving NameSpace, separator,
                 // SourceName. The default "lib" inserts it between separators.
                 if(ParentDirtory != "")
                 {
-                    resourceName = AppGlobals.NameSpace + (string)GetStringById(8082) + ParentDirtory + (string)GetStringById(8082) + SourceName;
+                    resourceName = AppGlobals.NameSpace + GetStringById(8082) + ParentDirtory + GetStringById(8082) + SourceName;
                 }
                 using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
                 {
@@ -224,11 +216,9 @@ namespace SELDABEX
         {
             get
             {
-                bool flag;
                 // Products whose name contains this text log beside the executable instead of
                 // under LogRoot.
-                flag = Application.ProductName.Contains((string)GetStringById(4446));
-                if(flag)
+                if(Application.ProductName.Contains(GetStringById(4446)))
                 {
                     DateTime now = DateTime.Now;
                     // The path is rebuilt from the local date on every call, so a run that crosses
@@ -246,7 +236,7 @@ namespace SELDABEX
             path = AppGlobals.GetRunLogFullName(Tm);
             // This always reads the file named by GetRunLogFullName, with the same yyyyMMdd.log
             // pattern used elsewhere under LogRoot.
-            return GetFile(path, Encoding.GetEncoding((string)GetStringById(2268)));
+            return GetFile(path, Encoding.GetEncoding(GetStringById(2268)));
         }
 
         public static string GetRunLog(DateTime tm)
@@ -278,7 +268,7 @@ namespace SELDABEX
             get
             {
                 // The Log folder is created on demand whenever the path is requested.
-                string path = (Application.StartupPath + "\\Log").Replace((string)GetStringById(8042), "\\Log");
+                string path = (Application.StartupPath + "\\Log").Replace(GetStringById(8042), "\\Log");
                 if(!Directory.Exists(path))
                 {
                     Directory.CreateDirectory(path);
@@ -303,15 +293,15 @@ namespace SELDABEX
                 if(AddTime)
                 {
                     DateTime now = DateTime.Now;
-                    logtxt = now.ToString((string)GetStringById(7908)) + (string)GetStringById(7884) + logtxt + (string)GetStringById(6768);
+                    logtxt = now.ToString(GetStringById(7908)) + GetStringById(7884) + logtxt + GetStringById(6768);
                 }
                 else
                 {
-                    logtxt = logtxt + (string)GetStringById(6768);
+                    logtxt = logtxt + GetStringById(6768);
                 }
                 // AddLog uses the same encoding lookup as LoadLog, so a day's log is read back
                 // with the encoding it was written in.
-                Encoding encoding = Encoding.GetEncoding((string)GetStringById(2268));
+                Encoding encoding = Encoding.GetEncoding(GetStringById(2268));
                 try
                 {
                     // Write failures are swallowed, so logging never throws to the caller and the

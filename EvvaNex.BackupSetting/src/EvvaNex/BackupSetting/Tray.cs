@@ -36,7 +36,7 @@ namespace EvvaNex.BackupSetting
 		{
 			get
 			{
-				return (string)GetResourceString(3164);
+				return GetResourceString(3164);
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace EvvaNex.BackupSetting
 		{
 			get
 			{
-				return (string)GetResourceString(3452);
+				return GetResourceString(3452);
 			}
 		}
 
@@ -52,18 +52,18 @@ namespace EvvaNex.BackupSetting
 		{
 			get
 			{
-				return (string)GetResourceString(3182);
+				return GetResourceString(3182);
 			}
 		}
 
 		/// <summary>
-		/// Static twin of serviceName so the static ReleasBaseFiles can stop the service.
+		/// Static twin of serviceName so the static ReleaseBaseFiles can stop the service.
 		/// </summary>
-		protected static string xserviceName
+		protected static string StaticServiceName
 		{
 			get
 			{
-				return (string)GetResourceString(3182);
+				return GetResourceString(3182);
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace EvvaNex.BackupSetting
 				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, (string)GetResourceString(16134), (string)GetResourceString(16134));
 			});
 			thread.Start();
-			Tray.ReleasBaseFiles((string)Application.StartupPath, false);
+			Tray.ReleaseBaseFiles(Application.StartupPath, false);
 			return new MainForm();
 		}
 
@@ -93,49 +93,49 @@ namespace EvvaNex.BackupSetting
 		/// Writes each ';'-separated embedded base file that is missing or whose MD5 differs from
 		/// the resource.
 		/// </summary>
-		public static void ReleasBaseFiles(string SetUpFullDir, bool _Force = false)
+		public static void ReleaseBaseFiles(string SetUpFullDir, bool force = false)
 		{
-			string text = "";
-			foreach (string text2 in ((string)GetResourceString(3304)).Split(new char[] { ';' }))
+			string filePath = "";
+			foreach (string fileName in GetResourceString(3304).Split(new char[] { ';' }))
 			{
-				bool flag = _Force;
-				text = SetUpFullDir + (string)GetResourceString(3126) + text2;
-				text = text.Replace((string)StringTable.StringTable.GetString(3118), (string)StringTable.StringTable.GetString(3126));
-				byte[] resource = SELDABEX.AppGlobals.GetResource(text2, (string)StringTable.StringTable.GetString(3612));
-				if (!File.Exists(text))
+				bool mustWrite = force;
+				filePath = SetUpFullDir + GetResourceString(3126) + fileName;
+				filePath = filePath.Replace(StringTable.StringTable.GetString(3118), StringTable.StringTable.GetString(3126));
+				byte[] resource = SELDABEX.AppGlobals.GetResource(fileName, StringTable.StringTable.GetString(3612));
+				if (!File.Exists(filePath))
 				{
-					// This sets _Force, not flag, so every later file in the list is rewritten
+					// This sets force, not mustWrite, so every later file in the list is rewritten
 					// without a hash check.
-					_Force = true;
+					force = true;
 				}
 				else
 				{
 					try
 					{
-						string text3 = SELDABEX.AppGlobals.ComputeMd5Hex(resource);
-						string text4 = SELDABEX.AppGlobals.ComputeMd5Hex(SELDABEX.AppGlobals.GetFileByte(text));
-						if (text3 != text4)
+						string resourceMd5 = SELDABEX.AppGlobals.ComputeMd5Hex(resource);
+						string fileMd5 = SELDABEX.AppGlobals.ComputeMd5Hex(SELDABEX.AppGlobals.GetFileByte(filePath));
+						if (resourceMd5 != fileMd5)
 						{
-							flag = true;
-							SELDABEX.AppGlobals.AddLog((string)GetResourceString(3622) + text3 + (string)GetResourceString(3646) + text4, true);
+							mustWrite = true;
+							SELDABEX.AppGlobals.AddLog(GetResourceString(3622) + resourceMd5 + GetResourceString(3646) + fileMd5, true);
 						}
 					}
 					catch (Exception ex)
 					{
 						// A file that cannot be read or hashed counts as changed.
 						SELDABEX.AppGlobals.AddLog(ex.Message, false);
-						flag = true;
+						mustWrite = true;
 					}
-					if (!flag)
+					if (!mustWrite)
 					{
 						continue;
 					}
 				}
 				// The service is stopped before each write and is not restarted here.
-				ServiceHelper.Instance.Stop((string)xserviceName);
+				ServiceHelper.Instance.Stop(StaticServiceName);
 				try
 				{
-					SELDABEX.AppGlobals.SaveFile(text, resource);
+					SELDABEX.AppGlobals.SaveFile(filePath, resource);
 				}
 				catch (Exception)
 				{
@@ -148,7 +148,7 @@ namespace EvvaNex.BackupSetting
 			Tray.logger = LogManager.GetCurrentClassLogger();
 		}
 
-		internal static object GetResourceString(int id)
+		internal static string GetResourceString(int id)
 		{
 			return StringTable.StringTable.GetString(id);
 		}
@@ -165,23 +165,23 @@ namespace EvvaNex.BackupSetting
 		private void InitializeComponent()
 		{
 			components = new Container();
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager((Type)typeof(Tray));
+			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(Tray));
 			imageList = new ImageList(components);
 			base.SuspendLayout();
-			imageList.ImageStream = (ImageListStreamer)componentResourceManager.GetObject((string)GetResourceString(3656));
+			imageList.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(GetResourceString(3656));
 			imageList.TransparentColor = Color.Transparent;
-			imageList.Images.SetKeyName(0, (string)GetResourceString(3712));
-			imageList.Images.SetKeyName(1, (string)GetResourceString(3736));
-			imageList.Images.SetKeyName(2, (string)GetResourceString(3772));
-			imageList.Images.SetKeyName(3, (string)GetResourceString(3798));
-			imageList.Images.SetKeyName(4, (string)GetResourceString(3824));
-			imageList.Images.SetKeyName(5, (string)GetResourceString(3850));
+			imageList.Images.SetKeyName(0, GetResourceString(3712));
+			imageList.Images.SetKeyName(1, GetResourceString(3736));
+			imageList.Images.SetKeyName(2, GetResourceString(3772));
+			imageList.Images.SetKeyName(3, GetResourceString(3798));
+			imageList.Images.SetKeyName(4, GetResourceString(3824));
+			imageList.Images.SetKeyName(5, GetResourceString(3850));
 			base.AutoScaleDimensions = new SizeF(96f, 96f);
 			base.AutoScaleMode = AutoScaleMode.Dpi;
 			base.ClientSize = new Size(188, 61);
-			base.Icon = (Icon)componentResourceManager.GetObject((string)GetResourceString(2100));
+			base.Icon = (Icon)componentResourceManager.GetObject(GetResourceString(2100));
 			base.Margin = new Padding(305, 64, 305, 64);
-			base.Name = (string)GetResourceString(3876);
+			base.Name = GetResourceString(3876);
 			base.Text = "";
 			base.ResumeLayout(false);
 		}

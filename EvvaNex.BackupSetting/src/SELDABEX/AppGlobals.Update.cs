@@ -19,7 +19,6 @@ namespace SELDABEX
         /// </summary>
         public static bool CheckAppNewVersion(string AppName, string UpdateExeName, string UpdateExeSource)
         {
-            bool functionReturnValue = false;
             string UpdatePath = (Application.StartupPath + @"\" + UpdateExeName).Replace(@"/", @"\");
             string RV = "";
             string NetV = NetHelper.GetWebAppVersion(AppName, ref RV);
@@ -35,9 +34,9 @@ namespace SELDABEX
                 string Arguments = AppGlobals.GetNetAppUpdatePar();
 
                 // 释放更新程序
-                if (ReleaseFile(UpdateExeSource, UpdatePath, (string)GetStringById(3612), true) == false)
+                if (ReleaseFile(UpdateExeSource, UpdatePath, GetStringById(3612), true) == false)
                 {
-                    MessageBox.Show((string)GetStringById(8118));
+                    MessageBox.Show(GetStringById(8118));
                 }
                 else
                 {
@@ -47,8 +46,7 @@ namespace SELDABEX
                     // release failed. The caller still gets true.
                     AppGlobals.ExitApp();
                 }
-                functionReturnValue = true;
-                return functionReturnValue;
+                return true;
             }
 
             // With no update due, any updater left by an earlier run is removed.
@@ -56,7 +54,7 @@ namespace SELDABEX
             {
                 File.Delete(UpdatePath);
             }
-            return functionReturnValue;
+            return false;
         }
 
         public static string GetNetAppUpdatePar()
@@ -85,10 +83,10 @@ namespace SELDABEX
                 // Only the first line whose first field matches the product name, ignoring case,
                 // is appended. With no match or an empty reply, only the product name and version
                 // are returned.
-                string[] Lines = ResultText.Split(new string[] { (string)GetStringById(6768) }, StringSplitOptions.RemoveEmptyEntries);
+                string[] Lines = ResultText.Split(new string[] { GetStringById(6768) }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string Line in Lines)
                 {
-                    string[] Items = Line.Split(new string[] { (string)GetStringById(256) }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] Items = Line.Split(new string[] { GetStringById(256) }, StringSplitOptions.RemoveEmptyEntries);
                     if (Items[0].ToLower() == ProductName.ToLower())
                     {
                         functionReturnValue = functionReturnValue + GetStringById(8236) + Line;
@@ -105,7 +103,6 @@ namespace SELDABEX
         public static bool IsNewVersion(string Nv, string Ov)
         {
             bool functionReturnValue = false;
-            functionReturnValue = false;
             if (!string.IsNullOrEmpty(Nv))
             {
 
@@ -166,7 +163,6 @@ namespace SELDABEX
         {
 
             bool functionReturnValue = false;
-            functionReturnValue = false;
             // Any exception, including a failed resource read or decompression, yields false. True
             // means the file exists after writing.
             try
@@ -204,16 +200,12 @@ namespace SELDABEX
         /// </summary>
         public static bool ReleaseFile(string SourceName, string FileName)
         {
-            bool functionReturnValue = false;
-            functionReturnValue = ReleaseFile(SourceName, FileName, "lib", false);
-            return functionReturnValue;
+            return ReleaseFile(SourceName, FileName, "lib", false);
         }
 
         public static bool ReleaseFile(string SourceName, string FileName, string ParentName)
         {
-            bool functionReturnValue = false;
-            functionReturnValue = ReleaseFile(SourceName, FileName, ParentName, false);
-            return functionReturnValue;
+            return ReleaseFile(SourceName, FileName, ParentName, false);
         }
 
         /// <summary>
@@ -275,11 +267,8 @@ namespace SELDABEX
         /// </summary>
         public static string GetNowString()
         {
-            string functionReturnValue = null;
             // The format follows the current culture, so the text differs between machines.
-            functionReturnValue = (DateTime.Now.ToString());
-
-            return functionReturnValue;
+            return DateTime.Now.ToString();
         }
 
         /// <summary>
@@ -287,12 +276,8 @@ namespace SELDABEX
         /// </summary>
         public static string GetNowDateTimeString()
         {
-            string functionReturnValue = null;
-            DateTime TimeT = DateTime.Now;
             // Gives 14 digits with a 24-hour clock, so the strings sort as text in time order.
-            functionReturnValue = TimeT.ToString("yyyyMMddHHmmss");
-
-            return functionReturnValue;
+            return DateTime.Now.ToString("yyyyMMddHHmmss");
         }
 
         /// <summary>
@@ -300,10 +285,7 @@ namespace SELDABEX
         /// </summary>
         public static string GetDateString(DateTime tm)
         {
-            string functionReturnValue = null;
-            functionReturnValue = tm.ToString("yyyyMMdd");
-
-            return functionReturnValue;
+            return tm.ToString("yyyyMMdd");
         }
 
         /// <summary>
@@ -311,10 +293,7 @@ namespace SELDABEX
         /// </summary>
         public static string GetTimeString(DateTime tm)
         {
-            string functionReturnValue = null;
-            functionReturnValue = tm.ToString("HHmmss");
-
-            return functionReturnValue;
+            return tm.ToString("HHmmss");
         }
 
         /// <summary>
@@ -322,10 +301,7 @@ namespace SELDABEX
         /// </summary>
         public static string GetDateTimeString(DateTime tm)
         {
-            string functionReturnValue = null;
-            functionReturnValue = tm.ToString("yyyy-MM-dd HH:mm:ss");
-
-            return functionReturnValue;
+            return tm.ToString("yyyy-MM-dd HH:mm:ss");
         }
 
         /// <summary>
@@ -388,12 +364,9 @@ namespace SELDABEX
         /// </summary>
         public static string GetExeVersion(string FileName)
         {
-            string functionReturnValue = null;
-            FileVersionInfo V1 = FileVersionInfo.GetVersionInfo(FileName);
+            FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(FileName);
             // This is null when the file has no version resource.
-            functionReturnValue = V1.FileVersion;
-
-            return functionReturnValue;
+            return versionInfo.FileVersion;
         }
 
         /// <summary>

@@ -26,11 +26,11 @@ namespace SELDABEX {
         /// <param name="Bts">文件的二进制数据</param>
         public static void SaveFile(string Fn, byte[] Bts) {
             try {
-                string bd = Path.GetDirectoryName(Fn);
+                string directory = Path.GetDirectoryName(Fn);
                 // GetDirectoryName gives an empty string for a bare file name, and then the file
                 // is written relative to the current directory. Any failure is swallowed.
-                if (!string.IsNullOrEmpty(bd) && !Directory.Exists(bd)) {
-                    Directory.CreateDirectory(bd);
+                if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory)) {
+                    Directory.CreateDirectory(directory);
                 }
                 File.WriteAllBytes(Fn, Bts);
             } catch(Exception ex) {
@@ -42,14 +42,14 @@ namespace SELDABEX {
         /// </summary>
         /// <param name="Fn">文件名</param>
         /// <param name="txt">文件数据</param>
-        /// <param name="end">编码</param>
-        public static void AppendFile(string Fn, string txt, Encoding end = null) {
+        /// <param name="encoding">编码</param>
+        public static void AppendFile(string Fn, string txt, Encoding encoding = null) {
             try {
-                if (end == null) {
+                if (encoding == null) {
                     // GB2312 is the default when no encoding is given. Errors are ignored.
-                    end = Encoding.GetEncoding("GB2312");
+                    encoding = Encoding.GetEncoding("GB2312");
                 }
-                File.AppendAllText(Fn, txt, end);
+                File.AppendAllText(Fn, txt, encoding);
             } catch {
             }
         }
@@ -97,7 +97,7 @@ namespace SELDABEX {
         /// </summary>
         /// <returns>成功返回true &nbsp;&nbsp; 失败返回false</returns>
         public static bool RemovAppFromBootUp() {
-            bool Flag = true;
+            bool removed = true;
 
             try {
                 RegistryKey rk = Registry.LocalMachine.OpenSubKey(AppAutoRunKey, true);
@@ -110,10 +110,10 @@ namespace SELDABEX {
                 // returns true.
                 rk.DeleteValue(AppAutoRunName, false);
             } catch (Exception err) {
-                Flag = false;
+                removed = false;
             }
 
-            return Flag;
+            return removed;
         }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace SELDABEX {
                     bool equal = name.Equals(AppName);
                     if (equal == true) {
                         //获取当前注册表键值中指向的应用程序的（绝对）路径
-                        string sValue = rk.GetValue(sNames[i]).ToString().Replace((string)GetStringById(8976), "").Trim();
+                        string sValue = rk.GetValue(sNames[i]).ToString().Replace(GetStringById(8976), "").Trim();
                         //如果给定了与应用程序绝对路径相同的值，则说明自启动有我们的应用程序
                         bool blHasBootUp = sValue.StartsWith(AppFullName);
                         if (blHasBootUp == true) {
