@@ -20,9 +20,9 @@ namespace EvvaNex
         /// <returns></returns>
         private async Task<bool> ConnectAsync()
         {
-            Logger.Trace(StringResources.Strings.ND8mq1e2xu(850));
+            Logger.Trace(StringResources.Strings.GetString(850));
             CurrentExecute.Status = ExecuteStatusOption.Running;
-            CurrentExecute.Detail = StringResources.Strings.ND8mq1e2xu(676);
+            CurrentExecute.Detail = StringResources.Strings.GetString(676);
             //写执行记录表
             DatabaseHelper.UpdateExecuteStatus(CurrentExecute);
             //创建FTP客户端实例
@@ -30,12 +30,12 @@ namespace EvvaNex
             {
                 try
                 {
-                    bd.Credentials = new NetworkCredential(StringResources.Strings.ND8mq1e2xu(880), BackupTask.TransPassword);
-                    Logger.Trace(StringResources.Strings.ND8mq1e2xu(900));
+                    bd.Credentials = new NetworkCredential(StringResources.Strings.GetString(880), BackupTask.TransPassword);
+                    Logger.Trace(StringResources.Strings.GetString(900));
                     bd.Connect();
                     Logger.Trace("已建立与存储服务器的连接。");
-                    ScanFtpDirectory(bd, StringResources.Strings.ND8mq1e2xu(954));
-                    Logger.Trace(StringResources.Strings.ND8mq1e2xu(960));
+                    ScanFtpDirectory(bd, StringResources.Strings.GetString(954));
+                    Logger.Trace(StringResources.Strings.GetString(960));
                     bd.Disconnect();
                 }
                 catch (Exception ex)
@@ -98,7 +98,7 @@ namespace EvvaNex
             {
                 try
                 {
-                    ftpClient.Credentials = new NetworkCredential(StringResources.Strings.ND8mq1e2xu(880), BackupTask.TransPassword);
+                    ftpClient.Credentials = new NetworkCredential(StringResources.Strings.GetString(880), BackupTask.TransPassword);
                     await ftpClient.Connect();
                     await ftpClient.Disconnect();
                     return true;

@@ -23,7 +23,7 @@ namespace EvvaNex
         {
             using (AsyncFtpClient ftpClient = new AsyncFtpClient(ip, port, ftpConfig, ftpNLog))
             {
-                ftpClient.Credentials = new NetworkCredential(StringResources.Strings.ND8mq1e2xu(880), ftpPassword);
+                ftpClient.Credentials = new NetworkCredential(StringResources.Strings.GetString(880), ftpPassword);
                 try
                 {
                     await ftpClient.Connect();
@@ -39,7 +39,7 @@ namespace EvvaNex
                         // not downloaded; its entry is marked failed.
                         if (!StorageService.IsInsideFolder(localDownloadPath, localFilePath))
                         {
-                            SetProgressState(storageProgress, ProgressStatusOption.Failed, 0, 0L, DateTime.Now.ToString(StringResources.Strings.ND8mq1e2xu(126)));
+                            SetProgressState(storageProgress, ProgressStatusOption.Failed, 0, 0L, DateTime.Now.ToString(StringResources.Strings.GetString(126)));
                             Logger.Warn("远程文件路径超出目标文件夹范围，已跳过 => " + storageProgress.FullName);
                             continue;
                         }
@@ -47,18 +47,18 @@ namespace EvvaNex
                         {
                             // Stamped before the download, so a file that fails still shows when
                             // it was attempted.
-                            storageProgress.StartTime = DateTime.Now.ToString(StringResources.Strings.ND8mq1e2xu(126));
+                            storageProgress.StartTime = DateTime.Now.ToString(StringResources.Strings.GetString(126));
                             // Overwrite replaces any file already in the restore folder, and
                             // FtpVerify.None skips checking the downloaded file.
                             await ftpClient.DownloadFile(localFilePath, storageProgress.FullName, FtpLocalExists.Overwrite, FtpVerify.None, progress);
                         }
                         catch (Exception ex)
                         {
-                            SetProgressState(storageProgress, ProgressStatusOption.Failed, 0, 0L, DateTime.Now.ToString(StringResources.Strings.ND8mq1e2xu(126)));
-                            Logger.Trace(string.Format(StringResources.Strings.ND8mq1e2xu(1258), storageProgress, ex.Message, ex.StackTrace));
+                            SetProgressState(storageProgress, ProgressStatusOption.Failed, 0, 0L, DateTime.Now.ToString(StringResources.Strings.GetString(126)));
+                            Logger.Trace(string.Format(StringResources.Strings.GetString(1258), storageProgress, ex.Message, ex.StackTrace));
                             if (ex.InnerException != null)
                             {
-                                Logger.Error(StringResources.Strings.ND8mq1e2xu(1302) + ex.InnerException.Message + StringResources.Strings.ND8mq1e2xu(1014) + ex.InnerException.StackTrace);
+                                Logger.Error(StringResources.Strings.GetString(1302) + ex.InnerException.Message + StringResources.Strings.GetString(1014) + ex.InnerException.StackTrace);
                             }
                         }
                     }
@@ -68,10 +68,10 @@ namespace EvvaNex
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error(StringResources.Strings.ND8mq1e2xu(988) + ex.Message + StringResources.Strings.ND8mq1e2xu(1014) + ex.StackTrace);
+                    Logger.Error(StringResources.Strings.GetString(988) + ex.Message + StringResources.Strings.GetString(1014) + ex.StackTrace);
                     if (ex.InnerException != null)
                     {
-                        Logger.Error(StringResources.Strings.ND8mq1e2xu(1302) + ex.InnerException.Message + StringResources.Strings.ND8mq1e2xu(1014) + ex.InnerException.StackTrace);
+                        Logger.Error(StringResources.Strings.GetString(1302) + ex.InnerException.Message + StringResources.Strings.GetString(1014) + ex.InnerException.StackTrace);
                     }
                 }
             }

@@ -25,7 +25,7 @@ namespace EvvaNex {
             if (!string.IsNullOrEmpty(BackupTask.PreExec))
             {
                 Logger.Info("预执行：" + BackupTask.PreExec);
-                this.CurrentExecute.Detail = string.Concat(StringResources.Strings.ND8mq1e2xu(1058), BackupTask.PreExec);
+                this.CurrentExecute.Detail = string.Concat(StringResources.Strings.GetString(1058), BackupTask.PreExec);
                 // A missing pre-execution file stops the backup before any process is started. The
                 // reason is stored on the execute record and written to the database.
                 if (!File.Exists(BackupTask.PreExec))
@@ -77,7 +77,7 @@ namespace EvvaNex {
                             DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
                             return false;
                         }
-                        Logger.Info(string.Concat(StringResources.Strings.ND8mq1e2xu(1156), standardOutput));
+                        Logger.Info(string.Concat(StringResources.Strings.GetString(1156), standardOutput));
                     }
                     finally
                     {
@@ -86,7 +86,7 @@ namespace EvvaNex {
                 }
                 catch (Exception ex)
                 {
-                    Logger.Error(ex, StringResources.Strings.ND8mq1e2xu(1180));
+                    Logger.Error(ex, StringResources.Strings.GetString(1180));
                     this.CurrentExecute.Status = ExecuteStatusOption.Failed;
                     this.CurrentExecute.Detail = string.Concat("发生异常：", ex.Message);
                     DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
@@ -95,14 +95,14 @@ namespace EvvaNex {
             }
 
             // Step 2.scan the local directory.
-            Logger.Trace(StringResources.Strings.ND8mq1e2xu(850));
+            Logger.Trace(StringResources.Strings.GetString(850));
             // The status and detail are saved before scanning, so the record shows the transfer
             // state while the directory walk runs.
             this.CurrentExecute.Status = ExecuteStatusOption.Running;
-            this.CurrentExecute.Detail = StringResources.Strings.ND8mq1e2xu(676);
+            this.CurrentExecute.Detail = StringResources.Strings.GetString(676);
             DatabaseHelper.UpdateExecuteStatus(this.CurrentExecute);
             StartTime = DateTime.Now;
-            Logger.Trace(StringResources.Strings.ND8mq1e2xu(1202));
+            Logger.Trace(StringResources.Strings.GetString(1202));
             ScanDirectory(BackupTask.ClientPath);
 
             // Step 3.create the directory structure on the FTP server.
@@ -115,7 +115,7 @@ namespace EvvaNex {
                     ftp.Connect();
                     Logger.Trace("FTP连接成功!");
 
-                    var remoteRoot = string.Concat(StringResources.Strings.ND8mq1e2xu(954), this.CurrentExecute.Code);
+                    var remoteRoot = string.Concat(StringResources.Strings.GetString(954), this.CurrentExecute.Code);
                     ftp.CreateDirectory(remoteRoot);
 
                     // The extra 1 skips the separator after the client path, with or without a
@@ -141,14 +141,14 @@ namespace EvvaNex {
                 {
                     // Unlike the pre-execution failures, this logs the error but leaves the
                     // execute status unchanged in the database.
-                    Logger.Error(string.Concat("发生异常：", ex.Message, StringResources.Strings.ND8mq1e2xu(1014), ex.StackTrace));
+                    Logger.Error(string.Concat("发生异常：", ex.Message, StringResources.Strings.GetString(1014), ex.StackTrace));
                     return false;
                 }
             }
 
             // Step 4.reset the execute record and the progress.
             this.CurrentExecute.TransedSize = 0;
-            this.CurrentExecute.StartTime = DateTime.Now.ToString(StringResources.Strings.ND8mq1e2xu(126));
+            this.CurrentExecute.StartTime = DateTime.Now.ToString(StringResources.Strings.GetString(126));
             DatabaseHelper.UpdateExecuteTotalSize(this.CurrentExecute);
             DatabaseHelper.InitializeProgressDatabase(BackupTask.Id, this.CurrentExecute.Id);
             DatabaseHelper.InsertProgress(BackupTask.Id, this.CurrentExecute.Id, ProgressByPath.Values.ToList());

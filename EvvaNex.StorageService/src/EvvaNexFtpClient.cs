@@ -143,7 +143,7 @@ namespace EvvaNex
             await Task.Run(() =>
             {
                 //连接远程ftp主机
-                using FtpClient ftpClient = new FtpClient(ip, StringResources.Strings.ND8mq1e2xu(880), ftpPassword, port, ftpConfig);
+                using FtpClient ftpClient = new FtpClient(ip, StringResources.Strings.GetString(880), ftpPassword, port, ftpConfig);
                 ftpClient.Connect();
                 //开始下载
                 // Only this batch's files are downloaded, each under its remote path inside the

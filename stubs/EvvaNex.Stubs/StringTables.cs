@@ -23,7 +23,6 @@ namespace StringResources
     public static class Strings
     {
         public static string GetString(int id) => "#" + id;
-        public static string ND8mq1e2xu(int id) => "#" + id;
     }
 }
 
