@@ -5,7 +5,7 @@ using NLog.Targets;
 using EvvaNex.Business;
 using EvvaNex.Common;
 
-namespace BackupServiceHost
+namespace StorageServiceHost
 {
     internal abstract class ServiceBootstrap
     {
@@ -23,11 +23,11 @@ namespace BackupServiceHost
             LogManager.Setup().LoadConfigurationFromFile(NLogType.SerLogs.ToString(), true);
 
             logger.Info("Industrial service loaded.");
-            using (var sc = new EvvaNex.StorageService())
+            using (var service = new EvvaNex.StorageService())
             {
                 // Blocks until the service stops; the using then disposes it before the close
                 // message.
-                ServiceBase.Run(sc);
+                ServiceBase.Run(service);
             }
             logger.Info("Industrial service closed.");
         }
