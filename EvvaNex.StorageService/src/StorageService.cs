@@ -13,13 +13,13 @@ namespace EvvaNex
 {
     public class StorageService : EvvaNexServiceBase
     {
-        private Thread thr;
+        private Thread syncThread;
 
-        private bool close = false;
+        private bool running = false;
 
         private static readonly Logger logger = LogManager.GetCurrentClassLogger();
 
-        private readonly IDictionary<int, EvvaNexFtpClient> currTask = new ConcurrentDictionary<int, EvvaNexFtpClient>();
+        private readonly IDictionary<int, EvvaNexFtpClient> runningClients = new ConcurrentDictionary<int, EvvaNexFtpClient>();
         private Dictionary<int, DateTime> LastSyncTimes = new Dictionary<int, DateTime>();
 
         private IContainer components = null;
@@ -57,11 +57,11 @@ namespace EvvaNex
                     Execs.Add(exec.Id, exec);
                 }
 
-                // This flag means "keep running": the loop in startTask runs only while it is
+                // This flag means "keep running": the loop in syncLoop runs only while it is
                 // true, and OnStop clears it.
-                this.close = true;
-                this.thr = new Thread(new ThreadStart(this.startTask));
-                this.thr.Start();
+                this.running = true;
+                this.syncThread = new Thread(new ThreadStart(this.syncLoop));
+                this.syncThread.Start();
             }
             catch (Exception ex)
             {
@@ -77,15 +77,15 @@ namespace EvvaNex
 
                 // Capture the flag before clearing it, so the join only happens when OnStart got
                 // as far as starting the thread.
-                bool is_started = this.close;
-                this.close = false;
+                bool is_started = this.running;
+                this.running = false;
 
                 if (is_started)
                 {
                     // The join can wait up to one 30-second sleep plus one full pass over the
                     // tasks before the loop sees the cleared flag.
-                    if (null != thr)
-                        thr.Join();
+                    if (null != syncThread)
+                        syncThread.Join();
                 }
                 base.OnStop();
             }
@@ -95,9 +95,9 @@ namespace EvvaNex
             }
         }
 
-        private void startTask()
+        private void syncLoop()
         {
-            while (this.close)
+            while (this.running)
             {
                 // 等待30秒
                 Thread.Sleep(30000);
@@ -231,14 +231,14 @@ namespace EvvaNex
                 EvvaNexFtpClient client = new EvvaNexFtpClient(task, exec, Execs);
 
                 // Dictionary.Add throws if this execute id is already being downloaded.
-                currTask.Add(exec.Id, client);
+                runningClients.Add(exec.Id, client);
                 ThreadPool.QueueUserWorkItem(async (state) => {
                     try
                     {
                         await client.StorageDownloadAsync();
                         // Removing here and again in finally is harmless, because Remove just
                         // returns false once the key is gone.
-                        currTask.Remove(exec.Id);
+                        runningClients.Remove(exec.Id);
                         lock (LastNotifys) LastNotifys.Add(exec.Title + "#ready");
                     }
                     catch (Exception e)
@@ -247,9 +247,9 @@ namespace EvvaNex
                     }
                     finally
                     {
-                        currTask.Remove(exec.Id);
+                        runningClients.Remove(exec.Id);
                     }
-                    logger.Trace(string.Format("[Execute] --- running executes: {0}", currTask.Count));
+                    logger.Trace(string.Format("[Execute] --- running executes: {0}", runningClients.Count));
                 });
             }
         }

@@ -244,7 +244,7 @@ namespace EvvaNex.Tests
         public void SyncLoopStaysOnItsThreadSoThatStopWaitsForIt()
         {
             // The fixture has waited past the first pass's request to the backup side.
-            var loop = (Thread)typeof(StorageService).GetField("thr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Service);
+            var loop = (Thread)typeof(StorageService).GetField("syncThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Service);
             Assert.True(loop.IsAlive);
         }
 
