@@ -86,10 +86,10 @@ namespace EvvaNex
         {
             // The trace messages bracket the status update and progress save, so a missing second
             // message shows the save did not complete.
-            Logger.Trace((string)GetResourceString(84));
+            Logger.Trace(GetResourceString(84));
             LogExecuteStatus(BackupTask.ServerIp, BackupTask.ServerPort, BackupTask.TransPassword, CurrentExecute, ExecuteStatusOption.Finish, "成功执行", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             DatabaseHelper.UpdateProgressStatus(BackupTask.Id, CurrentExecute.Id, ProgressByPath.Values.ToList());
-            Logger.Trace((string)GetResourceString(168));
+            Logger.Trace(GetResourceString(168));
             CleanupExecutes(BackupTask, true);
         }
 
@@ -104,21 +104,21 @@ namespace EvvaNex
 
             int sum = 0;
 
-            foreach (var o in executes)
+            foreach (var exec in executes)
             {
-                var isTTL = o.Status == ExecuteStatusOption.Finish;
+                var isFinished = exec.Status == ExecuteStatusOption.Finish;
                 // Only successful runs are counted. Because of the short-circuit, sum grows only
                 // for them, so failed runs are never removed here. For example, with
                 // KeepCount 3 and five successful runs in the list, the 4th and 5th are
                 // removed. Which runs count as the first ones depends on the order GetExecutesList
                 // returns.
-                if (isTTL && ++sum > task.KeepCount)
+                if (isFinished && ++sum > task.KeepCount)
                 {
                     // The local storage folder is deleted only in PULL mode and when the caller
                     // asks for it. Other modes keep their folders and drop only the records.
                     if (isPackage && task.Mode == TransMode.PULL)
                     {
-                        var path = o.Folder;
+                        var path = exec.Folder;
 
                         if (Directory.Exists(path))
                         {
@@ -131,9 +131,9 @@ namespace EvvaNex
                     // The run is dropped from the in-memory map first, then its execute record,
                     // then its progress rows, so ExecutesById no longer offers a run whose records
                     // are being deleted.
-                    ExecutesById.Remove(o.Id);
-                    DatabaseHelper.DeleteExecute(o.Id);
-                    DatabaseHelper.DeleteProgress(o.Tid, o.Id);
+                    ExecutesById.Remove(exec.Id);
+                    DatabaseHelper.DeleteExecute(exec.Id);
+                    DatabaseHelper.DeleteProgress(exec.Tid, exec.Id);
                 }
             }
         }
@@ -209,16 +209,16 @@ namespace EvvaNex
 
         void ScanDirectory(string path)
         {
-            foreach (var fsInfo in Directory.EnumerateFileSystemEntries(path))
+            foreach (var entry in Directory.EnumerateFileSystemEntries(path))
             {
                 // An entry that is neither a file nor a directory when checked, for example one
                 // removed after enumeration, is skipped without a progress entry.
-                var isFileExists = File.Exists(fsInfo);
-                var isDirectoryExists = Directory.Exists(fsInfo);
+                var isFileExists = File.Exists(entry);
+                var isDirectoryExists = Directory.Exists(entry);
 
                 if (isFileExists)
                 {
-                    var fi = new FileInfo(fsInfo);
+                    var fi = new FileInfo(entry);
 
                     // TotalSize is added to and never reset here, so a second scan into the same
                     // execute counts every file twice.
@@ -228,7 +228,7 @@ namespace EvvaNex
                     progress.Eid = CurrentExecute.Id;
                     progress.Type = FtpItemTypeOption.File;
                     progress.Name = fi.Name;
-                    progress.FullName = fsInfo;
+                    progress.FullName = entry;
                     progress.Status = ProgressStatusOption.Ready;
                     progress.Value = 0;
                     progress.Size = fi.Length;
@@ -240,15 +240,15 @@ namespace EvvaNex
 
                     // Dictionary.Add throws on a duplicate key. Each path can be added only once
                     // per instance, so scanning the same tree twice throws.
-                    ProgressByPath.Add(fsInfo, progress);
+                    ProgressByPath.Add(entry, progress);
                 }
                 else if (isDirectoryExists)
                 {
                     // A directory is recorded before it is descended into, so each parent appears
                     // in PendingPaths ahead of its children. Recursion depth equals the folder
                     // nesting depth.
-                    PendingPaths.Add(fsInfo);
-                    ScanDirectory(fsInfo);
+                    PendingPaths.Add(entry);
+                    ScanDirectory(entry);
                 }
             }
         }
@@ -314,7 +314,7 @@ namespace EvvaNex
             return Directory.Exists(ftpPath);
         }
 
-        private static object GetResourceString(int id)
+        private static string GetResourceString(int id)
         {
             return StringResources.Strings.GetString(id);
         }
