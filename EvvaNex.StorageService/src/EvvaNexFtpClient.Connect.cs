@@ -26,17 +26,17 @@ namespace EvvaNex
             //写执行记录表
             DatabaseHelper.UpdateExecuteStatus(CurrentExecute);
             //创建FTP客户端实例
-            using (FtpClient bd = new FtpClient(BackupTask.ServerIp, BackupTask.ServerPort, ClientConfig, FtpLog))
+            using (FtpClient ftpClient = new FtpClient(BackupTask.ServerIp, BackupTask.ServerPort, ClientConfig, FtpLog))
             {
                 try
                 {
-                    bd.Credentials = new NetworkCredential(StringResources.Strings.GetString(880), BackupTask.TransPassword);
+                    ftpClient.Credentials = new NetworkCredential(StringResources.Strings.GetString(880), BackupTask.TransPassword);
                     Logger.Trace(StringResources.Strings.GetString(900));
-                    bd.Connect();
+                    ftpClient.Connect();
                     Logger.Trace("已建立与存储服务器的连接。");
-                    ScanFtpDirectory(bd, StringResources.Strings.GetString(954));
+                    ScanFtpDirectory(ftpClient, StringResources.Strings.GetString(954));
                     Logger.Trace(StringResources.Strings.GetString(960));
-                    bd.Disconnect();
+                    ftpClient.Disconnect();
                 }
                 catch (Exception ex)
                 {
@@ -77,8 +77,7 @@ namespace EvvaNex
             // Progress restarts from zero on every run, and the start time is stamped only after
             // the scan and folder setup.
             CurrentExecute.TransedSize = 0;
-            var d00 = DateTime.Now;
-            CurrentExecute.StartTime = d00.ToString("yyyy-MM-dd HH:mm:ss");
+            CurrentExecute.StartTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             DatabaseHelper.UpdateExecuteTotalSize(CurrentExecute);
             // Progress storage is initialized before the rows from this scan are inserted.
             DatabaseHelper.InitializeProgressDatabase(BackupTask.Id, CurrentExecute.Id);
