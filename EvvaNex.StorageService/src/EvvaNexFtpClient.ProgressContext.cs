@@ -6,9 +6,9 @@ namespace EvvaNex
 
     public partial class EvvaNexFtpClient : IDisposable
     {
-        private async void ReportProgressAsync(FtpProgress o)
+        private async void ReportProgressAsync(FtpProgress ftpProgress)
         {
-            await this.ProgressMethodAsync(o);
+            await this.UpdateProgressAsync(ftpProgress);
         }
 
         private sealed class ProgressContext
@@ -21,21 +21,21 @@ namespace EvvaNex
             {
                 lock (this.Owner.ProgressByPath)
                 {
-                    string lastDownFile = string.Empty;
+                    string filePath = string.Empty;
                     TransMode mode = this.Owner.BackupTask.Mode;
                     // In PULL mode entries are keyed by remote path, otherwise by local path.
                     if (mode.Equals(TransMode.PULL))
                     {
-                        lastDownFile = this.Progress.RemotePath;
+                        filePath = this.Progress.RemotePath;
                     }
                     else
                     {
-                        lastDownFile = this.Progress.LocalPath;
+                        filePath = this.Progress.LocalPath;
                     }
 
-                    if (this.Owner.ProgressByPath.ContainsKey(lastDownFile))
+                    if (this.Owner.ProgressByPath.ContainsKey(filePath))
                     {
-                        BackupStorageProgress progress = this.Owner.ProgressByPath[lastDownFile];
+                        BackupStorageProgress progress = this.Owner.ProgressByPath[filePath];
                         // Clamping to Size keeps an over-reported byte count from pushing Tans or
                         // the running total past the file's length.
                         long transBytes = Math.Min(this.Progress.TransferredBytes, progress.Size);
@@ -51,11 +51,11 @@ namespace EvvaNex
                                 progress.Value = 100;
                                 progress.Tans = progress.Size;
                                 progress.Status = ProgressStatusOption.Downloaded;
-                                progress.FinishTime = Convert.ToDateTime(DateTime.Now).ToString("yyyy-MM-dd HH:mm:ss");
+                                progress.FinishTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                                 // Removing the entry stops later callbacks for this path from
                                 // adding bytes again, and the Value check above does the same for
                                 // a second 100 report.
-                                this.Owner.ProgressByPath.Remove(lastDownFile);
+                                this.Owner.ProgressByPath.Remove(filePath);
                                 this.Owner.ProgressList.Add(progress);
                             }
                         }

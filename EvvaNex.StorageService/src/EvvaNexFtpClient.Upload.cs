@@ -13,8 +13,7 @@ namespace EvvaNex
     {
         public async Task UploadBackupStorageFilesAsync(List<Business.BackupStorageProgress> progresses, string ip, int port, string ftpPassword, string code, string clientPath, FtpConfig ftpConfig, FtpNLog ftpNLog, IProgress<FtpProgress> progress)
         {
-            AsyncFtpClient ftpClient = null;
-            ftpClient = new AsyncFtpClient(ip, port, ftpConfig, ftpNLog);
+            AsyncFtpClient ftpClient = new AsyncFtpClient(ip, port, ftpConfig, ftpNLog);
             try
             {
                 ftpClient.Credentials = new NetworkCredential("EvvaNex", ftpPassword);
@@ -30,13 +29,11 @@ namespace EvvaNex
                     // starts with clientPath.
                     int startIndex = clientPath.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).Length + 1;
                     string targetFilePath = null;
-                    foreach (var bosTable in progresses)
+                    foreach (var storageProgress in progresses)
                     {
-                        Business.BackupStorageProgress bosp = bosTable;
-
                         remoteDir = "/" + code;
 
-                        targetFilePath = bosTable.FullName.Substring(startIndex);
+                        targetFilePath = storageProgress.FullName.Substring(startIndex);
 
                         targetFilePath = Path.Combine(remoteDir, targetFilePath);
 
@@ -46,18 +43,18 @@ namespace EvvaNex
                         {
                             // The start time is set before the upload, so a file that fails still
                             // shows when it was attempted.
-                            bosp.StartTime = DateTime.Now.ToString();
+                            storageProgress.StartTime = DateTime.Now.ToString();
 
-                            FtpStatus ftpStatus = await ftpClient.UploadFile(bosTable.FullName, targetFilePath, FtpRemoteExists.Overwrite, true,
+                            await ftpClient.UploadFile(storageProgress.FullName, targetFilePath, FtpRemoteExists.Overwrite, true,
                                 progress: progress);
                         }
                         catch (Exception ex)
                         {
                             // A failed file is marked Failed with both counters at zero and the
                             // failure time.
-                            SetProgressState(bosp, Business.ProgressStatusOption.Failed, 0, 0, DateTime.Now.ToString());
+                            SetProgressState(storageProgress, Business.ProgressStatusOption.Failed, 0, 0, DateTime.Now.ToString());
 
-                            Logger.Trace(String.Format("{0} Error: {1}, {2}", bosp, ex.Message, ex.StackTrace));
+                            Logger.Trace(String.Format("{0} Error: {1}, {2}", storageProgress, ex.Message, ex.StackTrace));
 
                             if (ex.InnerException != null)
                             {
@@ -84,7 +81,7 @@ namespace EvvaNex
             }
         }
 
-        public async Task ProgressMethodAsync(FtpProgress ftpProgress)
+        public async Task UpdateProgressAsync(FtpProgress ftpProgress)
         {
             ProgressContext context = new ProgressContext();
             context.Owner = this;
