@@ -20,7 +20,7 @@ namespace EvvaNex
                 Progress<FtpProgress> progress = new Progress<FtpProgress>(ReportProgressAsync);
                 int threadsCount = 10;
                 // Integer division, so the count can be zero.
-                int amoutPerThread = ProgressByPath.Count / threadsCount;
+                int amountPerThread = ProgressByPath.Count / threadsCount;
                 List<BackupStorageProgress> allProgress = ProgressByPath.Values.ToList();
 
                 var tasks = new List<Task>();
@@ -29,7 +29,7 @@ namespace EvvaNex
                     // The last batch also takes the remainder. With 25 files each batch gets 2 and
                     // the tenth gets 7. With fewer than 10 files the first nine batches are empty
                     // and the tenth gets them all.
-                    List<BackupStorageProgress> portionProgress = allProgress.GetRange(i * amoutPerThread, i == (threadsCount - 1) ? ProgressByPath.Count - i * amoutPerThread : amoutPerThread);
+                    List<BackupStorageProgress> portionProgress = allProgress.GetRange(i * amountPerThread, i == (threadsCount - 1) ? ProgressByPath.Count - i * amountPerThread : amountPerThread);
                     if (BackupTask.Mode == TransMode.PULL)
                     {
                         tasks.Add(DownloadAsync(
