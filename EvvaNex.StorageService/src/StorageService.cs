@@ -100,7 +100,7 @@ namespace EvvaNex
             while (this.running)
             {
                 // 等待30秒
-                Thread.Sleep(30000);
+                Thread.Sleep(interval);
 
                 logger.Trace("[Sync] --- check tasks");
 
