@@ -20,23 +20,23 @@ namespace EvvaNex
         /// <returns></returns>
         private async Task<bool> ConnectAsync()
         {
-            Logger.Trace(StringResources.Strings.ND8mq1e2xu(850));
+            Logger.Trace(StringResources.Strings.GetString(850));
             CurrentExecute.Status = ExecuteStatusOption.Running;
-            CurrentExecute.Detail = StringResources.Strings.ND8mq1e2xu(676);
+            CurrentExecute.Detail = StringResources.Strings.GetString(676);
             //写执行记录表
             DatabaseHelper.UpdateExecuteStatus(CurrentExecute);
             //创建FTP客户端实例
-            using (FtpClient bd = new FtpClient(BackupTask.ServerIp, BackupTask.ServerPort, ClientConfig, FtpLog))
+            using (FtpClient ftpClient = new FtpClient(BackupTask.ServerIp, BackupTask.ServerPort, ClientConfig, FtpLog))
             {
                 try
                 {
-                    bd.Credentials = new NetworkCredential(StringResources.Strings.ND8mq1e2xu(880), BackupTask.TransPassword);
-                    Logger.Trace(StringResources.Strings.ND8mq1e2xu(900));
-                    bd.Connect();
+                    ftpClient.Credentials = new NetworkCredential(StringResources.Strings.GetString(880), BackupTask.TransPassword);
+                    Logger.Trace(StringResources.Strings.GetString(900));
+                    ftpClient.Connect();
                     Logger.Trace("已建立与存储服务器的连接。");
-                    ScanFtpDirectory(bd, StringResources.Strings.ND8mq1e2xu(954));
-                    Logger.Trace(StringResources.Strings.ND8mq1e2xu(960));
-                    bd.Disconnect();
+                    ScanFtpDirectory(ftpClient, StringResources.Strings.GetString(954));
+                    Logger.Trace(StringResources.Strings.GetString(960));
+                    ftpClient.Disconnect();
                 }
                 catch (Exception ex)
                 {
@@ -77,8 +77,7 @@ namespace EvvaNex
             // Progress restarts from zero on every run, and the start time is stamped only after
             // the scan and folder setup.
             CurrentExecute.TransedSize = 0;
-            var d00 = DateTime.Now;
-            CurrentExecute.StartTime = d00.ToString("yyyy-MM-dd HH:mm:ss");
+            CurrentExecute.StartTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             DatabaseHelper.UpdateExecuteTotalSize(CurrentExecute);
             // Progress storage is initialized before the rows from this scan are inserted.
             DatabaseHelper.InitializeProgressDatabase(BackupTask.Id, CurrentExecute.Id);
@@ -98,7 +97,7 @@ namespace EvvaNex
             {
                 try
                 {
-                    ftpClient.Credentials = new NetworkCredential(StringResources.Strings.ND8mq1e2xu(880), BackupTask.TransPassword);
+                    ftpClient.Credentials = new NetworkCredential(StringResources.Strings.GetString(880), BackupTask.TransPassword);
                     await ftpClient.Connect();
                     await ftpClient.Disconnect();
                     return true;
