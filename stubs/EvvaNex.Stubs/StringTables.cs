@@ -12,7 +12,7 @@ namespace StringTable
 
 namespace ResourceStrings
 {
-    public static class EncodingNameTable
+    public static class Strings
     {
         public static string GetString(int id) => "#" + id;
     }

@@ -11,8 +11,8 @@ namespace SELDABEX
 		public static string GetStartMenuShortcutPath(string RootName, string ChildName)
 		{
 			string msg = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
-			string rootpath = msg + ResourceStrings.EncodingNameTable.GetString(7754) + RootName;
-			string childpath = rootpath + ResourceStrings.EncodingNameTable.GetString(7680) + ChildName;
+			string rootpath = msg + ResourceStrings.Strings.GetString(7754) + RootName;
+			string childpath = rootpath + ResourceStrings.Strings.GetString(7680) + ChildName;
 			return childpath;
 		}
 
@@ -53,7 +53,7 @@ namespace SELDABEX
 		public static DateTime ConvertLongDateTime(long d)
 		{
 			DateTime dateTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-			dateTime = dateTime.Add(new TimeSpan(long.Parse(d.ToString() + ResourceStrings.EncodingNameTable.GetString(7678))));
+			dateTime = dateTime.Add(new TimeSpan(long.Parse(d.ToString() + ResourceStrings.Strings.GetString(7678))));
 			return dateTime;
 		}
 
@@ -64,7 +64,7 @@ namespace SELDABEX
 			try
 			{
 				DateTime dt1 = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-				long Ticks = long.Parse(longDt + ResourceStrings.EncodingNameTable.GetString(7678));
+				long Ticks = long.Parse(longDt + ResourceStrings.Strings.GetString(7678));
 				TimeSpan sptime = new TimeSpan(Ticks);
 				DateTime CurrentTime = dt1.Add(sptime);
 				dateTime = CurrentTime;
@@ -106,7 +106,7 @@ namespace SELDABEX
 					while (i < bytes.Length)
 					{
 						byte b = bytes[i];
-						sb = sb + string.Format(ResourceStrings.EncodingNameTable.GetString(7690), b);
+						sb = sb + string.Format(ResourceStrings.Strings.GetString(7690), b);
 						i++;
 					}
 					result = sb;

@@ -53,7 +53,7 @@ namespace SELDABEX
                     var versionKey = ndpKey.OpenSubKey(name);
                     // A version subkey with an empty value here is treated as a container, and its
                     // child keys are searched below instead.
-                    var ver = (string)versionKey.GetValue(ResourceStrings.EncodingNameTable.GetString(7166), "");
+                    var ver = (string)versionKey.GetValue(ResourceStrings.Strings.GetString(7166), "");
                     // Versions are compared as strings, not numerically: "4.8" beats "4.7.2"
                     // because '8' > '7' at the third character.
                     if (string.Compare(ver, MaxVersion) > 0)
@@ -68,7 +68,7 @@ namespace SELDABEX
                     for (int j = 0; j < childVers.Length; j++)
                     {
                         var childKey = versionKey.OpenSubKey(childVers[j]);
-                        ver = (string)childKey.GetValue(ResourceStrings.EncodingNameTable.GetString(7166), "");
+                        ver = (string)childKey.GetValue(ResourceStrings.Strings.GetString(7166), "");
                         if (string.Compare(ver, MaxVersion) > 0)
                         {
                             MaxVersion = ver;
@@ -135,13 +135,13 @@ namespace SELDABEX
             // An empty name skips writing, so an existing batch file at BatFn runs unchanged.
             if (BatFn != "")
             {
-                SaveFile(BatFn, nr, Encoding.GetEncoding(ResourceStrings.EncodingNameTable.GetString(6610)), false);
+                SaveFile(BatFn, nr, Encoding.GetEncoding(ResourceStrings.Strings.GetString(6610)), false);
             }
             // The file is already written by this point. An empty folder returns a message without
             // running it.
             if (workDirectory == "")
             {
-                rslt = ResourceStrings.EncodingNameTable.GetString(7196);
+                rslt = ResourceStrings.Strings.GetString(7196);
                 return rslt;
             }
             try
@@ -242,7 +242,7 @@ namespace SELDABEX
             catch (Exception e)
             {
                 // Start or write errors are appended to the buffer rather than thrown.
-                buffer.Output += ResourceStrings.EncodingNameTable.GetString(3056) + e.Message;
+                buffer.Output += ResourceStrings.Strings.GetString(3056) + e.Message;
             }
             rslt = buffer.Output;
             return rslt;

@@ -114,18 +114,18 @@ namespace SELDABEX
             {
                 // Writing under LocalMachine normally needs elevated rights. When it fails, the
                 // error message is shown instead of being passed to the caller.
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(ResourceStrings.EncodingNameTable.GetString(7422), RegistryKeyPermissionCheck.ReadWriteSubTree);
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(ResourceStrings.Strings.GetString(7422), RegistryKeyPermissionCheck.ReadWriteSubTree);
                 // The retry uses the same subkey and options as the first attempt.
                 if (key == null)
-                    key = Registry.LocalMachine.OpenSubKey(ResourceStrings.EncodingNameTable.GetString(7422), RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    key = Registry.LocalMachine.OpenSubKey(ResourceStrings.Strings.GetString(7422), RegistryKeyPermissionCheck.ReadWriteSubTree);
                 if (key == null)
                     return;
                 // The value stored is the given path followed by a fixed suffix.
-                key.SetValue(AppAutoRunName, FileName + ResourceStrings.EncodingNameTable.GetString(7516));
+                key.SetValue(AppAutoRunName, FileName + ResourceStrings.Strings.GetString(7516));
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ResourceStrings.EncodingNameTable.GetString(7532) + ex.Message);
+                MessageBox.Show(ResourceStrings.Strings.GetString(7532) + ex.Message);
             }
         }
 
@@ -138,9 +138,9 @@ namespace SELDABEX
             string valueName = AppAutoRunName;
             try
             {
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(ResourceStrings.EncodingNameTable.GetString(7556), true);
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(ResourceStrings.Strings.GetString(7556), true);
                 if (key == null)
-                    key = Registry.LocalMachine.OpenSubKey(ResourceStrings.EncodingNameTable.GetString(7422), true);
+                    key = Registry.LocalMachine.OpenSubKey(ResourceStrings.Strings.GetString(7422), true);
                 // If both opens return null, key is null here. The resulting exception is caught
                 // and reported as false. A value that is already absent does not throw.
                 key.DeleteValue(valueName, false);
@@ -171,9 +171,9 @@ namespace SELDABEX
             string runName = AppAutoRunName;
             try
             {
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(ResourceStrings.EncodingNameTable.GetString(7556) + bootUpKeySuffix, true);
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(ResourceStrings.Strings.GetString(7556) + bootUpKeySuffix, true);
                 if (key == null)
-                    key = Registry.LocalMachine.OpenSubKey(ResourceStrings.EncodingNameTable.GetString(7422));
+                    key = Registry.LocalMachine.OpenSubKey(ResourceStrings.Strings.GetString(7422));
 
                 foreach (string valueName in key.GetValueNames())
                 {
@@ -182,7 +182,7 @@ namespace SELDABEX
                         // Once the known substring is removed and the value trimmed, it must still
                         // begin with AppFullName. A value under the same name pointing at another
                         // program is treated as not set.
-                        string value = key.GetValue(valueName).ToString().Replace(ResourceStrings.EncodingNameTable.GetString(7652), "").Trim();
+                        string value = key.GetValue(valueName).ToString().Replace(ResourceStrings.Strings.GetString(7652), "").Trim();
                         if (value.StartsWith(AppFullName))
                             return value;
                         // Only the first value with a matching name is examined.

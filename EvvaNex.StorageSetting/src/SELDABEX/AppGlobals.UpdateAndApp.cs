@@ -23,7 +23,7 @@ namespace SELDABEX
         //-- 檢查程序是否要更新 ...
         public static bool CheckAppNewVersion(string AppName, string UpdateExeName, string UpdateExeSource)
         {
-            string UpDateExe = (Application.StartupPath + "\\" + UpdateExeName).Replace(ResourceStrings.EncodingNameTable.GetString(1712), "\\");
+            string UpDateExe = (Application.StartupPath + "\\" + UpdateExeName).Replace(ResourceStrings.Strings.GetString(1712), "\\");
             string strmemo = "";
             string sWebVersion, sVerSion;
             sWebVersion = NetHelper.GetWebAppVersion(AppName, ref strmemo);
@@ -48,7 +48,7 @@ namespace SELDABEX
                 }
                 else
                 {
-                    MessageBox.Show(ResourceStrings.EncodingNameTable.GetString(6794));
+                    MessageBox.Show(ResourceStrings.Strings.GetString(6794));
                 }
                 // Returns true whenever a newer version exists, even if the updater could not be
                 // unpacked.
@@ -65,7 +65,7 @@ namespace SELDABEX
         public static string GetNetAppUpdatePar()
         {
             string sProductName = Application.ProductName;
-            string sPar = Application.ProductName + ResourceStrings.EncodingNameTable.GetString(6830) + Application.ProductVersion;
+            string sPar = Application.ProductName + ResourceStrings.Strings.GetString(6830) + Application.ProductVersion;
             // Waits up to about 101 × 50 ms (roughly 5 s) for a host to be chosen. After that it
             // continues even if BestHost is still empty.
             NetHelper.TestResult(null, "");
@@ -77,19 +77,19 @@ namespace SELDABEX
                 if (iRetry < 0)
                     break;
             }
-            string sPage = ResourceStrings.EncodingNameTable.GetString(6844);
+            string sPage = ResourceStrings.Strings.GetString(6844);
             string sContent = NetHelper.HttpGetText(NetHelper.BestHost + sPage);
             if (sContent != "")
             {
-                string[] lines = sContent.Split(new string[] { ResourceStrings.EncodingNameTable.GetString(5422) }, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = sContent.Split(new string[] { ResourceStrings.Strings.GetString(5422) }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string line in lines)
                 {
-                    string[] fields = line.Split(new string[] { ResourceStrings.EncodingNameTable.GetString(4590) }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] fields = line.Split(new string[] { ResourceStrings.Strings.GetString(4590) }, StringSplitOptions.RemoveEmptyEntries);
                     // Only the first line whose first field matches the product name, ignoring
                     // case, is appended. With no match, only the name and version are returned.
                     if (fields[0].ToLower() == sProductName.ToLower())
                     {
-                        sPar = sPar + ResourceStrings.EncodingNameTable.GetString(6912) + line;
+                        sPar = sPar + ResourceStrings.Strings.GetString(6912) + line;
                         break;
                     }
                 }
@@ -114,8 +114,8 @@ namespace SELDABEX
             {
                 // A segment missing from the shorter version takes this default text, so "1.2" can
                 // still be compared against "1.2.1".
-                string Nverison = ResourceStrings.EncodingNameTable.GetString(4638);
-                string Overison = ResourceStrings.EncodingNameTable.GetString(4638);
+                string Nverison = ResourceStrings.Strings.GetString(4638);
+                string Overison = ResourceStrings.Strings.GetString(4638);
                 if (i < ay_N.Length)
                     Nverison = ay_N[i];
                 if (i < ay_O.Length)
@@ -330,21 +330,21 @@ namespace SELDABEX
             string path = "";
             // The separator style of start decides which form the whole result is normalised to.
             // ed is converted to match before joining.
-            if (start.Contains(ResourceStrings.EncodingNameTable.GetString(7016)))
+            if (start.Contains(ResourceStrings.Strings.GetString(7016)))
             {
-                if (ed.Contains(ResourceStrings.EncodingNameTable.GetString(7024)))
-                    ed = ed.Replace(ResourceStrings.EncodingNameTable.GetString(7024), "\\");
+                if (ed.Contains(ResourceStrings.Strings.GetString(7024)))
+                    ed = ed.Replace(ResourceStrings.Strings.GetString(7024), "\\");
                 path = (start + "\\" + ed)
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(7030), "\\")
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(1712), "\\");
+                    .Replace(ResourceStrings.Strings.GetString(7030), "\\")
+                    .Replace(ResourceStrings.Strings.GetString(1712), "\\");
             }
             else
             {
                 if (ed.Contains("\\"))
-                    ed = ed.Replace("\\", ResourceStrings.EncodingNameTable.GetString(7040));
-                path = (start + ResourceStrings.EncodingNameTable.GetString(7024) + ed)
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(7048), ResourceStrings.EncodingNameTable.GetString(7024))
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(7040), ResourceStrings.EncodingNameTable.GetString(7024));
+                    ed = ed.Replace("\\", ResourceStrings.Strings.GetString(7040));
+                path = (start + ResourceStrings.Strings.GetString(7024) + ed)
+                    .Replace(ResourceStrings.Strings.GetString(7048), ResourceStrings.Strings.GetString(7024))
+                    .Replace(ResourceStrings.Strings.GetString(7040), ResourceStrings.Strings.GetString(7024));
             }
             return path;
         }
@@ -374,11 +374,11 @@ namespace SELDABEX
             string sYesNo;
             if (bValue == true)
             {
-                sYesNo = ResourceStrings.EncodingNameTable.GetString(7058);
+                sYesNo = ResourceStrings.Strings.GetString(7058);
             }
             else
             {
-                sYesNo = ResourceStrings.EncodingNameTable.GetString(7064);
+                sYesNo = ResourceStrings.Strings.GetString(7064);
             }
             return sYesNo;
         }

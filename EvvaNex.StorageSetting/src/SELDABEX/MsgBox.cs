@@ -64,14 +64,14 @@ namespace SELDABEX
             if (IsSaveButtom)
             {
                 btnYes.Text = "是(&Y)";
-                btnNo.Text = ResourceStrings.EncodingNameTable.GetString(7064);
+                btnNo.Text = ResourceStrings.Strings.GetString(7064);
                 result = DialogResult.No;
             }
 
             var isOKButton = btnS == MessageBoxButtons.OK;
             if (isOKButton)
             {
-                btnNo.Text = ResourceStrings.EncodingNameTable.GetString(636);
+                btnNo.Text = ResourceStrings.Strings.GetString(636);
                 btnYes.Visible = false;
                 result = DialogResult.OK;
             }
@@ -80,7 +80,7 @@ namespace SELDABEX
             if (isOkCancel)
             {
                 btnYes.Text = "确定(&O)";
-                btnNo.Text = ResourceStrings.EncodingNameTable.GetString(672);
+                btnNo.Text = ResourceStrings.Strings.GetString(672);
                 result = DialogResult.Cancel;
             }
 
@@ -97,8 +97,8 @@ namespace SELDABEX
             bool showfile = FileCopy;
             if (showfile)
             {
-                btnNo.Text = ResourceStrings.EncodingNameTable.GetString(672);
-                btnYes.Text = ResourceStrings.EncodingNameTable.GetString(8310);
+                btnNo.Text = ResourceStrings.Strings.GetString(672);
+                btnYes.Text = ResourceStrings.Strings.GetString(8310);
                 btnClose.Text = "关闭(&C)";
                 btnYes.Visible = true;
                 btnNo.Visible = true;

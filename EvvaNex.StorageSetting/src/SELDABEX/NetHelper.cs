@@ -1024,7 +1024,7 @@ namespace SELDABEX
 
 		private static string GetResource(int index)
 		{
-			return ResourceStrings.EncodingNameTable.GetString(index);
+			return ResourceStrings.Strings.GetString(index);
 		}
 	}
 }

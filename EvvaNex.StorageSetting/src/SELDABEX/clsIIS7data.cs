@@ -509,7 +509,7 @@ namespace SELDABEX
         /// </summary>
         private static string GetString(int id)
         {
-            return ResourceStrings.EncodingNameTable.GetString(id);
+            return ResourceStrings.Strings.GetString(id);
         }
 
     }

@@ -58,7 +58,7 @@ namespace EvvaNex.StorageSetting
 
         private static string GetResourceString(int id)
         {
-            return ResourceStrings.EncodingNameTable.GetString(id);
+            return ResourceStrings.Strings.GetString(id);
         }
 
         #region 窗口特效

@@ -23,17 +23,17 @@ namespace EvvaNex.StorageSetting
 
         protected override string titleText
         {
-            get { return ResourceStrings.EncodingNameTable.GetString(1758); }
+            get { return ResourceStrings.Strings.GetString(1758); }
         }
         protected override string runName
         {
-            get { return ResourceStrings.EncodingNameTable.GetString(2068); }
+            get { return ResourceStrings.Strings.GetString(2068); }
         }
         protected override string serviceName
         {
             get
             {
-                return ResourceStrings.EncodingNameTable.GetString(1776);
+                return ResourceStrings.Strings.GetString(1776);
             }
         }
         /// <summary>
@@ -44,7 +44,7 @@ namespace EvvaNex.StorageSetting
         {
             get
             {
-                return ResourceStrings.EncodingNameTable.GetString(1776);
+                return ResourceStrings.Strings.GetString(1776);
             }
         }
         protected override ImageList transferIcons
@@ -73,7 +73,7 @@ namespace EvvaNex.StorageSetting
             {
                 SELDABEX.NetHelper.TestZKWZ();
                 // 检查应用程序的版本。
-                SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, ResourceStrings.EncodingNameTable.GetString(14280), ResourceStrings.EncodingNameTable.GetString(14280));
+                SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, ResourceStrings.Strings.GetString(14280), ResourceStrings.Strings.GetString(14280));
             })).Start();
         }
 
@@ -91,14 +91,14 @@ namespace EvvaNex.StorageSetting
             string text = "";
             // The file list is one semicolon-separated string; each entry is a path relative to
             // SetUpFullDir.
-            string[] array = ResourceStrings.EncodingNameTable.GetString(1916).Split(new char[] { ';' });
+            string[] array = ResourceStrings.Strings.GetString(1916).Split(new char[] { ';' });
             foreach (string text2 in array)
             {
                 bool flag = _Force;
-                text = SetUpFullDir + ResourceStrings.EncodingNameTable.GetString(1720) + text2;
+                text = SetUpFullDir + ResourceStrings.Strings.GetString(1720) + text2;
                 // Normalizes path separators after joining.
-                text = text.Replace(ResourceStrings.EncodingNameTable.GetString(1712), ResourceStrings.EncodingNameTable.GetString(1720));
-                byte[] resource = SELDABEX.AppGlobals.GetResource(text2, ResourceStrings.EncodingNameTable.GetString(2236));
+                text = text.Replace(ResourceStrings.Strings.GetString(1712), ResourceStrings.Strings.GetString(1720));
+                byte[] resource = SELDABEX.AppGlobals.GetResource(text2, ResourceStrings.Strings.GetString(2236));
                 bool flag2 = File.Exists(text);
                 if (!flag2)
                 {
@@ -119,7 +119,7 @@ namespace EvvaNex.StorageSetting
                         if (flag3)
                         {
                             flag = true;
-                            SELDABEX.AppGlobals.AddLog(ResourceStrings.EncodingNameTable.GetString(2246) + a + ResourceStrings.EncodingNameTable.GetString(2270) + text3, true);
+                            SELDABEX.AppGlobals.AddLog(ResourceStrings.Strings.GetString(2246) + a + ResourceStrings.Strings.GetString(2270) + text3, true);
                         }
                     }
                     catch (Exception ex)
@@ -170,20 +170,20 @@ namespace EvvaNex.StorageSetting
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(ResourceStrings.EncodingNameTable.GetString(2280))));
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(ResourceStrings.Strings.GetString(2280))));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-            ((System.Windows.Forms.ImageList.ImageCollection)(this.imageList1.Images)).SetKeyName(0, ResourceStrings.EncodingNameTable.GetString(2336));
-            this.imageList1.Images.SetKeyName(1, ResourceStrings.EncodingNameTable.GetString(2362));
-            this.imageList1.Images.SetKeyName(2, ResourceStrings.EncodingNameTable.GetString(2400));
-            this.imageList1.Images.SetKeyName(3, ResourceStrings.EncodingNameTable.GetString(2428));
-            this.imageList1.Images.SetKeyName(4, ResourceStrings.EncodingNameTable.GetString(2456));
-            this.imageList1.Images.SetKeyName(5, ResourceStrings.EncodingNameTable.GetString(2484));
+            ((System.Windows.Forms.ImageList.ImageCollection)(this.imageList1.Images)).SetKeyName(0, ResourceStrings.Strings.GetString(2336));
+            this.imageList1.Images.SetKeyName(1, ResourceStrings.Strings.GetString(2362));
+            this.imageList1.Images.SetKeyName(2, ResourceStrings.Strings.GetString(2400));
+            this.imageList1.Images.SetKeyName(3, ResourceStrings.Strings.GetString(2428));
+            this.imageList1.Images.SetKeyName(4, ResourceStrings.Strings.GetString(2456));
+            this.imageList1.Images.SetKeyName(5, ResourceStrings.Strings.GetString(2484));
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.ClientSize = new System.Drawing.Size(188, 61);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.EncodingNameTable.GetString(1206))));
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.Strings.GetString(1206))));
             this.Margin = new System.Windows.Forms.Padding(305, 64, 305, 64);
-            this.Name = ResourceStrings.EncodingNameTable.GetString(2512);
+            this.Name = ResourceStrings.Strings.GetString(2512);
             this.Text = "";
             this.ResumeLayout(false);
 
