@@ -40,7 +40,7 @@ namespace EvvaNex.StorageSetting
         /// Static copy of serviceName so the static file release can stop the service without a
         /// Tray instance.
         /// </summary>
-        public static string xserviceName
+        public static string StaticServiceName
         {
             get
             {
@@ -81,65 +81,62 @@ namespace EvvaNex.StorageSetting
         {
             // Bundled files are checked and rewritten before MainForm is created, so the form
             // starts against current files.
-            ReleasBaseFiles(Application.StartupPath, false);
+            ReleaseBaseFiles(Application.StartupPath, false);
             return new MainForm();
         }
 
         // 释放资料
-        public static void ReleasBaseFiles(string SetUpFullDir,bool _Force=false)
+        public static void ReleaseBaseFiles(string SetUpFullDir,bool force=false)
         {
-            string text = "";
+            string filePath = "";
             // The file list is one semicolon-separated string; each entry is a path relative to
             // SetUpFullDir.
-            string[] array = ResourceStrings.Strings.GetString(1916).Split(new char[] { ';' });
-            foreach (string text2 in array)
+            string[] fileNames = ResourceStrings.Strings.GetString(1916).Split(new char[] { ';' });
+            foreach (string fileName in fileNames)
             {
-                bool flag = _Force;
-                text = SetUpFullDir + ResourceStrings.Strings.GetString(1720) + text2;
+                bool mustWrite = force;
+                filePath = SetUpFullDir + ResourceStrings.Strings.GetString(1720) + fileName;
                 // Normalizes path separators after joining.
-                text = text.Replace(ResourceStrings.Strings.GetString(1712), ResourceStrings.Strings.GetString(1720));
-                byte[] resource = SELDABEX.AppGlobals.GetResource(text2, ResourceStrings.Strings.GetString(2236));
-                bool flag2 = File.Exists(text);
-                if (!flag2)
+                filePath = filePath.Replace(ResourceStrings.Strings.GetString(1712), ResourceStrings.Strings.GetString(1720));
+                byte[] resource = SELDABEX.AppGlobals.GetResource(fileName, ResourceStrings.Strings.GetString(2236));
+                if (!File.Exists(filePath))
                 {
-                    // Setting _Force also forces every later file in the list to be rewritten, not
+                    // Setting force also forces every later file in the list to be rewritten, not
                     // just this missing one.
-                    _Force = true;
-                    flag = true;
+                    force = true;
+                    mustWrite = true;
                 }
                 else
                 {
                     try
                     {
-                        string a = SELDABEX.AppGlobals.MD5(resource);
-                        string text3 = SELDABEX.AppGlobals.MD5(SELDABEX.AppGlobals.GetFileByte(text));
+                        string resourceMd5 = SELDABEX.AppGlobals.MD5(resource);
+                        string fileMd5 = SELDABEX.AppGlobals.MD5(SELDABEX.AppGlobals.GetFileByte(filePath));
                         // A file is rewritten only when its MD5 differs from the embedded
                         // resource's MD5.
-                        bool flag3 = a != text3;
-                        if (flag3)
+                        if (resourceMd5 != fileMd5)
                         {
-                            flag = true;
-                            SELDABEX.AppGlobals.AddLog(ResourceStrings.Strings.GetString(2246) + a + ResourceStrings.Strings.GetString(2270) + text3, true);
+                            mustWrite = true;
+                            SELDABEX.AppGlobals.AddLog(ResourceStrings.Strings.GetString(2246) + resourceMd5 + ResourceStrings.Strings.GetString(2270) + fileMd5, true);
                         }
                     }
                     catch (Exception ex)
                     {
                         // A read or hash failure is treated as a changed file.
                         SELDABEX.AppGlobals.AddLog(ex.Message, false);
-                        flag = true;
+                        mustWrite = true;
                     }
                 }
-                bool flag4 = !flag;
-                if (!flag4)
+                if (mustWrite)
                 {
                     // The service is stopped before each write so the target file is not held open
                     // by it.
-                    EvvaNex.Common.ServiceHelper.Instance.Stop(Tray.xserviceName);
+                    EvvaNex.Common.ServiceHelper.Instance.Stop(Tray.StaticServiceName);
                     try
                     {
-                        SELDABEX.AppGlobals.SaveFile(text, resource);
+                        SELDABEX.AppGlobals.SaveFile(filePath, resource);
                     }
-                    catch (Exception ex2)
+                    catch (Exception)
                     {
                     }
                 }
