@@ -45,8 +45,7 @@ namespace SELDABEX
                 startInfo.CreateNoWindow = creatNoWindow;
 
 
-                bool sss = workDirectory != null && "" != workDirectory;
-                if (sss)
+                if (workDirectory != null && "" != workDirectory)
                 {
                     startInfo.WorkingDirectory = workDirectory;
                 }
@@ -85,9 +84,9 @@ namespace SELDABEX
    * @param nr
    * @return
    */
-        public static void d(string nr)
+        public static void DoCmdNoOutput(string nr)
         {
-            string e;
+            string output;
             try
             {
                 Process process = new Process();
@@ -103,7 +102,7 @@ namespace SELDABEX
                 process.StandardInput.AutoFlush = true;
                 // Reads all output before WaitForExit (and errors as they come) so a full output
                 // pipe cannot block the child while we wait on it.
-                e = (string)process.StandardOutput.ReadToEnd();
+                output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 process.Close();
             }
@@ -211,8 +210,7 @@ namespace SELDABEX
 
                     Process p = proc[i];
 
-                    bool s = p.Id == intCurrProcID;
-                        if (s)
+                        if (p.Id == intCurrProcID)
                         {
                             continue;
                         }

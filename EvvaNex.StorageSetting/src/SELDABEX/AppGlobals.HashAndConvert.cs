@@ -10,8 +10,8 @@ namespace SELDABEX
 	{
 		public static string GetStartMenuShortcutPath(string RootName, string ChildName)
 		{
-			string msg = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
-			string rootpath = msg + ResourceStrings.Strings.GetString(7754) + RootName;
+			string programsPath = Environment.GetFolderPath(Environment.SpecialFolder.Programs);
+			string rootpath = programsPath + ResourceStrings.Strings.GetString(7754) + RootName;
 			string childpath = rootpath + ResourceStrings.Strings.GetString(7680) + ChildName;
 			return childpath;
 		}
@@ -86,30 +86,28 @@ namespace SELDABEX
 
 		public static string ToHexString(this byte[] bytes)
 		{
-			bool flag = bytes == null;
 			string result;
-			if (flag)
+			if (bytes == null)
 			{
 				result = string.Empty;
 			}
 			else
 			{
-				bool flag2 = bytes.Length < 1;
-				if (flag2)
+				if (bytes.Length < 1)
 				{
 					result = string.Empty;
 				}
 				else
 				{
-					string sb = string.Empty;
+					string hex = string.Empty;
 					int i = 0;
 					while (i < bytes.Length)
 					{
 						byte b = bytes[i];
-						sb = sb + string.Format(ResourceStrings.Strings.GetString(7690), b);
+						hex = hex + string.Format(ResourceStrings.Strings.GetString(7690), b);
 						i++;
 					}
-					result = sb;
+					result = hex;
 				}
 			}
 			return result;
@@ -124,20 +122,17 @@ namespace SELDABEX
 			FileInfo f = new FileInfo(Sour);
 			// The total is only filled in when unset, so a caller can preset a combined length for
 			// several files.
-			bool b = pgbar.Size == 0L;
-			if (b)
+			if (pgbar.Size == 0L)
 			{
 				pgbar.Size = f.Length;
 			}
 			// The buffer size is in KB: 128 KB by default, 1024 KB above 10 MB, and 4086 KB above
 			// 1 GB.
 			int syncCacheSize = 128;
-			bool byteSyncRateStatus = f.Length > 10485760L;
-			if (byteSyncRateStatus)
+			if (f.Length > 10485760L)
 			{
 				syncCacheSize = 1024;
-				bool bb = f.Length > 1073741824L;
-				if (bb)
+				if (f.Length > 1073741824L)
 				{
 					syncCacheSize = 4086;
 				}
@@ -149,15 +144,14 @@ namespace SELDABEX
 				byte[] buf = new byte[syncCacheSize * 1024];
 				for (;;)
 				{
-					int r = fs.Read(buf, 0, buf.Length);
-					bool b2 = r == 0;
-					if (b2)
+					int read = fs.Read(buf, 0, buf.Length);
+					if (read == 0)
 					{
 						break;
 					}
-					fsw.Write(buf, 0, r);
+					fsw.Write(buf, 0, read);
 					fsw.Flush();
-					pgbar.AddDidSize((long)r);
+					pgbar.AddDidSize(read);
 				}
 			}
 			catch (Exception e)
@@ -168,14 +162,12 @@ namespace SELDABEX
 			}
 			finally
 			{
-				bool flag = fs != null;
-				if (flag)
+				if (fs != null)
 				{
 					fs.Close();
 					fs.Dispose();
 				}
-				bool flag2 = fsw != null;
-				if (flag2)
+				if (fsw != null)
 				{
 					fsw.Close();
 					fsw.Dispose();

@@ -17,12 +17,12 @@ namespace SELDABEX
     public static partial class AppGlobals
     {
      //功能：在文件Fn 中保存文本
-        public static void SaveFile(string Fn, string txt, System.Text.Encoding end = null, bool ShowErr = false)
+        public static void SaveFile(string Fn, string txt, System.Text.Encoding encoding = null, bool ShowErr = false)
         {
             try
             {
-                if (end == null)
-                    end = Encoding.UTF8;
+                if (encoding == null)
+                    encoding = Encoding.UTF8;
 
                 // GetDirectoryName returns null or empty for a root or bare name; then there is no
                 // folder to create, and a bare name is written in the current folder.
@@ -33,7 +33,7 @@ namespace SELDABEX
                 }
                 // Overwrites any existing file. UTF8Encoding from Encoding.UTF8 writes a byte
                 // order mark.
-                File.WriteAllText(Fn, txt, end);
+                File.WriteAllText(Fn, txt, encoding);
             }
             catch (Exception ex)
             {
@@ -70,16 +70,16 @@ namespace SELDABEX
         /// </summary>
         /// <param name="Fn"></param>
         /// <param name="txt"></param>
-        /// <param name="end"></param>
-        public static void AppendFile(string Fn, string txt, System.Text.Encoding end = null)
+        /// <param name="encoding"></param>
+        public static void AppendFile(string Fn, string txt, System.Text.Encoding encoding = null)
         {
             try
             {
-                if (end == null)
-                    end = Encoding.UTF8;
+                if (encoding == null)
+                    encoding = Encoding.UTF8;
                 // Unlike SaveFile, this does not create missing folders. A missing directory makes
                 // the append fail silently.
-                File.AppendAllText(Fn, txt, end);
+                File.AppendAllText(Fn, txt, encoding);
             }
             catch
             {
@@ -212,11 +212,9 @@ namespace SELDABEX
             // becomes 8pt. Each call divides again, so calling twice on one form shrinks fonts
             // twice.
             x = fm.CreateGraphics().DpiX / 96;
-            bool b = (x == 1);
-
             // At exactly 96 DPI nothing is changed. The float comparison only matches when DpiX is
             // exactly 96.
-            if(b==false)
+            if (x != 1)
             foreach (Control control in fm.Controls)
             {
                 // User controls are skipped entirely, including everything inside them.

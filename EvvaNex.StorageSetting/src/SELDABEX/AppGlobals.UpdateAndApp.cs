@@ -30,20 +30,20 @@ namespace SELDABEX
 
             // Only a strictly higher online version triggers an update. An empty online version
             // never does.
-            bool CN = AppGlobals.IsNewVersion(sWebVersion, AppGlobals.VerSion); //線上版本
-            if (CN)
+            bool isNew = AppGlobals.IsNewVersion(sWebVersion, AppGlobals.VerSion); //線上版本
+            if (isNew)
             {
                 sVerSion = "目前版本 " + sWebVersion + " 目前執行版本 " + AppGlobals.VerSion;
                 AddLog(sVerSion, true);
-                string strde = Application.ExecutablePath;
+                string exePath = Application.ExecutablePath;
                 // The updater is unpacked from the "lib" resources and decompressed, overwriting
                 // any copy left from a previous run.
-                bool As = ReleaseFile(UpdateExeSource, UpDateExe, "lib", true);
-                if (As)
+                bool released = ReleaseFile(UpdateExeSource, UpDateExe, "lib", true);
+                if (released)
                 {
                     // The running executable's path is passed to the updater, and this application
                     // exits so its files can be replaced.
-                    Process.Start(UpDateExe, strde);
+                    Process.Start(UpDateExe, exePath);
                     Application.Exit();
                 }
                 else
@@ -104,8 +104,8 @@ namespace SELDABEX
         /// </summary>
         public static bool IsNewVersion(string Nv, string Ov)
         {
-            bool CN = false;// 更新標誌
-            if (Nv == "") return CN;
+            bool isNew = false;// 更新標誌
+            if (Nv == "") return isNew;
 
             string[] ay_N = Nv.Split('.');
             string[] ay_O = Ov.Split('.');
@@ -127,7 +127,7 @@ namespace SELDABEX
                 {
                     if (Convert.ToInt32(Nverison) > Convert.ToInt32(Overison))
                     {
-                        CN = true;
+                        isNew = true;
                         break;
                     }
                     if (Convert.ToInt32(Nverison) < int.Parse(Overison))
@@ -139,7 +139,7 @@ namespace SELDABEX
                 }
             }
 
-            return CN;
+            return isNew;
         }
 
         
@@ -220,7 +220,7 @@ namespace SELDABEX
             // the form's client area to screen coordinates. The control must sit inside a Form.
             while (true)
             {
-                c = (Control)c.Parent;
+                c = c.Parent;
                 if (c is Form)
                 {
                     p = c.PointToScreen(p);

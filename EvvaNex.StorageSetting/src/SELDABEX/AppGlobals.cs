@@ -183,8 +183,7 @@ namespace SELDABEX
             // This is the same name GetRunLogFullName builds. A missing day returns a readable
             // message instead of null or empty text.
             string fn = LogRoot + @"\" + tm.ToString("yyyy-MM-dd") + ".txt";
-            bool fe = File.Exists(fn);
-            if (fe)
+            if (File.Exists(fn))
             {
                 ret = GetFile(fn);
             }
@@ -219,9 +218,7 @@ namespace SELDABEX
                 tmpS = tmpS.Replace(@"\\", @"\");
                 // The folder is created on every read if it is missing, so callers can append to
                 // files under LogRoot without checking first.
-                bool de = !Directory.Exists(tmpS);
-
-                if (de)
+                if (!Directory.Exists(tmpS))
                 {
                     Directory.CreateDirectory(tmpS);
                 }
@@ -293,14 +290,12 @@ namespace SELDABEX
             Image ret = null;
             try
             {
-                string s = SourceName;
                 Assembly thisExe;
                 thisExe = System.Reflection.Assembly.GetExecutingAssembly();
                 // SourceName must be the full manifest name, including the namespace and folder
                 // prefix.
-                System.IO.Stream file = thisExe.GetManifestResourceStream(s);//此处要绝对路径
-                bool bo = file != null;
-                if (bo)
+                System.IO.Stream file = thisExe.GetManifestResourceStream(SourceName);//此处要绝对路径
+                if (file != null)
                 {
                     // GDI+ requires the source stream to stay open for as long as the Image is
                     // used.
@@ -322,13 +317,11 @@ namespace SELDABEX
             byte[] ret = null;
             try
             {
-                string s = SourceName;
                 // The result is null when the name is not found or reading fails.
-                Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(s);
+                Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(SourceName);
                 try
                 {
-                    bool bo = stream != null;
-                    if (bo)
+                    if (stream != null)
                     {
                         // The buffer is sized from the stream length, so it holds the whole
                         // resource.
@@ -341,7 +334,7 @@ namespace SELDABEX
                 {
                     if (stream != null)
                     {
-                        ((IDisposable)stream).Dispose();
+                        stream.Dispose();
                     }
                 }
             }
@@ -364,8 +357,7 @@ namespace SELDABEX
                 // ParentDirtory gives "SELDABEX.a.dll".
                 string sourceName = NameSpace + "." + SourceName;
                 Stream stream;
-                bool ParentDir = ParentDirtory != "";
-                if (ParentDir)
+                if (ParentDirtory != "")
                 {
                     sourceName = NameSpace + "." + ParentDirtory + "." + SourceName;
                 }
@@ -376,10 +368,9 @@ namespace SELDABEX
                 stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(sourceName);
                 try
                 {
-                    bool bo = stream != null;
                     // A missing resource yields a null stream; the method then returns null
                     // instead of throwing. Any exception also results in null.
-                    if (bo)
+                    if (stream != null)
                     { //防止属性->资源里面没有这个资源，加载异常
                         byte[] bR = new byte[stream.Length];
                         stream.Read(bR, 0, bR.Length);
@@ -390,7 +381,7 @@ namespace SELDABEX
                 {
                     if (stream != null)
                     {
-                        ((IDisposable)stream).Dispose();
+                        stream.Dispose();
                     }
                 }
             }
