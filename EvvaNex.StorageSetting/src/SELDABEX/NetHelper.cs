@@ -111,12 +111,12 @@ namespace SELDABEX
 				Url = Urls[i];
 				// An entry with no separator gives a single part and is skipped. Any text after a
 				// second separator is ignored.
-				string[] ml = Url.Split(KeyValueSeparator.ToCharArray());
-				if(ml.Length>=2)
+				string[] parts = Url.Split(KeyValueSeparator.ToCharArray());
+				if(parts.Length>=2)
 				{
 					// When a key appears twice, the first value wins, so calling LoadUrl again
 					// never overwrites entries.
-					if (!dicUrl.ContainsKey(ml[0])) dicUrl.Add(ml[0], ml[1]);
+					if (!dicUrl.ContainsKey(parts[0])) dicUrl.Add(parts[0], parts[1]);
 				}
 			}
 		}
@@ -127,7 +127,7 @@ namespace SELDABEX
 		/// <summary>
 		/// 测试网址源
 		/// </summary>
-		public static void TestZKWZ()
+		public static void FindBestHost()
         {
 			// The flag keeps a second call from starting a test while one is in progress. A call
 			// made during a test returns at once.
@@ -283,13 +283,13 @@ namespace SELDABEX
 			// already matched it.
 			if (ret)
 			{
-				string[] ml = ip.Split('.');
-				if (ml.Length != 4 && ml.Length != 6)
+				string[] parts = ip.Split('.');
+				if (parts.Length != 4 && parts.Length != 6)
 				{
 					return false;
 				}
 				//下面检查ip的每个段是否合法
-				if ((int.Parse(ml[0]) < 256) && ((int.Parse(ml[1]) < 256) & (int.Parse(ml[2]) < 256) & (int.Parse(ml[3]) < 256)))
+				if ((int.Parse(parts[0]) < 256) && ((int.Parse(parts[1]) < 256) & (int.Parse(parts[2]) < 256) & (int.Parse(parts[3]) < 256)))
 				{
 
 					return true;
@@ -738,8 +738,7 @@ namespace SELDABEX
 			Stream stream = HttpGetStream(baseUri, true);
 			Image img;
 
-            bool ret = stream == null;
-            if (ret)
+            if (stream == null)
                 return null;
             else
             {
@@ -761,11 +760,9 @@ namespace SELDABEX
 			HttpWebResponse myHttpWebResponse = null;
 			StreamReader _stream = null;
 			HttpWebRequest myHttpWebRequest = null;
-			string Message;
 			try
 			{
-				bool flag = baseUri.StartsWith(GetResource(10192), StringComparison.OrdinalIgnoreCase);
-				if (flag)
+				if (baseUri.StartsWith(GetResource(10192), StringComparison.OrdinalIgnoreCase))
 				{
 					ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 					myHttpWebRequest = WebRequest.Create(baseUri) as HttpWebRequest;
@@ -789,9 +786,8 @@ namespace SELDABEX
 						SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 					ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(ValidateServerCertificate);
 				}
-				catch (Exception ex)
+				catch (Exception)
 				{
-					Message = ex.Message;
 				}
 				try
 				{
@@ -879,25 +875,25 @@ namespace SELDABEX
 		/// </summary>
 		public static string GetWebAppVersion(string AppName,ref string UpUrl)
         {
-			string[] list = null;
-			string act = "",BKline="";
+			string[] lines = null;
+			string line = "",reply="";
 			int i;
-			BKline = HttpGetText(UpdateUriAddress);
-			list = BKline.Split(GetResource(5422).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+			reply = HttpGetText(UpdateUriAddress);
+			lines = reply.Split(GetResource(5422).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 			// A reply with fewer than two lines, including any error text, gives "".
-			if (list.Length < 2) return "";
-			for (i = 0; i < list.Length; i++)
+			if (lines.Length < 2) return "";
+			for (i = 0; i < lines.Length; i++)
             {
-				act = list[i].Trim();
-				if (act.StartsWith(AppName + GetResource(4590)))
+				line = lines[i].Trim();
+				if (line.StartsWith(AppName + GetResource(4590)))
 				{
-					string[] ini = act.Split(GetResource(4590).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-					if (ini.Length > 2)
+					string[] fields = line.Split(GetResource(4590).ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+					if (fields.Length > 2)
 					{
 						// The address is written back only when the caller passed a non-null
 						// reference. Passing null asks for the version alone.
-						if (UpUrl != null) UpUrl = ini[2];
-						return ini[1];
+						if (UpUrl != null) UpUrl = fields[2];
+						return fields[1];
 					}
 				}
             }
@@ -927,7 +923,7 @@ namespace SELDABEX
 			}
 		}
 
-		public static void Navcatige(string Url)
+		public static void Navigate(string Url)
         {
 			System.Diagnostics.Process.Start(Url);
         }

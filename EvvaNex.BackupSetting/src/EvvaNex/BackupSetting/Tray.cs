@@ -81,7 +81,7 @@ namespace EvvaNex.BackupSetting
 			// up building the main form.
 			Thread thread = new Thread(() =>
 			{
-				SELDABEX.NetHelper.TestZKWZ();
+				SELDABEX.NetHelper.FindBestHost();
 				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, (string)GetResourceString(16134), (string)GetResourceString(16134));
 			});
 			thread.Start();

@@ -71,7 +71,7 @@ namespace EvvaNex.StorageSetting
             // held up by network calls.
             new Thread(new ThreadStart(delegate
             {
-                SELDABEX.NetHelper.TestZKWZ();
+                SELDABEX.NetHelper.FindBestHost();
                 // 检查应用程序的版本。
                 SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, ResourceStrings.Strings.GetString(14280), ResourceStrings.Strings.GetString(14280));
             })).Start();
