@@ -170,7 +170,7 @@ namespace SELDABEX
         public FWin()
         {
             InitializeComponent();
-            this.Load += new EventHandler(Form1_Load);
+            this.Load += new EventHandler(FWin_Load);
             this.FontChanged += new EventHandler(FWin_FontChanged);
             this.FormClosing += new FormClosingEventHandler(FWin_FormClosing);
         }
@@ -203,26 +203,25 @@ namespace SELDABEX
         {
             // Only controls with no children are collected. Containers are recursed into but never
             // added themselves.
-            List<Control> a = new List<Control>();
+            List<Control> controls = new List<Control>();
             foreach (Control ct in T.Controls)
             {
                 if (ct.Controls.Count > 0)
-                    a.AddRange(GetAllCotrol(ct));
+                    controls.AddRange(GetAllCotrol(ct));
                 else
-                    a.Add(ct);
+                    controls.Add(ct);
             }
-            return a;
+            return controls;
         }
         /// <summary>
         /// 等比缩放
         /// </summary>
         protected void ResetFont(Form fm)
         {
-            // The scale factor is the screen DPI over 96. At 144 DPI ntnX is 1.5, so a 9pt font is
+            // The scale factor is the screen DPI over 96. At 144 DPI scale is 1.5, so a 9pt font is
             // set to 6pt. At 96 DPI the factor is exactly 1 and nothing is touched.
-            float ntnX = fm.CreateGraphics().DpiX / 96;
-            bool lb = ntnX == 1f;
-            if (lb)
+            float scale = fm.CreateGraphics().DpiX / 96;
+            if (scale == 1f)
             {
                 return;
             }
@@ -242,7 +241,7 @@ namespace SELDABEX
                     {
                         if (ctl2 is Label || ctl2 is ComboBox || ctl2 is TextBox || ctl2 is GroupBox)
                         {
-                            ctl2.Font = new Font(ctl2.Font.FontFamily, ctl2.Font.Size / ntnX);
+                            ctl2.Font = new Font(ctl2.Font.FontFamily, ctl2.Font.Size / scale);
                         }
                     }
                 }
@@ -252,7 +251,7 @@ namespace SELDABEX
                 if (ctl is Label || ctl is ComboBox || ctl is TextBox || ctl is GroupBox)
                 {
 
-                    ctl.Font = new Font(ctl.Font.FontFamily, ctl.Font.Size / ntnX);
+                    ctl.Font = new Font(ctl.Font.FontFamily, ctl.Font.Size / scale);
 
 
                 }
@@ -260,7 +259,7 @@ namespace SELDABEX
 
         }
 
-        void Form1_Load(object sender, EventArgs e)
+        void FWin_Load(object sender, EventArgs e)
         {
             // The buttons and border lines are raised above controls that derived forms add, so
             // they stay drawn on top.
@@ -358,8 +357,7 @@ namespace SELDABEX
            
             // The button restores from maximised; from any other state it maximises after a layout
             // pass.
-            bool box = this.WindowState == FormWindowState.Maximized;
-            if (box)
+            if (this.WindowState == FormWindowState.Maximized)
             {
                 this.WindowState = FormWindowState.Normal;
             }
@@ -380,9 +378,7 @@ namespace SELDABEX
         private void PicClose_Click(object sender, EventArgs e)
         {
             // ShowInTaskbar is only ever written as false here, and only when it is already false.
-            bool box = !this.ShowInTaskbar;
-
-            if (box)
+            if (!this.ShowInTaskbar)
             {
                 this.ShowInTaskbar = false;
             }
@@ -489,8 +485,7 @@ namespace SELDABEX
         {
             // A double click counts only when the maximise button is shown. Without it, a second
             // click on the title falls through to a drag instead of toggling the window size.
-            bool ShowMaxButton = e.Clicks > 1 && this.ShowMax;
-            if (ShowMaxButton)
+            if (e.Clicks > 1 && this.ShowMax)
             {
                 ToggleMaximize();
             }
@@ -513,8 +508,7 @@ namespace SELDABEX
         {
 
             // Only the Normal state maximises. Maximised and Minimised both go back to Normal.
-            bool lb = this.WindowState == FormWindowState.Normal;
-            if (lb)
+            if (this.WindowState == FormWindowState.Normal)
             {
                 this.WindowState = FormWindowState.Maximized;
             }
@@ -541,8 +535,7 @@ namespace SELDABEX
         {
             // Unlike the title bar, the logo toggles maximise on any double click, whether or not
             // ShowMax is set.
-            bool lbb = e.Clicks > 1;
-            if (lbb)
+            if (e.Clicks > 1)
             {
                 ToggleMaximize();
             }
@@ -563,8 +556,7 @@ namespace SELDABEX
 
         protected override void Dispose(bool disposing)
         {
-            bool lb = (disposing && (components != null));
-            if (lb)
+            if (disposing && (components != null))
             {
                 components.Dispose();
             }

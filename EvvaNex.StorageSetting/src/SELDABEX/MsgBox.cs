@@ -60,24 +60,21 @@ namespace SELDABEX
             lblTitle.Text = title;
             this.rtbInfo.Text = Info;
             buttons = btnS;
-            var IsSaveButtom = btnS == MessageBoxButtons.YesNo;
-            if (IsSaveButtom)
+            if (btnS == MessageBoxButtons.YesNo)
             {
                 btnYes.Text = "是(&Y)";
                 btnNo.Text = ResourceStrings.Strings.GetString(7064);
                 result = DialogResult.No;
             }
 
-            var isOKButton = btnS == MessageBoxButtons.OK;
-            if (isOKButton)
+            if (btnS == MessageBoxButtons.OK)
             {
                 btnNo.Text = ResourceStrings.Strings.GetString(636);
                 btnYes.Visible = false;
                 result = DialogResult.OK;
             }
 
-            var isOkCancel = btnS == MessageBoxButtons.OKCancel;
-            if (isOkCancel)
+            if (btnS == MessageBoxButtons.OKCancel)
             {
                 btnYes.Text = "确定(&O)";
                 btnNo.Text = ResourceStrings.Strings.GetString(672);
@@ -94,8 +91,7 @@ namespace SELDABEX
             // File-copy mode comes after the button-set branches and overrides their labels.
             // ShowFile passes OK, so Yes returns OK, No returns Cancel, Close returns Ignore and
             // Overwrite All returns Retry.
-            bool showfile = FileCopy;
-            if (showfile)
+            if (FileCopy)
             {
                 btnNo.Text = ResourceStrings.Strings.GetString(672);
                 btnYes.Text = ResourceStrings.Strings.GetString(8310);
@@ -289,7 +285,7 @@ namespace SELDABEX
             this.PerformLayout();
         }
 
-        private void MsgBox_Load(object d, EventArgs e)
+        private void MsgBox_Load(object sender, EventArgs e)
         {
             base.ResetFont();
             this.BringToFront();
@@ -302,7 +298,7 @@ namespace SELDABEX
             }
         }
 
-        private void btnYes_Click(object d, EventArgs e)
+        private void btnYes_Click(object sender, EventArgs e)
         {
             result = DialogResult.Yes;
             // Yes maps to the caller's button set: OK and OKCancel give OK, YesNo gives Yes.
@@ -319,8 +315,7 @@ namespace SELDABEX
                 this.Close();
                 return;
             }
-            var isOK = buttons == MessageBoxButtons.YesNo;
-            if (isOK)
+            if (buttons == MessageBoxButtons.YesNo)
             {
                 result = DialogResult.Yes;
                 this.Close();
@@ -330,7 +325,7 @@ namespace SELDABEX
             this.Close();
         }
 
-        private void btnOverwrite_Click(object d, EventArgs e)
+        private void btnOverwrite_Click(object sender, EventArgs e)
         {
             // Each Close fires MsgBox_FormClosing, which removes that box from openBoxes. Walking
             // from the last index down keeps the remaining indices valid while the list shrinks.
@@ -355,7 +350,7 @@ namespace SELDABEX
             }
         }
 
-        private void btnNo_Click(object d, EventArgs e)
+        private void btnNo_Click(object sender, EventArgs e)
         {
             result = DialogResult.Cancel;
             // No maps to Cancel except with YesNo, which gives No.
@@ -382,19 +377,19 @@ namespace SELDABEX
             this.Close();
         }
 
-        private void btnClose_Click(object d, EventArgs e)
+        private void btnClose_Click(object sender, EventArgs e)
         {
             result = DialogResult.Ignore;
             this.Close();
         }
 
-        private void btnOverwriteAll_Click(object d, EventArgs e)
+        private void btnOverwriteAll_Click(object sender, EventArgs e)
         {
             result = DialogResult.Retry;
             this.Close();
         }
 
-        private void MsgBox_FormClosing(object d, FormClosingEventArgs e)
+        private void MsgBox_FormClosing(object sender, FormClosingEventArgs e)
         {
             try
             {
@@ -420,29 +415,26 @@ namespace SELDABEX
 
         public static DialogResult ShowOk(string Title, string Info, Form FmParent = null,int displaySecond=0)
         {
-            string title = Title;
-            string info = Info;
-            var f=FmParent;
             // When called off the owner's UI thread, the dialog is built and shown on that thread.
             // The result is passed out through the captured local.
-            if (f != null && f.InvokeRequired)
+            if (FmParent != null && FmParent.InvokeRequired)
             {
                 DialogResult invokeResult = DialogResult.OK;
-                f.Invoke(new MethodInvoker(delegate
+                FmParent.Invoke(new MethodInvoker(delegate
                 {
-                    using MsgBox box = new MsgBox(title, info, MessageBoxButtons.OK);
+                    using MsgBox box = new MsgBox(Title, Info, MessageBoxButtons.OK);
                     box.TopMost = true;
                     box.DisplayTime = displaySecond;
                     openBoxes.Add(box);
-                    invokeResult = box.ShowDialog(f);
+                    invokeResult = box.ShowDialog(FmParent);
                 }));
                 return invokeResult;
             }
-            using MsgBox ok = new MsgBox(title, info, MessageBoxButtons.OK);
+            using MsgBox ok = new MsgBox(Title, Info, MessageBoxButtons.OK);
             ok.TopMost = true;
             ok.DisplayTime = displaySecond;
             openBoxes.Add(ok);
-            DialogResult result = ok.ShowDialog(f);
+            DialogResult result = ok.ShowDialog(FmParent);
             return result;
         }
 
@@ -464,7 +456,7 @@ namespace SELDABEX
             return Result;
         }
 
-        private void fadeTimer_Tick(object d, EventArgs e)
+        private void fadeTimer_Tick(object sender, EventArgs e)
         {
             Opacity -= opacityStep;
             // The box closes once opacity falls below minOpacity rather than fading fully out.
@@ -483,13 +475,12 @@ namespace SELDABEX
             fadeTimer.Enabled = true;
         }
 
-        private void MsgBox_ResizeEnd(object d, EventArgs e)
+        private void MsgBox_ResizeEnd(object sender, EventArgs e)
         {
             // Minimizing this box also minimizes its parent form.
             if (ParentForm != null)
             {
-                var IsMin = this.WindowState == FormWindowState.Minimized;
-                if (IsMin)
+                if (this.WindowState == FormWindowState.Minimized)
                 {
                     ParentForm.WindowState = this.WindowState;
                 }
