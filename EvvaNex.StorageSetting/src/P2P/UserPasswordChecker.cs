@@ -6,7 +6,7 @@ namespace P2P
     public class UserPasswordChecker
     {
         [DllImport("netapi32.dll", EntryPoint = "NetUserGetInfo")]
-        static extern int NetUserGetInfo([MarshalAs(UnmanagedType.LPWStr)] string serverName, [MarshalAs(UnmanagedType.LPWStr)] string p1, int level, out IntPtr bufPtr);
+        static extern int NetUserGetInfo([MarshalAs(UnmanagedType.LPWStr)] string serverName, [MarshalAs(UnmanagedType.LPWStr)] string userName, int level, out IntPtr bufPtr);
 
 
         public static bool IsCurrentUserPasswordSet()

@@ -134,14 +134,14 @@ namespace EvvaNex.StorageSetting
         private void _updateClientVersion() {
             try
             {
-                string verHtml = "";
-                string downUrl = NetHelper.GetWebAppVersion(SELDABEX.AppGlobals.AppName, ref verHtml);
+                string downloadUrl = "";
+                string webVersion = NetHelper.GetWebAppVersion(SELDABEX.AppGlobals.AppName, ref downloadUrl);
                 string updateFile = (System.Windows.Forms.Application.StartupPath + GetResourceString(1684)).Replace(GetResourceString(1712), GetResourceString(1720));
-                bool isNew = SELDABEX.AppGlobals.IsNewVersion(downUrl, SELDABEX.AppGlobals.VerSion);
+                bool isNew = SELDABEX.AppGlobals.IsNewVersion(webVersion, SELDABEX.AppGlobals.VerSion);
 
                 if (isNew)
                 {
-                    string promptText = GetResourceString(1726) + SELDABEX.AppGlobals.VerSion + GetResourceString(1738) + downUrl + GetResourceString(1752);
+                    string promptText = GetResourceString(1726) + SELDABEX.AppGlobals.VerSion + GetResourceString(1738) + webVersion + GetResourceString(1752);
 
                     // BeginInvoke does not block this worker thread while the Yes/No dialog is
                     // open.
@@ -180,14 +180,14 @@ namespace EvvaNex.StorageSetting
 
         private async Task refreshTaskDisplay()
         {
-            var lts = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>(GetResourceString(14306), null);
+            var tasks = await NamedPipeHelper.Instance.SendPipeMessageAsync<string, IList<BackupStorageTask>>(GetResourceString(14306), null);
             // A null reply leaves the current list as it is.
-            if (lts != null)
+            if (tasks != null)
             {
                 // Invoke lets this run whichever thread the await resumes on.
                 taskView.Invoke(new Action(() =>
                 {
-                    taskView.bindStorageTasks(lts);
+                    taskView.bindStorageTasks(tasks);
                 }));
             }
         }
@@ -297,9 +297,9 @@ namespace EvvaNex.StorageSetting
 
         private async void taskView_TaskPause(object sender, TaskOperateEventArgs args)
         {
-            BTaskStatus ts = args.Task.Status;
+            BTaskStatus previousStatus = args.Task.Status;
             // A task that is executing cannot be paused or resumed.
-            if (ts.Equals(BTaskStatus.Running))
+            if (previousStatus.Equals(BTaskStatus.Running))
             {
                 MessageBox.Show(this, GetResourceString(14544), GetResourceString(82), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -310,7 +310,7 @@ namespace EvvaNex.StorageSetting
             string actionText = args.Task.Status.Equals(BTaskStatus.Stopped) ? GetResourceString(14580) : GetResourceString(14572);
             if (args.Task.Status.Equals(BTaskStatus.Stopped))
             {
-                args.Task.Status = default(BTaskStatus);
+                args.Task.Status = BTaskStatus.Waiting;
             }
             else
             {
@@ -334,13 +334,13 @@ namespace EvvaNex.StorageSetting
                 else
                 {
                     // The service did not change the task, so it keeps its status.
-                    args.Task.Status = ts;
+                    args.Task.Status = previousStatus;
                     MessageBox.Show(this, GetResourceString(14618), GetResourceString(82), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
             catch (Exception ex)
             {
-                args.Task.Status = ts;
+                args.Task.Status = previousStatus;
                 logger.Error(ex, GetResourceString(14650));
                 MessageBox.Show(this, GetResourceString(14668), GetResourceString(210), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
@@ -357,7 +357,7 @@ namespace EvvaNex.StorageSetting
                         execList.StartPosition = FormStartPosition.CenterParent;
                         // In the default transfer mode the title shows the server path; in the
                         // other mode it shows the client path.
-                        if (e.Task.Mode == default(TransMode))
+                        if (e.Task.Mode == TransMode.PULL)
                         {
                             execList.Text = GetResourceString(14180) + e.Task.ServerPath + GetResourceString(14186) + e.Task.ServerIp;
                         }
@@ -371,9 +371,9 @@ namespace EvvaNex.StorageSetting
             }
         }
 
-        private void removeTask(BackupStorageTask obj)
+        private void removeTask(BackupStorageTask task)
         {
-            taskView.removeTask(obj);
+            taskView.removeTask(task);
         }
 
         protected override void Dispose(bool disposing)

@@ -334,15 +334,15 @@ namespace EvvaNex.StorageSetting
                 }
                 else
                 {
-                    var ss = TransIP.Text.Split(':');
+                    var hostAndPort = TransIP.Text.Split(':');
                     // The server's Id is copied into Sid. This task came from the server, so the
                     // connection fields are filled in again below from the text boxes rather than
                     // taken from the reply.
                     transTask.Sid = transTask.Id;
-                    transTask.ServerIp = ss[0];
+                    transTask.ServerIp = hostAndPort[0];
                     // The host:port format was checked at the top of this method, so this parse
                     // does not see an unchecked port.
-                    transTask.ServerPort = int.Parse(ss[1]);
+                    transTask.ServerPort = int.Parse(hostAndPort[1]);
                     transTask.ServerPath = transTask.ServerPath;
                     transTask.TransPassword = TransPassword.Text;
                     IncreamentCheck.Checked = transTask.Mode == TransMode.PULL;
