@@ -9,30 +9,30 @@ using System . Runtime . InteropServices ;
 internal abstract class NativeMethods
   {
     [ DllImport ( "user32.dll" ) ]
-    public static extern bool SendMessage ( IntPtr p0 , int p1 , int p2 , int p3 ) ;
+    public static extern bool SendMessage ( IntPtr hWnd , int msg , int wParam , int lParam ) ;
 
     [ DllImport ( "shfolder.dll" , CharSet = CharSet . Auto ) ]
-    public static extern int SHGetFolderPath ( IntPtr p0 , int p1 , IntPtr p2 , int p3 ,
-                                          StringBuilder p4 ) ;
+    public static extern int SHGetFolderPath ( IntPtr hwndOwner , int folder , IntPtr token , int flags ,
+                                          StringBuilder path ) ;
 
     [ DllImport ( "kernel32" ) ]
-    public static extern void GlobalMemoryStatus ( ref MemoryStatus p0 ) ;
+    public static extern void GlobalMemoryStatus ( ref MemoryStatus status ) ;
 
     [ DllImport ( "shell32.dll" ) ]
-    public static extern uint ExtractIconEx ( string p0 , int p1 , int [ ] p2 , int [ ] p3 ,
-                                                uint p4 ) ;
+    public static extern uint ExtractIconEx ( string file , int iconIndex , int [ ] largeIcons , int [ ] smallIcons ,
+                                                uint iconCount ) ;
 
     [ DllImport ( "user32.dll" ) ]
     public static extern bool ReleaseCapture ( ) ;
 
     [ DllImport ( "user32.dll" ) ]
-    public static extern int SetCursorPos ( int p0 , int p1 ) ;
+    public static extern int SetCursorPos ( int x , int y ) ;
 
     [ DllImport ( "user32.dll" ) ]
-    public static extern bool SetForegroundWindow ( IntPtr p0 ) ;
+    public static extern bool SetForegroundWindow ( IntPtr hWnd ) ;
 
     [ DllImport ( "user32.dll" , CharSet = CharSet . Auto ) ]
-    public static extern int ShowWindow ( IntPtr p0 , int p1 = 1 ) ;
+    public static extern int ShowWindow ( IntPtr hWnd , int cmdShow = 1 ) ;
 
     /// <summary>
     /// GlobalMemoryStatus fills pointer-sized fields; the result is bytes divided twice by 1024, e.g.
