@@ -36,7 +36,7 @@ public class BindingBase : INotifyPropertyChanged
               previous = current ;
               PropertyChangedEventHandler combined =
                 ( PropertyChangedEventHandler ) Delegate .
-                    Combine ( ( Delegate ) previous , ( Delegate ) value ) ;
+                    Combine ( previous , value ) ;
               // CompareExchange returns the value it found; a mismatch means another thread
               // changed the list, so loop and combine again.
               current = Interlocked . CompareExchange < PropertyChangedEventHandler >
@@ -55,7 +55,7 @@ public class BindingBase : INotifyPropertyChanged
               previous = current ;
               PropertyChangedEventHandler reduced =
                 ( PropertyChangedEventHandler ) Delegate .
-                    Remove ( ( Delegate ) previous , ( Delegate ) value ) ;
+                    Remove ( previous , value ) ;
               current = Interlocked . CompareExchange < PropertyChangedEventHandler >
                       ( ref this . propertyChanged , reduced , previous ) ;
             } while ( ( object ) current != ( object ) previous ) ;

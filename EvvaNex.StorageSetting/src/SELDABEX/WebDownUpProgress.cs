@@ -109,11 +109,11 @@ namespace SELDABEX
                 _SpeedCount.Start();
                 return;
             }
-            long _seconds = _SpeedCount.ElapsedMilliseconds;
+            long _milliseconds = _SpeedCount.ElapsedMilliseconds;
             // Clamps elapsed time to at least 1 ms so the division below cannot divide by zero.
-            if (_seconds < 1) _seconds = 1;
+            if (_milliseconds < 1) _milliseconds = 1;
             // Average bytes per second, e.g. 3,000,000 bytes after 1500 ms gives 2,000,000.
-            _Speed = (int)(_DidSize * 1000 / _seconds);
+            _Speed = (int)(_DidSize * 1000 / _milliseconds);
         }
 
         private DateTime _StartTime = DateTime.Now;
