@@ -43,20 +43,20 @@ internal abstract class NativeMethods
       // Length is left zero here before the call.
       MemoryStatus status = default ;
       GlobalMemoryStatus ( ref status ) ;
-      var num = ParseInt64
+      var megabytes = ParseInt64
         ( status . TotalPhysical . ToString ( ) ) / 1024L / 1024L ;
-      return ( int ) num ;
+      return ( int ) megabytes ;
     }
 
     public static int GetAvailablePhysicalMemoryMb ( )
     {
       MemoryStatus status = default ;
       GlobalMemoryStatus ( ref status ) ;
-      var num =
+      var megabytes =
         Convert . ToInt64 ( status . AvailablePhysical . ToString ( ) ) /
         1024L / 1024L ;
       // After dividing to megabytes the value fits in int for any byte count below 2048 TB.
-      return ( int ) num ;
+      return ( int ) megabytes ;
     }
 
     internal static long ParseInt64 ( object value ) { return Convert . ToInt64 ( ( string ) value ) ; }

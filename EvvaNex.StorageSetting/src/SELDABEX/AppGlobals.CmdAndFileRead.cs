@@ -116,17 +116,17 @@ namespace SELDABEX
      */
         public static void ExplorerFile(List<String> files)
         {
-            string tmp = "";
+            string fileList = "";
 
             foreach (var file in files)
             {
-                if (tmp != "") tmp += " , ";
+                if (fileList != "") fileList += " , ";
                 if (file.Contains(" "))
-                    tmp += '"' + file + '"';
+                    fileList += '"' + file + '"';
                 else
-                    tmp += file;
+                    fileList += file;
             }
-            String nr = "/e,/select," + tmp;
+            String nr = "/e,/select," + fileList;
             System.Diagnostics.Process.Start("explorer.exe", nr);
         }
         public static void ExplorerFile(string filePath)

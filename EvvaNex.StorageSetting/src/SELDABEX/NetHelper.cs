@@ -583,11 +583,11 @@ namespace SELDABEX
 			MemoryStream ms = new MemoryStream();
 			try
 			{
-				byte[] array = new byte[512];
-				int num;
-				while ((num = stream.Read(array, 0, array.Length)) > 0)
+				byte[] buffer = new byte[512];
+				int read;
+				while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
 				{
-					ms.Write(array, 0, num);
+					ms.Write(buffer, 0, read);
 				}
 			}
 			catch (Exception)
