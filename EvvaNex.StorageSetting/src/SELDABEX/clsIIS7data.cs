@@ -28,7 +28,7 @@ namespace SELDABEX
         protected XmlDocument xml = new XmlDocument();
         static string xmlString = "";//xml字符串
         private System.IO.FileSystemWatcher userConfigWatcher = new System.IO.FileSystemWatcher();//用户配置文件监视器
-        int intOnChange = 0;
+        int changeToggle = 0;
         private readonly object saveLock = new object();//保存文件时使用的锁
         string FtpHost_key = GetString(2610);//ftp服务器地址节点名称
         string Ftptask_key = GetString(2640);//任务节点名称
@@ -139,11 +139,11 @@ namespace SELDABEX
             if (evDbChange != null)
             {
                 //每两次修改通知只触发一次事件
-                intOnChange = 1 - intOnChange;
+                changeToggle = 1 - changeToggle;
                 // A single write is usually reported twice by the watcher, so only every second
                 // notification reaches listeners; one stray or missed notification shifts the
                 // pairing from then on.
-                if (intOnChange == 1)
+                if (changeToggle == 1)
                 {
                     // Raised on the watcher's thread, not the UI thread; handlers that touch
                     // controls must marshal back themselves.
