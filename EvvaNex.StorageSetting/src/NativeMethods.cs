@@ -9,30 +9,30 @@ using System . Runtime . InteropServices ;
 internal abstract class NativeMethods
   {
     [ DllImport ( "user32.dll" ) ]
-    public static extern bool SendMessage ( IntPtr p0 , int p1 , int p2 , int p3 ) ;
+    public static extern bool SendMessage ( IntPtr hWnd , int msg , int wParam , int lParam ) ;
 
     [ DllImport ( "shfolder.dll" , CharSet = CharSet . Auto ) ]
-    public static extern int SHGetFolderPath ( IntPtr p0 , int p1 , IntPtr p2 , int p3 ,
-                                          StringBuilder p4 ) ;
+    public static extern int SHGetFolderPath ( IntPtr hwndOwner , int folder , IntPtr token , int flags ,
+                                          StringBuilder path ) ;
 
     [ DllImport ( "kernel32" ) ]
-    public static extern void GlobalMemoryStatus ( ref MemoryStatus p0 ) ;
+    public static extern void GlobalMemoryStatus ( ref MemoryStatus status ) ;
 
     [ DllImport ( "shell32.dll" ) ]
-    public static extern uint ExtractIconEx ( string p0 , int p1 , int [ ] p2 , int [ ] p3 ,
-                                                uint p4 ) ;
+    public static extern uint ExtractIconEx ( string file , int iconIndex , int [ ] largeIcons , int [ ] smallIcons ,
+                                                uint iconCount ) ;
 
     [ DllImport ( "user32.dll" ) ]
     public static extern bool ReleaseCapture ( ) ;
 
     [ DllImport ( "user32.dll" ) ]
-    public static extern int SetCursorPos ( int p0 , int p1 ) ;
+    public static extern int SetCursorPos ( int x , int y ) ;
 
     [ DllImport ( "user32.dll" ) ]
-    public static extern bool SetForegroundWindow ( IntPtr p0 ) ;
+    public static extern bool SetForegroundWindow ( IntPtr hWnd ) ;
 
     [ DllImport ( "user32.dll" , CharSet = CharSet . Auto ) ]
-    public static extern int ShowWindow ( IntPtr p0 , int p1 = 1 ) ;
+    public static extern int ShowWindow ( IntPtr hWnd , int cmdShow = 1 ) ;
 
     /// <summary>
     /// GlobalMemoryStatus fills pointer-sized fields; the result is bytes divided twice by 1024, e.g.
@@ -43,20 +43,20 @@ internal abstract class NativeMethods
       // Length is left zero here before the call.
       MemoryStatus status = default ;
       GlobalMemoryStatus ( ref status ) ;
-      var num = ParseInt64
+      var megabytes = ParseInt64
         ( status . TotalPhysical . ToString ( ) ) / 1024L / 1024L ;
-      return ( int ) num ;
+      return ( int ) megabytes ;
     }
 
     public static int GetAvailablePhysicalMemoryMb ( )
     {
       MemoryStatus status = default ;
       GlobalMemoryStatus ( ref status ) ;
-      var num =
+      var megabytes =
         Convert . ToInt64 ( status . AvailablePhysical . ToString ( ) ) /
         1024L / 1024L ;
       // After dividing to megabytes the value fits in int for any byte count below 2048 TB.
-      return ( int ) num ;
+      return ( int ) megabytes ;
     }
 
     internal static long ParseInt64 ( object value ) { return Convert . ToInt64 ( ( string ) value ) ; }

@@ -23,28 +23,28 @@ namespace EvvaNex.StorageSetting
 
         protected override string titleText
         {
-            get { return ResourceStrings.EncodingNameTable.GetString(1758); }
+            get { return ResourceStrings.Strings.GetString(1758); }
         }
         protected override string runName
         {
-            get { return ResourceStrings.EncodingNameTable.GetString(2068); }
+            get { return ResourceStrings.Strings.GetString(2068); }
         }
         protected override string serviceName
         {
             get
             {
-                return ResourceStrings.EncodingNameTable.GetString(1776);
+                return ResourceStrings.Strings.GetString(1776);
             }
         }
         /// <summary>
         /// Static copy of serviceName so the static file release can stop the service without a
         /// Tray instance.
         /// </summary>
-        public static string xserviceName
+        public static string StaticServiceName
         {
             get
             {
-                return ResourceStrings.EncodingNameTable.GetString(1776);
+                return ResourceStrings.Strings.GetString(1776);
             }
         }
         protected override ImageList transferIcons
@@ -71,9 +71,9 @@ namespace EvvaNex.StorageSetting
             // held up by network calls.
             new Thread(new ThreadStart(delegate
             {
-                SELDABEX.NetHelper.TestZKWZ();
+                SELDABEX.NetHelper.FindBestHost();
                 // 检查应用程序的版本。
-                SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, ResourceStrings.EncodingNameTable.GetString(14280), ResourceStrings.EncodingNameTable.GetString(14280));
+                SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, ResourceStrings.Strings.GetString(14280), ResourceStrings.Strings.GetString(14280));
             })).Start();
         }
 
@@ -81,65 +81,62 @@ namespace EvvaNex.StorageSetting
         {
             // Bundled files are checked and rewritten before MainForm is created, so the form
             // starts against current files.
-            ReleasBaseFiles(Application.StartupPath, false);
+            ReleaseBaseFiles(Application.StartupPath, false);
             return new MainForm();
         }
 
         // 释放资料
-        public static void ReleasBaseFiles(string SetUpFullDir,bool _Force=false)
+        public static void ReleaseBaseFiles(string SetUpFullDir,bool force=false)
         {
-            string text = "";
+            string filePath = "";
             // The file list is one semicolon-separated string; each entry is a path relative to
             // SetUpFullDir.
-            string[] array = ResourceStrings.EncodingNameTable.GetString(1916).Split(new char[] { ';' });
-            foreach (string text2 in array)
+            string[] fileNames = ResourceStrings.Strings.GetString(1916).Split(new char[] { ';' });
+            foreach (string fileName in fileNames)
             {
-                bool flag = _Force;
-                text = SetUpFullDir + ResourceStrings.EncodingNameTable.GetString(1720) + text2;
+                bool mustWrite = force;
+                filePath = SetUpFullDir + ResourceStrings.Strings.GetString(1720) + fileName;
                 // Normalizes path separators after joining.
-                text = text.Replace(ResourceStrings.EncodingNameTable.GetString(1712), ResourceStrings.EncodingNameTable.GetString(1720));
-                byte[] resource = SELDABEX.AppGlobals.GetResource(text2, ResourceStrings.EncodingNameTable.GetString(2236));
-                bool flag2 = File.Exists(text);
-                if (!flag2)
+                filePath = filePath.Replace(ResourceStrings.Strings.GetString(1712), ResourceStrings.Strings.GetString(1720));
+                byte[] resource = SELDABEX.AppGlobals.GetResource(fileName, ResourceStrings.Strings.GetString(2236));
+                if (!File.Exists(filePath))
                 {
-                    // Setting _Force also forces every later file in the list to be rewritten, not
+                    // Setting force also forces every later file in the list to be rewritten, not
                     // just this missing one.
-                    _Force = true;
-                    flag = true;
+                    force = true;
+                    mustWrite = true;
                 }
                 else
                 {
                     try
                     {
-                        string a = SELDABEX.AppGlobals.MD5(resource);
-                        string text3 = SELDABEX.AppGlobals.MD5(SELDABEX.AppGlobals.GetFileByte(text));
+                        string resourceMd5 = SELDABEX.AppGlobals.MD5(resource);
+                        string fileMd5 = SELDABEX.AppGlobals.MD5(SELDABEX.AppGlobals.GetFileByte(filePath));
                         // A file is rewritten only when its MD5 differs from the embedded
                         // resource's MD5.
-                        bool flag3 = a != text3;
-                        if (flag3)
+                        if (resourceMd5 != fileMd5)
                         {
-                            flag = true;
-                            SELDABEX.AppGlobals.AddLog(ResourceStrings.EncodingNameTable.GetString(2246) + a + ResourceStrings.EncodingNameTable.GetString(2270) + text3, true);
+                            mustWrite = true;
+                            SELDABEX.AppGlobals.AddLog(ResourceStrings.Strings.GetString(2246) + resourceMd5 + ResourceStrings.Strings.GetString(2270) + fileMd5, true);
                         }
                     }
                     catch (Exception ex)
                     {
                         // A read or hash failure is treated as a changed file.
                         SELDABEX.AppGlobals.AddLog(ex.Message, false);
-                        flag = true;
+                        mustWrite = true;
                     }
                 }
-                bool flag4 = !flag;
-                if (!flag4)
+                if (mustWrite)
                 {
                     // The service is stopped before each write so the target file is not held open
                     // by it.
-                    EvvaNex.Common.ServiceHelper.Instance.Stop(Tray.xserviceName);
+                    EvvaNex.Common.ServiceHelper.Instance.Stop(Tray.StaticServiceName);
                     try
                     {
-                        SELDABEX.AppGlobals.SaveFile(text, resource);
+                        SELDABEX.AppGlobals.SaveFile(filePath, resource);
                     }
-                    catch (Exception ex2)
+                    catch (Exception)
                     {
                     }
                 }
@@ -170,20 +167,20 @@ namespace EvvaNex.StorageSetting
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(ResourceStrings.EncodingNameTable.GetString(2280))));
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(ResourceStrings.Strings.GetString(2280))));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
-            ((System.Windows.Forms.ImageList.ImageCollection)(this.imageList1.Images)).SetKeyName(0, ResourceStrings.EncodingNameTable.GetString(2336));
-            this.imageList1.Images.SetKeyName(1, ResourceStrings.EncodingNameTable.GetString(2362));
-            this.imageList1.Images.SetKeyName(2, ResourceStrings.EncodingNameTable.GetString(2400));
-            this.imageList1.Images.SetKeyName(3, ResourceStrings.EncodingNameTable.GetString(2428));
-            this.imageList1.Images.SetKeyName(4, ResourceStrings.EncodingNameTable.GetString(2456));
-            this.imageList1.Images.SetKeyName(5, ResourceStrings.EncodingNameTable.GetString(2484));
+            ((System.Windows.Forms.ImageList.ImageCollection)(this.imageList1.Images)).SetKeyName(0, ResourceStrings.Strings.GetString(2336));
+            this.imageList1.Images.SetKeyName(1, ResourceStrings.Strings.GetString(2362));
+            this.imageList1.Images.SetKeyName(2, ResourceStrings.Strings.GetString(2400));
+            this.imageList1.Images.SetKeyName(3, ResourceStrings.Strings.GetString(2428));
+            this.imageList1.Images.SetKeyName(4, ResourceStrings.Strings.GetString(2456));
+            this.imageList1.Images.SetKeyName(5, ResourceStrings.Strings.GetString(2484));
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.ClientSize = new System.Drawing.Size(188, 61);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.EncodingNameTable.GetString(1206))));
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject(ResourceStrings.Strings.GetString(1206))));
             this.Margin = new System.Windows.Forms.Padding(305, 64, 305, 64);
-            this.Name = ResourceStrings.EncodingNameTable.GetString(2512);
+            this.Name = ResourceStrings.Strings.GetString(2512);
             this.Text = "";
             this.ResumeLayout(false);
 

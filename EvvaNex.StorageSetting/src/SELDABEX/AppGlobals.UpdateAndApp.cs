@@ -23,32 +23,32 @@ namespace SELDABEX
         //-- 檢查程序是否要更新 ...
         public static bool CheckAppNewVersion(string AppName, string UpdateExeName, string UpdateExeSource)
         {
-            string UpDateExe = (Application.StartupPath + "\\" + UpdateExeName).Replace(ResourceStrings.EncodingNameTable.GetString(1712), "\\");
+            string UpDateExe = (Application.StartupPath + "\\" + UpdateExeName).Replace(ResourceStrings.Strings.GetString(1712), "\\");
             string strmemo = "";
             string sWebVersion, sVerSion;
             sWebVersion = NetHelper.GetWebAppVersion(AppName, ref strmemo);
 
             // Only a strictly higher online version triggers an update. An empty online version
             // never does.
-            bool CN = AppGlobals.IsNewVersion(sWebVersion, AppGlobals.VerSion); //線上版本
-            if (CN)
+            bool isNew = AppGlobals.IsNewVersion(sWebVersion, AppGlobals.VerSion); //線上版本
+            if (isNew)
             {
                 sVerSion = "目前版本 " + sWebVersion + " 目前執行版本 " + AppGlobals.VerSion;
                 AddLog(sVerSion, true);
-                string strde = Application.ExecutablePath;
+                string exePath = Application.ExecutablePath;
                 // The updater is unpacked from the "lib" resources and decompressed, overwriting
                 // any copy left from a previous run.
-                bool As = ReleaseFile(UpdateExeSource, UpDateExe, "lib", true);
-                if (As)
+                bool released = ReleaseFile(UpdateExeSource, UpDateExe, "lib", true);
+                if (released)
                 {
                     // The running executable's path is passed to the updater, and this application
                     // exits so its files can be replaced.
-                    Process.Start(UpDateExe, strde);
+                    Process.Start(UpDateExe, exePath);
                     Application.Exit();
                 }
                 else
                 {
-                    MessageBox.Show(ResourceStrings.EncodingNameTable.GetString(6794));
+                    MessageBox.Show(ResourceStrings.Strings.GetString(6794));
                 }
                 // Returns true whenever a newer version exists, even if the updater could not be
                 // unpacked.
@@ -65,7 +65,7 @@ namespace SELDABEX
         public static string GetNetAppUpdatePar()
         {
             string sProductName = Application.ProductName;
-            string sPar = Application.ProductName + ResourceStrings.EncodingNameTable.GetString(6830) + Application.ProductVersion;
+            string sPar = Application.ProductName + ResourceStrings.Strings.GetString(6830) + Application.ProductVersion;
             // Waits up to about 101 × 50 ms (roughly 5 s) for a host to be chosen. After that it
             // continues even if BestHost is still empty.
             NetHelper.TestResult(null, "");
@@ -77,19 +77,19 @@ namespace SELDABEX
                 if (iRetry < 0)
                     break;
             }
-            string sPage = ResourceStrings.EncodingNameTable.GetString(6844);
+            string sPage = ResourceStrings.Strings.GetString(6844);
             string sContent = NetHelper.HttpGetText(NetHelper.BestHost + sPage);
             if (sContent != "")
             {
-                string[] lines = sContent.Split(new string[] { ResourceStrings.EncodingNameTable.GetString(5422) }, StringSplitOptions.RemoveEmptyEntries);
+                string[] lines = sContent.Split(new string[] { ResourceStrings.Strings.GetString(5422) }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string line in lines)
                 {
-                    string[] fields = line.Split(new string[] { ResourceStrings.EncodingNameTable.GetString(4590) }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] fields = line.Split(new string[] { ResourceStrings.Strings.GetString(4590) }, StringSplitOptions.RemoveEmptyEntries);
                     // Only the first line whose first field matches the product name, ignoring
                     // case, is appended. With no match, only the name and version are returned.
                     if (fields[0].ToLower() == sProductName.ToLower())
                     {
-                        sPar = sPar + ResourceStrings.EncodingNameTable.GetString(6912) + line;
+                        sPar = sPar + ResourceStrings.Strings.GetString(6912) + line;
                         break;
                     }
                 }
@@ -104,8 +104,8 @@ namespace SELDABEX
         /// </summary>
         public static bool IsNewVersion(string Nv, string Ov)
         {
-            bool CN = false;// 更新標誌
-            if (Nv == "") return CN;
+            bool isNew = false;// 更新標誌
+            if (Nv == "") return isNew;
 
             string[] ay_N = Nv.Split('.');
             string[] ay_O = Ov.Split('.');
@@ -114,8 +114,8 @@ namespace SELDABEX
             {
                 // A segment missing from the shorter version takes this default text, so "1.2" can
                 // still be compared against "1.2.1".
-                string Nverison = ResourceStrings.EncodingNameTable.GetString(4638);
-                string Overison = ResourceStrings.EncodingNameTable.GetString(4638);
+                string Nverison = ResourceStrings.Strings.GetString(4638);
+                string Overison = ResourceStrings.Strings.GetString(4638);
                 if (i < ay_N.Length)
                     Nverison = ay_N[i];
                 if (i < ay_O.Length)
@@ -127,7 +127,7 @@ namespace SELDABEX
                 {
                     if (Convert.ToInt32(Nverison) > Convert.ToInt32(Overison))
                     {
-                        CN = true;
+                        isNew = true;
                         break;
                     }
                     if (Convert.ToInt32(Nverison) < int.Parse(Overison))
@@ -139,7 +139,7 @@ namespace SELDABEX
                 }
             }
 
-            return CN;
+            return isNew;
         }
 
         
@@ -220,7 +220,7 @@ namespace SELDABEX
             // the form's client area to screen coordinates. The control must sit inside a Form.
             while (true)
             {
-                c = (Control)c.Parent;
+                c = c.Parent;
                 if (c is Form)
                 {
                     p = c.PointToScreen(p);
@@ -330,21 +330,21 @@ namespace SELDABEX
             string path = "";
             // The separator style of start decides which form the whole result is normalised to.
             // ed is converted to match before joining.
-            if (start.Contains(ResourceStrings.EncodingNameTable.GetString(7016)))
+            if (start.Contains(ResourceStrings.Strings.GetString(7016)))
             {
-                if (ed.Contains(ResourceStrings.EncodingNameTable.GetString(7024)))
-                    ed = ed.Replace(ResourceStrings.EncodingNameTable.GetString(7024), "\\");
+                if (ed.Contains(ResourceStrings.Strings.GetString(7024)))
+                    ed = ed.Replace(ResourceStrings.Strings.GetString(7024), "\\");
                 path = (start + "\\" + ed)
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(7030), "\\")
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(1712), "\\");
+                    .Replace(ResourceStrings.Strings.GetString(7030), "\\")
+                    .Replace(ResourceStrings.Strings.GetString(1712), "\\");
             }
             else
             {
                 if (ed.Contains("\\"))
-                    ed = ed.Replace("\\", ResourceStrings.EncodingNameTable.GetString(7040));
-                path = (start + ResourceStrings.EncodingNameTable.GetString(7024) + ed)
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(7048), ResourceStrings.EncodingNameTable.GetString(7024))
-                    .Replace(ResourceStrings.EncodingNameTable.GetString(7040), ResourceStrings.EncodingNameTable.GetString(7024));
+                    ed = ed.Replace("\\", ResourceStrings.Strings.GetString(7040));
+                path = (start + ResourceStrings.Strings.GetString(7024) + ed)
+                    .Replace(ResourceStrings.Strings.GetString(7048), ResourceStrings.Strings.GetString(7024))
+                    .Replace(ResourceStrings.Strings.GetString(7040), ResourceStrings.Strings.GetString(7024));
             }
             return path;
         }
@@ -374,11 +374,11 @@ namespace SELDABEX
             string sYesNo;
             if (bValue == true)
             {
-                sYesNo = ResourceStrings.EncodingNameTable.GetString(7058);
+                sYesNo = ResourceStrings.Strings.GetString(7058);
             }
             else
             {
-                sYesNo = ResourceStrings.EncodingNameTable.GetString(7064);
+                sYesNo = ResourceStrings.Strings.GetString(7064);
             }
             return sYesNo;
         }
