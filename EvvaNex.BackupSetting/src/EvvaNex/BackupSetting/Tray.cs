@@ -82,7 +82,7 @@ namespace EvvaNex.BackupSetting
 			Thread thread = new Thread(() =>
 			{
 				SELDABEX.NetHelper.FindBestHost();
-				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, (string)GetResourceString(16134), (string)GetResourceString(16134));
+				SELDABEX.AppGlobals.CheckAppNewVersion(Application.ProductName, GetResourceString(16134), GetResourceString(16134));
 			});
 			thread.Start();
 			Tray.ReleaseBaseFiles(Application.StartupPath, false);
